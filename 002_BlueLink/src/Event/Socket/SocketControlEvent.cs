@@ -1,0 +1,14 @@
+using System;
+
+namespace BlueLink.Event.Socket {
+
+    /// <summary>
+    /// Socket Control type
+    /// </summary>
+    public enum SocketControlType { ControlToNewConnect, ControlToSocketClose };
+
+    /// <summary>
+    /// Event Delegate of Socket Control.
+    /// </summary>
+    public delegate void SocketControlEventDlg(object p0, SocketControlEventArgs p1);
+}

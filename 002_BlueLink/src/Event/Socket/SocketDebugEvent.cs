@@ -1,0 +1,14 @@
+using System;
+
+namespace BlueLink.Event.Socket {
+
+    /// <summary>
+    /// Debug type
+    /// </summary>
+    public enum SocketDebugType { DebugMessage, DebugTest, DebugLog };
+
+    /// <summary>
+    /// Event Delegate of Socket Debug
+    /// </summary>
+    public delegate void SocketDebugEventDlg(object p0, SocketDebugEventArgs p1);
+}

@@ -1,0 +1,12 @@
+namespace BlueLink.Interface {
+    /// <summary>
+    /// Control interface.
+    /// </summary>
+    public interface ISocketRun {
+
+        /// <summary>
+        /// Run.
+        /// </summary>
+		void Run();
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace CytaNor.Protocol
+{
+	public unsafe class BluetoothDevice : IDisposable
+	{
+		private _BLUETOOTH_DEVICE_INFO* MyDeviceInfo;
+
+		public BluetoothDevice()
+		{
+			MyDeviceInfo = null;
+		}
+
+		/// <summary>
+		/// The instance takes ownership of the record: Dispose deletes it, so callers must not free
+		/// it themselves.
+		/// </summary>
+		public BluetoothDevice(_BLUETOOTH_DEVICE_INFO* info)
+		{
+			MyDeviceInfo = info;
+		}
+
+		private void ReleaseDeviceInfo()
+		{
+			_BLUETOOTH_DEVICE_INFO* myDeviceInfo = MyDeviceInfo;
+			if (myDeviceInfo != null)
+			{
+				Module1.delete(myDeviceInfo);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool SetData(_BLUETOOTH_DEVICE_INFO* info)
+		{
+			MyDeviceInfo = info;
+			return (long)info != 0;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool IsValid()
+		{
+			return (long)MyDeviceInfo != 0;
+		}
+
+		public string GetName()
+		{
+			_BLUETOOTH_DEVICE_INFO* myDeviceInfo = MyDeviceInfo;
+			if ((long)myDeviceInfo != 0)
+			{
+				// Copies UTF-16 characters starting 64 bytes into the record, up to the first NUL.
+				return new string((char*)((long)myDeviceInfo + 64));
+			}
+			return null;
+		}
+
+		public ulong GetAddress()
+		{
+			_BLUETOOTH_DEVICE_INFO* myDeviceInfo = MyDeviceInfo;
+			if ((long)myDeviceInfo != 0)
+			{
+				// The 64-bit address sits 8 bytes into the record.
+				return *(ulong*)((long)myDeviceInfo + 8);
+			}
+			// Zero is also returned when no record is held.
+			return 0uL;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				_BLUETOOTH_DEVICE_INFO* myDeviceInfo = MyDeviceInfo;
+				if (myDeviceInfo != null)
+				{
+					Module1.delete(myDeviceInfo);
+				}
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

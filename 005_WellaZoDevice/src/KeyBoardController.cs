@@ -1,0 +1,47 @@
+using System;
+using static WellaZo.Device.NativeMethods;
+
+namespace WellaZo.Device
+{
+    /// <summary>
+    /// KeyBoardController
+    /// </summary>
+    public class KeyBoardController : IDisposable
+    {
+        /// <summary>
+        /// KeyBoardController 생성자
+        /// </summary>
+        public KeyBoardController() { }
+        /// <summary>
+        /// 키 상태를 확인한다
+        /// </summary>
+        /// <param name="key">USHORT key</param> 키
+        /// <param name="toggle">bool toggle</param> 토글 상태
+        /// <returns>bool</returns>
+        public static bool GetVirtualKeyState(ushort key, ref bool toggle)
+        {
+            // The cast to ushort makes the shift below yield 0 or 1. On the signed short, a held
+            // key would shift to -1.
+            ushort bits  = (ushort)GetKeyState(key);
+            // A set low bit means the key is toggled on, so 0x8001 reads as held and toggled.
+            int result = bits & 0x0001;
+            toggle = (result == 1) ? true : false;   // toggle 값 true or false
+            bool input_result = ((int)bits >> 15) == 1 ? true : false; // 눌림 상태 true or false
+            return input_result; // 키 상태 리턴
+        }
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!disposing)
+            {
+                return; // 만일, 디스포즈 해지되었으면, 리턴한다... 일반화 패턴임다...
+            }
+        }
+        public void Dispose() // IDisposable 구현해야됨다.. 강제성이 있습니다!
+        {
+            // Dispose() 호출
+            Dispose(true);  // true는 사용자가 명시적/암시적으로 호출한 경우로 메소드 설명
+            // 가비지 컬렉터의 실행 취소
+            GC.SuppressFinalize(this);
+        }
+    }
+}

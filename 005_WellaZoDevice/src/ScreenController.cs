@@ -1,0 +1,201 @@
+using Microsoft.VisualC;
+using System;
+using System.Windows.Forms;
+using static WellaZo.Device.NativeMethods;
+
+namespace WellaZo.Device
+{
+    /// <summary>
+    /// Screen Controller
+    /// </summary>
+    public class ScreenController : IDisposable
+    {
+        /// <summary>
+        /// ScreenController 생성자
+        /// </summary>
+        public ScreenController() { }
+        /// <summary>
+        /// Set parent window(To Desktop)
+        /// </summary>
+        /// <param name="handle">target window handle</param>
+        /// <returns>bool</returns>
+        public static unsafe bool SetDestopAsParent(IntPtr handle)
+        {
+            // A null parent makes the desktop the parent. The result of SetParent is not examined,
+            // so this always returns true.
+            SetParent((HWND__*)handle.ToPointer(), (HWND__*)0);
+            return true;
+        }
+        /// <summary>
+        /// Set window opacity
+        /// </summary>
+        /// <param name="handle">target window handle</param>
+        /// <param name="alpha">alpha attribute 0-255</param>
+        /// <returns>bool</returns>
+        public static unsafe bool SetLayeredWindowAlpha(IntPtr handle, int alpha) 
+        {
+            // The alpha is cast to byte, so values outside 0-255 wrap: 256 gives 0 and 300 gives
+            // 44. The window must already carry the layered extended style or the call fails.
+            return 1 == SetLayeredWindowAttributes((HWND__*)handle.ToPointer(), 0, (byte)alpha, 0x00000002) ? true : false;           
+        }
+        /// <summary>
+        /// Set window position to the topmost
+        /// </summary>
+        /// <param name="handle">taraget window handle</param>
+        /// <param name="activate">alwayon</param>
+        /// <returns>bool</returns>
+        public static unsafe bool SetWindowPosToTopMost(IntPtr handle, bool activate)
+        {
+            // Both branches put the window in the topmost band without moving or resizing it.
+            // Passing false adds SWP_NOACTIVATE, so focus stays where it is.
+            if (activate)
+                return 1 == SetWindowPos((HWND__*)handle.ToPointer(), (HWND__*)HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE) ? true : false;
+            else
+                return 1 == SetWindowPos((HWND__*)handle.ToPointer(), (HWND__*)HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOACTIVATE) ? true : false;
+        }
+        /// <summary>
+        /// Show window without means
+        /// </summary>
+        /// <param name="handle">target window handle</param>
+        /// <param name="activate"></param>
+        /// <returns>bool</returns>
+        public static unsafe bool ShowWindow(IntPtr handle, bool activate)
+        {
+            // The activate flag picks one of two show commands. Only a native result of exactly 1
+            // maps to true.
+            return (activate) ? (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)5) ? true : false) : (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)4) ? true : false);            
+        }
+        /// <summary>
+        /// Show window asyncthnously without means
+        /// </summary>
+        /// <param name="handle">target window handle</param>
+        /// <param name="activate"></param>
+        /// <returns>bool</returns>
+        public static unsafe bool ShowWindowAsync(IntPtr handle, bool activate) 
+        {
+            // The same choice as ShowWindow, but the command is posted to the window's thread, so
+            // the call does not wait for a window owned by another thread.
+            return (activate) ? (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)5) ? true : false) : (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)4) ? true : false);
+        }
+        /// <summary>
+        /// Change window state
+        /// </summary>
+        /// <param name="handle">target window handle</param>
+        /// <param name="state">FormWindowState state(Maximized, Minimized, Normal)</param>
+        /// <returns>bool</returns>
+        public static unsafe bool ChangeWindowState(IntPtr handle, FormWindowState state)
+        {
+            // Only Maximized, Minimized and Normal are mapped. The default branch is reached only
+            // by a value cast outside those three members, and it returns false without touching
+            // the window.
+            switch (state)
+            {
+                case FormWindowState.Maximized:
+                {
+                    if (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)3)) 
+                    {
+                        return true;
+                    }
+                    else 
+                    {
+                        return false;
+                    }
+                }
+                case FormWindowState.Minimized:
+                {
+                    if (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)6))
+                    {
+                        return true;
+                    }
+                    else 
+                    {
+                        return false;
+                    }
+                }
+                case FormWindowState.Normal:
+                {
+                    if (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)9))
+                    {
+                        return true;
+                    }
+                    else 
+                    {
+                        return false;
+                    }
+                }
+                default:
+                {
+                    return false;
+                }
+            }
+        }
+        /// <summary>
+        /// Change window state
+        /// </summary>
+        /// <param name="handle">target window handle</param>
+        /// <param name="state">FormWindowState state(Maximized, Minimized, Normal)</param>
+        /// <returns>bool</returns>
+        public static unsafe bool ChangeWindowStateAsync(IntPtr handle, FormWindowState state)
+        {
+            // Mirrors ChangeWindowState but posts the command, so it returns without waiting on
+            // the window's thread. The result is compared the same way.
+            switch (state)
+            {
+                case FormWindowState.Maximized:
+                    {
+                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)3))
+                        {
+                            return true;
+                        }
+                        else
+                        {
+                            return false;
+                        }
+                    }
+                case FormWindowState.Minimized:
+                    {
+                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)6))
+                        {
+                            return true;
+                        }
+                        else
+                        {
+                            return false;
+                        }
+                    }
+                case FormWindowState.Normal:
+                    {
+                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)9))
+                        {
+                            return true;
+                        }
+                        else
+                        {
+                            return false;
+                        }
+                    }
+                default:
+                    {
+                        return false;
+                    }
+            }
+        }
+        /// <summary>
+        /// Nothing is held, so both branches do nothing.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!disposing)
+            {
+                return; // 만일, 디스포즈 해지되었으면, 리턴한다... 일반화 패턴임다...
+            }
+        }
+        public void Dispose() // IDisposable 구현해야됨다.. 강제성이 있습니다!
+        {
+            // Dispose() 호출
+            Dispose(true);  // true는 사용자가 명시적/암시적으로 호출한 경우로 메소드 설명
+            // 가비지 컬렉터의 실행 취소
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DalteLix.Interface
+{
+	interface IDebugger
+	{
+		void PrintLine(string s, object obj);
+	}
+}

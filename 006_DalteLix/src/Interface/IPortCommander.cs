@@ -1,0 +1,10 @@
+using DalteLix.Event.Port;
+
+namespace DalteLix.Interface
+{
+	public interface IPortCommander
+	{
+		event PortCommandEventDlg PortCommandEvent;
+		void PortCommandHandler(object o, PortCommandEventArgs ea);
+	}
+}

@@ -1,0 +1,235 @@
+using BlueLink.Event.Socket;
+using BlueLink.Event.Uuid;
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using DalteLix.Event.Port;
+using DalteLix.Interface;
+
+namespace DalteLix.Uuid
+{
+	/// <summary>
+	/// Turns kernel socket events into commands for subscribers and keeps one registry per
+	/// connected client socket, keyed by SID.
+	/// </summary>
+	internal class UuidSystem : BlueLink.Uuid.UuidKernel, IUuidCommander
+	{
+		public UuidSystem(Guid g, ICustomRegistry cr) : base(g)
+		{
+			this.MyCustomRegistry = cr;
+		}
+
+		protected override void MySocketCommandHandler(object o, SocketCommandEventArgs ea)
+		{
+			switch (ea.CommandType)
+			{
+			}
+		}
+
+		public override void UuidControlHandler(object o, UuidControlEventArgs ea)
+		{
+			switch (ea.ControlType)
+			{
+			case UuidControlType.ControlListenSocketCreated:
+				// Events for any other UUID are ignored here.
+				if (ea.UUID.Equals(this.MyUUID))
+				{
+					this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, UuidCommandType.CommandFroListenSocketCreated, null));
+					return;
+				}
+				break;
+			case UuidControlType.ControlListenSocketCreateFailed:
+				if (ea.UUID.Equals(this.MyUUID))
+				{
+					this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, UuidCommandType.CommandFroListenSocketCreateFailed, null));
+					return;
+				}
+				break;
+			case UuidControlType.ControlListenSocketClosed:
+				if (ea.UUID.Equals(this.MyUUID))
+				{
+					this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, UuidCommandType.CommandFroListenSocketClosed, null));
+					return;
+				}
+				break;
+			case UuidControlType.ControlCommSocket:
+				if (ea.UUID.Equals(this.MyUUID))
+				{
+					ControlCommTab commtab = ea.CommTab;
+					// Only creation and close of a client socket are handled; other tabs return.
+					if (commtab != ControlCommTab.SocketCreated)
+					{
+						if (commtab != ControlCommTab.SocketClosed)
+						{
+							return;
+						}
+						// Stays null when no registry has this SID; the closed command is still
+						// raised with a null cid.
+						byte[] cid = null;
+						UuidSystem uuidSystem = this;
+						// Same lock as the add in the created branch and the synchronized event
+						// accessors, since all lock this instance.
+						lock (uuidSystem)
+						{
+							ISocketRegistry socketRegistry = null;
+							bool flag = true;
+							for (int i = 0; i < this.MySocketRegistryList.Count; i++)
+							{
+								// Only the first registry with a matching SID is removed; the flag
+								// stops the loop on the next pass.
+								if (flag == false)
+								{
+									break;
+								}
+								socketRegistry = this.MySocketRegistryList[i];
+								if (socketRegistry.GetSID() == ea.SID)
+								{
+									flag = false;
+									cid = socketRegistry.GetCID();
+									this.MySocketRegistryList.Remove(socketRegistry);
+									this.RemoveSocketDriver(socketRegistry);
+									socketRegistry.Clear();
+								}
+							}
+						}
+						if (ea.UUID.Equals(this.MyUUID))
+						{
+							this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, cid, ea.SID, CommandSocketTab.SocketCommFroClosed, null));
+							return;
+						}
+					}
+					else
+					{
+						bool flag2 = true;
+						byte[] buffer = null;
+						try
+						{
+							// A Tag that is not a byte array throws, and the registry is created
+							// with a null buffer.
+							buffer = (byte[])ea.Tag;
+						}
+						catch (Exception)
+						{
+							flag2 = false;
+						}
+						ISocketRegistry socketRegistry2 = null;
+						if (flag2)
+						{
+							socketRegistry2 = this.MyCustomRegistry.Create(this.MyUUID, buffer, ea.SID);
+						}
+						else
+						{
+							socketRegistry2 = this.MyCustomRegistry.Create(this.MyUUID, null, ea.SID);
+						}
+						UuidSystem uuidSystem = this;
+						lock (uuidSystem)
+						{
+							this.MySocketRegistryList.Add(socketRegistry2);
+							this.AddSocketDriver(socketRegistry2);
+						}
+						// Subscribers get the created command before the registry starts.
+						if (ea.UUID.Equals(this.MyUUID))
+						{
+							this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, buffer, ea.SID, CommandSocketTab.SocketCommFroCreated, null));
+						}
+						// Started outside the lock, after it is listed, so a close arriving next
+						// can find it.
+						socketRegistry2.Start();
+						return;
+					}
+				}
+				break;
+			default:
+				return;
+			}
+		}
+
+		public virtual event UuidCommandEventDlg UuidCommandEvent
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				this.uuidCommandEventHandlers = (UuidCommandEventDlg)Delegate.Combine(this.uuidCommandEventHandlers, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				this.uuidCommandEventHandlers = (UuidCommandEventDlg)Delegate.Remove(this.uuidCommandEventHandlers, value);
+			}
+		}
+
+		protected virtual void EvokeUuidCommand(object o, UuidCommandEventArgs ea)
+		{
+			if (this.uuidCommandEventHandlers != null)
+			{
+				this.uuidCommandEventHandlers(o, ea);
+			}
+		}
+
+		public virtual void UuidCommandHandler(object o, UuidCommandEventArgs ea)
+		{
+			switch (ea.CommandType)
+			{
+			case UuidCommandType.CommandToListenSocketCreate:
+				if (!ea.UUID.Equals(this.MyUUID))
+				{
+					return;
+				}
+				this.EvokeUuidControl(this, new UuidControlEventArgs(this.MyUUID, UuidControlType.CommandToCreateListenSocket, null));
+				return;
+			// Unlike the create command, this is forwarded whatever UUID the event carries.
+			case UuidCommandType.CommandToListenSocketToClose:
+				this.EvokeUuidControl(this, new UuidControlEventArgs(this.MyUUID, UuidControlType.CommmandToCloseListenSocket, null));
+				return;
+			case UuidCommandType.CommandFroListenSocketClosed:
+				return;
+			case UuidCommandType.CommandAdminTab:
+			{
+				CommandAdminTab adminTab = ea.AdminTab;
+				if (adminTab != CommandAdminTab.AdminToClose)
+				{
+					return;
+				}
+				PortAddressType addressType = ea.AddressType;
+				if (addressType == PortAddressType.AddressAll)
+				{
+					// Removes one registry per lock and rechecks the count inside it, since
+					// another thread may empty the list; Close runs outside the lock.
+					while (this.MySocketRegistryList.Count > 0)
+					{
+						ISocketRegistry socketRegistry = null;
+						Monitor.Enter(this.MySocketRegistryList);
+						try
+						{
+							if (this.MySocketRegistryList.Count > 0)
+							{
+								socketRegistry = this.MySocketRegistryList[0];
+								this.MySocketRegistryList.RemoveAt(0);
+							}
+						}
+						finally
+						{
+							Monitor.Exit(this.MySocketRegistryList);
+						}
+						if (socketRegistry != null)
+						{
+							socketRegistry.Close();
+							this.RemoveSocketDriver(socketRegistry);
+						}
+					}
+				}
+				break;
+			}
+			default:
+				return;
+			}
+		}
+
+		private UuidCommandEventDlg uuidCommandEventHandlers;
+
+		private List<ISocketRegistry> MySocketRegistryList = new List<ISocketRegistry>();
+
+		private ICustomRegistry MyCustomRegistry;
+	}
+}
