@@ -29,6 +29,15 @@ namespace WellaZo.Device
             bool input_result = ((int)bits >> 15) == 1 ? true : false; // 눌림 상태 true or false
             return input_result; // 키 상태 리턴
         }
+        /// <summary>
+        /// 가상 키를 누르거나 뗀다
+        /// </summary>
+        /// <param name="key">USHORT key</param> 가상 키
+        /// <param name="down">bool down</param> true 누름, false 뗌
+        public static void SendVirtualKey(ushort key, bool down)
+        {
+            keybd_event((byte)key, 0, down ? 0 : KEYEVENTF_KEYUP, UIntPtr.Zero);
+        }
         protected virtual void Dispose(bool disposing)
         {
             if (!disposing)

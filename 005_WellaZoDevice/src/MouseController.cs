@@ -14,6 +14,28 @@ namespace WellaZo.Device
         public MouseController() { }
 
         /// <summary>
+        /// 왼쪽 버튼을 누르거나 뗀다
+        /// </summary>
+        public static void LeftButton(bool down)
+        {
+            mouse_event(down ? MOUSEEVENTF_LEFTDOWN : MOUSEEVENTF_LEFTUP, 0, 0, 0, UIntPtr.Zero);
+        }
+        /// <summary>
+        /// 가운데 버튼을 누르거나 뗀다
+        /// </summary>
+        public static void MidButton(bool down)
+        {
+            mouse_event(down ? MOUSEEVENTF_MIDDLEDOWN : MOUSEEVENTF_MIDDLEUP, 0, 0, 0, UIntPtr.Zero);
+        }
+        /// <summary>
+        /// 오른쪽 버튼을 누르거나 뗀다
+        /// </summary>
+        public static void RightButton(bool down)
+        {
+            mouse_event(down ? MOUSEEVENTF_RIGHTDOWN : MOUSEEVENTF_RIGHTUP, 0, 0, 0, UIntPtr.Zero);
+        }
+
+        /// <summary>
         /// Holds no resources, so this does nothing in either case; it is where a derived class
         /// releases what it adds.
         /// </summary>

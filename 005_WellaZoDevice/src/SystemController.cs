@@ -81,6 +81,13 @@ namespace WellaZo.Device
         {
             return ExitWindow(EWX_LOGOFF | EWX_FORCE);
         }
+        /// <summary>
+        /// 윈도우 종료 요청
+        /// </summary>
+        private static bool ExitWindow(uint flags)
+        {
+            return ExitWindowsEx(flags, 0) != 0;
+        }
         protected virtual void Dispose(bool disposing)
         {
             if (!disposing)

@@ -1,0 +1,249 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+using DalteLix.Config;
+using DalteLix.Widget;
+
+using WellaZo.Device;
+
+namespace DalteLix
+{
+	/// <summary>
+	/// The main window: the dashboard of the phone link, the tray icon and its menu, and the
+	/// settings file. Closing the window hides it to the tray; Exit ends the program.
+	/// </summary>
+	public class UrWmpService : Form
+	{
+		public const int VERSION = 1;
+		private const int QUICKKEYCOUNT = 6;
+		private const string DATAFOLDER = "DalteLix";
+		private const string CONFIGFILE = "Config.xml";
+
+		private StartupOption MyStartupOption;
+		private string MyDataPath;
+		private ConfigManager MyConfigManager;
+		private bool MyPresentationMode = false;
+		private bool MyExit = false;
+
+		private DashBoard MyDashBoard;
+		private NotifyIcon MyNotifyIcon;
+		private ContextMenuStrip MyContextMenu;
+		private ToolStripMenuItem MyOSDMenuItem;
+		private ToolStripMenuItem[] MyOSDModeItems;
+		private ToolStripMenuItem MyConnectionsDisableItem;
+		private ToolStripMenuItem MyOSDStandaloneItem;
+		private ToolStripMenuItem MyScreenSaverDisableItem;
+		private ToolStripMenuItem MyStandByDisableItem;
+		private ToolStripMenuItem MyShowItem;
+		private ToolStripMenuItem MyExitItem;
+
+		public UrWmpService(StartupOption option)
+		{
+			MyStartupOption = option;
+			MyDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), DATAFOLDER);
+			InitializeComponent();
+			LoadConfiguration();
+			// The handle exists from the start, even when the window starts hidden: the parts
+			// that marshal onto this window's thread need it.
+			CreateHandle();
+			ApplyConfiguration();
+		}
+
+		public DashBoard GetDashBoard()
+		{
+			return MyDashBoard;
+		}
+
+		/// <summary>
+		/// A copy of the settings in force.
+		/// </summary>
+		public ConfigState GetConfigState()
+		{
+			return MyConfigManager.GetState();
+		}
+
+		/// <summary>
+		/// The path of a file in the program's data folder, beside the settings file.
+		/// </summary>
+		public string GetDataFile(string name)
+		{
+			return Path.Combine(MyDataPath, name);
+		}
+
+		/// <summary>
+		/// Reads the settings file; where there is none, or it cannot be read, the defaults are
+		/// kept and written to it.
+		/// </summary>
+		private void LoadConfiguration()
+		{
+			string path = GetDataFile(CONFIGFILE);
+			MyConfigManager = new ConfigManager(this, VERSION, QUICKKEYCOUNT);
+			if (!File.Exists(path) || !MyConfigManager.ReadConfiguration(path))
+			{
+				MyConfigManager = new ConfigManager(this, VERSION, QUICKKEYCOUNT);
+				SaveConfiguration();
+			}
+			ConfigState cs = MyConfigManager.GetState();
+			cs.Version = VERSION;
+			MyConfigManager.SetState(cs);
+		}
+
+		public bool SaveConfiguration()
+		{
+			Directory.CreateDirectory(MyDataPath);
+			return MyConfigManager.WriteConfiguration(GetDataFile(CONFIGFILE));
+		}
+
+		/// <summary>
+		/// Applies the settings in force to the parts of the program that hold them.
+		/// </summary>
+		private void ApplyConfiguration()
+		{
+			ConfigState cs = MyConfigManager.GetState();
+
+			for (int i = 0; i < MyOSDModeItems.Length; i++)
+			{
+				MyOSDModeItems[i].Checked = (cs.OnScreenDisplay == i);
+			}
+			MyConnectionsDisableItem.Checked = cs.ConnectionsDisable;
+			MyOSDStandaloneItem.Checked = cs.OSDStandalone;
+			MyScreenSaverDisableItem.Checked = cs.ScreenSaverDisable;
+			MyStandByDisableItem.Checked = cs.StandByDisable;
+
+			bool presentation = cs.ScreenSaverDisable || cs.StandByDisable;
+			if (presentation && !MyPresentationMode)
+			{
+				MyPresentationMode = SystemController.StartPresentationMode();
+			}
+			else if (!presentation && MyPresentationMode)
+			{
+				SystemController.EndPresentationMode();
+				MyPresentationMode = false;
+			}
+		}
+
+		private void ContextMenuItem_Click(object sender, EventArgs e)
+		{
+			ConfigState cs = MyConfigManager.GetState();
+			int mode = Array.IndexOf(MyOSDModeItems, sender);
+			if (mode >= 0)
+			{
+				cs.OnScreenDisplay = mode;
+			}
+			else if (sender == MyConnectionsDisableItem)
+			{
+				cs.ConnectionsDisable = !cs.ConnectionsDisable;
+			}
+			else if (sender == MyOSDStandaloneItem)
+			{
+				cs.OSDStandalone = !cs.OSDStandalone;
+			}
+			else if (sender == MyScreenSaverDisableItem)
+			{
+				cs.ScreenSaverDisable = !cs.ScreenSaverDisable;
+			}
+			else if (sender == MyStandByDisableItem)
+			{
+				cs.StandByDisable = !cs.StandByDisable;
+			}
+			MyConfigManager.SetState(cs);
+			SaveConfiguration();
+			ApplyConfiguration();
+		}
+
+		private void ShowItem_Click(object sender, EventArgs e)
+		{
+			Show();
+			WindowState = FormWindowState.Normal;
+			Activate();
+		}
+
+		private void ExitItem_Click(object sender, EventArgs e)
+		{
+			MyExit = true;
+			Close();
+		}
+
+		protected override void SetVisibleCore(bool value)
+		{
+			// A hidden start keeps the window hidden when the message loop first shows it.
+			if (MyStartupOption == StartupOption.StartHidden)
+			{
+				MyStartupOption = StartupOption.StartNormal;
+				value = false;
+			}
+			base.SetVisibleCore(value);
+		}
+
+		private void UrWmpService_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			if (!MyExit && e.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				Hide();
+				return;
+			}
+			if (MyPresentationMode)
+			{
+				SystemController.EndPresentationMode();
+				MyPresentationMode = false;
+			}
+			MyNotifyIcon.Visible = false;
+		}
+
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+
+			MyDashBoard = new DashBoard();
+			MyDashBoard.Dock = DockStyle.Top;
+			MyDashBoard.Height = 160;
+			MyDashBoard.BackColor = Color.FromArgb(40, 48, 64);
+
+			MyOSDModeItems = new ToolStripMenuItem[]
+			{
+				new ToolStripMenuItem("Off", null, ContextMenuItem_Click),
+				new ToolStripMenuItem("Show On Change", null, ContextMenuItem_Click),
+				new ToolStripMenuItem("Always Show", null, ContextMenuItem_Click),
+			};
+			MyOSDMenuItem = new ToolStripMenuItem("On Screen Display", null, MyOSDModeItems);
+			MyConnectionsDisableItem = new ToolStripMenuItem("Disable Connections", null, ContextMenuItem_Click);
+			MyOSDStandaloneItem = new ToolStripMenuItem("OSD Without Phone", null, ContextMenuItem_Click);
+			MyScreenSaverDisableItem = new ToolStripMenuItem("Disable Screen Saver", null, ContextMenuItem_Click);
+			MyStandByDisableItem = new ToolStripMenuItem("Disable Stand By", null, ContextMenuItem_Click);
+			MyShowItem = new ToolStripMenuItem("Show", null, ShowItem_Click);
+			MyExitItem = new ToolStripMenuItem("Exit", null, ExitItem_Click);
+
+			MyContextMenu = new ContextMenuStrip();
+			MyContextMenu.Items.AddRange(new ToolStripItem[]
+			{
+				MyOSDMenuItem,
+				MyConnectionsDisableItem,
+				MyOSDStandaloneItem,
+				MyScreenSaverDisableItem,
+				MyStandByDisableItem,
+				new ToolStripSeparator(),
+				MyShowItem,
+				MyExitItem,
+			});
+
+			MyNotifyIcon = new NotifyIcon();
+			MyNotifyIcon.Icon = SystemIcons.Application;
+			MyNotifyIcon.Text = "DalteLix";
+			MyNotifyIcon.ContextMenuStrip = MyContextMenu;
+			MyNotifyIcon.DoubleClick += new EventHandler(ShowItem_Click);
+			MyNotifyIcon.Visible = true;
+
+			this.ClientSize = new Size(420, 160);
+			this.Controls.Add(MyDashBoard);
+			this.FormBorderStyle = FormBorderStyle.FixedSingle;
+			this.MaximizeBox = false;
+			this.Name = "UrWmpService";
+			this.Text = "DalteLix";
+			this.FormClosing += new FormClosingEventHandler(UrWmpService_FormClosing);
+			this.ResumeLayout(false);
+		}
+	}
+}

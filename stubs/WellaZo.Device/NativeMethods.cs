@@ -1,0 +1,404 @@
+// Stand-in for the Win32 API (user32, kernel32) that WellaZo.Device calls. Windows is not on
+// these machines, so each call keeps its Win32 name and shape and does its work here instead:
+// keys, buttons, the pointer and the key state through X11 (libX11, libXtst); window calls
+// through the Form that Control.FromHandle finds; SetThreadExecutionState through the X screen
+// saver; monitor power through DPMS (libXext). ExitWindowsEx never ends this machine's session:
+// it refuses and says so on standard error.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace WellaZo.Device
+{
+    internal static unsafe partial class NativeMethods
+    {
+        public struct HWND__
+        {
+            public int unused;
+        }
+
+        public const int HWND_TOPMOST = -1;
+        public const uint SWP_NOSIZE = 0x0001;
+        public const uint SWP_NOMOVE = 0x0002;
+        public const uint SWP_NOACTIVATE = 0x0010;
+
+        public const uint ES_SYSTEM_REQUIRED = 0x00000001;
+        public const uint ES_DISPLAY_REQUIRED = 0x00000002;
+        public const uint ES_CONTINUOUS = 0x80000000;
+
+        public const uint WM_SYSCOMMAND = 0x0112;
+        public const uint SC_MONITORPOWER = 0xF170;
+        public const int MONITOR_ON = -1;
+        public const int MONITOR_STANDBY = 1;
+        public const int MONITOR_OFF = 2;
+
+        public const uint EWX_LOGOFF = 0x00000000;
+        public const uint EWX_SHUTDOWN = 0x00000001;
+        public const uint EWX_REBOOT = 0x00000002;
+        public const uint EWX_FORCE = 0x00000004;
+
+        public const uint KEYEVENTF_KEYUP = 0x0002;
+        public const uint MOUSEEVENTF_MOVE = 0x0001;
+        public const uint MOUSEEVENTF_LEFTDOWN = 0x0002;
+        public const uint MOUSEEVENTF_LEFTUP = 0x0004;
+        public const uint MOUSEEVENTF_RIGHTDOWN = 0x0008;
+        public const uint MOUSEEVENTF_RIGHTUP = 0x0010;
+        public const uint MOUSEEVENTF_MIDDLEDOWN = 0x0020;
+        public const uint MOUSEEVENTF_MIDDLEUP = 0x0040;
+
+        // ---------------------------------------------------------------- keyboard and mouse
+
+        public static short GetKeyState(int nVirtKey)
+        {
+            bool down = false;
+            lock (XLock)
+            {
+                IntPtr display = Display();
+                if (display == IntPtr.Zero)
+                {
+                    return 0;
+                }
+                if (nVirtKey == 1 || nVirtKey == 2 || nVirtKey == 4)
+                {
+                    IntPtr root, child;
+                    int rx, ry, wx, wy;
+                    uint mask;
+                    XQueryPointer(display, XDefaultRootWindow(display), out root, out child, out rx, out ry, out wx, out wy, out mask);
+                    uint button = (nVirtKey == 1) ? (1u << 8) : (nVirtKey == 4) ? (1u << 9) : (1u << 10);
+                    down = (mask & button) != 0;
+                }
+                else
+                {
+                    byte code = KeyCode(display, nVirtKey);
+                    if (code != 0)
+                    {
+                        byte[] keys = new byte[32];
+                        XQueryKeymap(display, keys);
+                        down = (keys[code >> 3] & (1 << (code & 7))) != 0;
+                    }
+                }
+            }
+            return down ? unchecked((short)0x8000) : (short)0;
+        }
+
+        public static void keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr dwExtraInfo)
+        {
+            lock (XLock)
+            {
+                IntPtr display = Display();
+                if (display == IntPtr.Zero)
+                {
+                    return;
+                }
+                byte code = KeyCode(display, bVk);
+                if (code != 0)
+                {
+                    XTestFakeKeyEvent(display, code, (dwFlags & KEYEVENTF_KEYUP) == 0, 0);
+                    XFlush(display);
+                }
+            }
+        }
+
+        public static void mouse_event(uint dwFlags, int dx, int dy, uint dwData, UIntPtr dwExtraInfo)
+        {
+            lock (XLock)
+            {
+                IntPtr display = Display();
+                if (display == IntPtr.Zero)
+                {
+                    return;
+                }
+                if ((dwFlags & MOUSEEVENTF_MOVE) != 0)
+                {
+                    XTestFakeRelativeMotionEvent(display, dx, dy, 0);
+                }
+                if ((dwFlags & MOUSEEVENTF_LEFTDOWN) != 0) XTestFakeButtonEvent(display, 1, true, 0);
+                if ((dwFlags & MOUSEEVENTF_LEFTUP) != 0) XTestFakeButtonEvent(display, 1, false, 0);
+                if ((dwFlags & MOUSEEVENTF_MIDDLEDOWN) != 0) XTestFakeButtonEvent(display, 2, true, 0);
+                if ((dwFlags & MOUSEEVENTF_MIDDLEUP) != 0) XTestFakeButtonEvent(display, 2, false, 0);
+                if ((dwFlags & MOUSEEVENTF_RIGHTDOWN) != 0) XTestFakeButtonEvent(display, 3, true, 0);
+                if ((dwFlags & MOUSEEVENTF_RIGHTUP) != 0) XTestFakeButtonEvent(display, 3, false, 0);
+                XFlush(display);
+            }
+        }
+
+        // ---------------------------------------------------------------- windows
+
+        public static HWND__* SetParent(HWND__* hWndChild, HWND__* hWndNewParent)
+        {
+            IntPtr previous = IntPtr.Zero;
+            OnControl(hWndChild, c =>
+            {
+                previous = (c.Parent != null) ? c.Parent.Handle : IntPtr.Zero;
+                c.Parent = (hWndNewParent == null) ? null : Control.FromHandle((IntPtr)hWndNewParent);
+            });
+            return (HWND__*)previous;
+        }
+
+        public static int SetLayeredWindowAttributes(HWND__* hwnd, uint crKey, byte bAlpha, uint dwFlags)
+        {
+            return OnControl(hwnd, c =>
+            {
+                Form f = c as Form;
+                if (f != null && (dwFlags & 0x00000002) != 0)
+                {
+                    f.Opacity = bAlpha / 255.0;
+                }
+            }) ? 1 : 0;
+        }
+
+        public static int SetWindowPos(HWND__* hWnd, HWND__* hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags)
+        {
+            return OnControl(hWnd, c =>
+            {
+                Form f = c as Form;
+                if (f != null && (IntPtr)hWndInsertAfter == (IntPtr)HWND_TOPMOST)
+                {
+                    f.TopMost = true;
+                }
+                if ((uFlags & SWP_NOMOVE) == 0)
+                {
+                    c.Location = new System.Drawing.Point(X, Y);
+                }
+                if ((uFlags & SWP_NOSIZE) == 0)
+                {
+                    c.Size = new System.Drawing.Size(cx, cy);
+                }
+                if (f != null && (uFlags & SWP_NOACTIVATE) == 0)
+                {
+                    f.Activate();
+                }
+            }) ? 1 : 0;
+        }
+
+        public static int ShowWindow(HWND__* hWnd, int nCmdShow)
+        {
+            bool wasVisible = false;
+            OnControl(hWnd, c =>
+            {
+                wasVisible = c.Visible;
+                Show(c, nCmdShow);
+            });
+            return wasVisible ? 1 : 0;
+        }
+
+        public static int ShowWindowAsync(HWND__* hWnd, int nCmdShow)
+        {
+            Control c = Control.FromHandle((IntPtr)hWnd);
+            if (c == null || c.IsDisposed)
+            {
+                return 0;
+            }
+            c.BeginInvoke(new MethodInvoker(() => Show(c, nCmdShow)));
+            return 1;
+        }
+
+        public static IntPtr FindWindowW(string lpClassName, string lpWindowName)
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (lpWindowName == null || f.Text == lpWindowName)
+                {
+                    return f.Handle;
+                }
+            }
+            return IntPtr.Zero;
+        }
+
+        public static int SendMessageW(IntPtr hWnd, uint Msg, uint wParam, int lParam)
+        {
+            if (Msg != WM_SYSCOMMAND || wParam != SC_MONITORPOWER)
+            {
+                return 0;
+            }
+            lock (XLock)
+            {
+                IntPtr display = Display();
+                if (display == IntPtr.Zero)
+                {
+                    return 0;
+                }
+                // DPMS levels: 0 on, 1 standby, 3 off.
+                ushort level = (lParam == MONITOR_OFF) ? (ushort)3 : (lParam == MONITOR_STANDBY) ? (ushort)1 : (ushort)0;
+                DPMSEnable(display);
+                DPMSForceLevel(display, level);
+                XFlush(display);
+            }
+            return 0;
+        }
+
+        // ---------------------------------------------------------------- system
+
+        private static bool SavedScreenSaver = false;
+        private static int SavedTimeout, SavedInterval, SavedBlanking, SavedExposures;
+        private static uint ExecutionState = ES_CONTINUOUS;
+
+        public static uint SetThreadExecutionState(uint esFlags)
+        {
+            lock (XLock)
+            {
+                IntPtr display = Display();
+                if (display == IntPtr.Zero)
+                {
+                    return 0;
+                }
+                bool hold = (esFlags & (ES_DISPLAY_REQUIRED | ES_SYSTEM_REQUIRED)) != 0;
+                if (hold && !SavedScreenSaver)
+                {
+                    XGetScreenSaver(display, out SavedTimeout, out SavedInterval, out SavedBlanking, out SavedExposures);
+                    SavedScreenSaver = true;
+                    XSetScreenSaver(display, 0, SavedInterval, SavedBlanking, SavedExposures);
+                }
+                else if (!hold && SavedScreenSaver)
+                {
+                    XSetScreenSaver(display, SavedTimeout, SavedInterval, SavedBlanking, SavedExposures);
+                    SavedScreenSaver = false;
+                }
+                XFlush(display);
+                uint previous = ExecutionState;
+                ExecutionState = esFlags;
+                return previous;
+            }
+        }
+
+        public static int ExitWindowsEx(uint uFlags, uint dwReason)
+        {
+            Console.Error.WriteLine("ExitWindowsEx(0x{0:X}) refused: this stand-in never ends the session.", uFlags);
+            return 0;
+        }
+
+        // ---------------------------------------------------------------- helpers
+
+        private static readonly object XLock = new object();
+        private static IntPtr XDisplay = IntPtr.Zero;
+
+        private static IntPtr Display()
+        {
+            if (XDisplay == IntPtr.Zero)
+            {
+                try
+                {
+                    XDisplay = XOpenDisplay(IntPtr.Zero);
+                }
+                catch (DllNotFoundException)
+                {
+                    XDisplay = IntPtr.Zero;
+                }
+            }
+            return XDisplay;
+        }
+
+        private static bool OnControl(HWND__* hWnd, Action<Control> action)
+        {
+            Control c = Control.FromHandle((IntPtr)hWnd);
+            if (c == null || c.IsDisposed)
+            {
+                return false;
+            }
+            if (c.InvokeRequired)
+            {
+                c.Invoke(action, c);
+            }
+            else
+            {
+                action(c);
+            }
+            return true;
+        }
+
+        private static void Show(Control c, int nCmdShow)
+        {
+            Form f = c as Form;
+            switch (nCmdShow)
+            {
+                case 0:
+                    c.Visible = false;
+                    break;
+                case 3:
+                    if (f != null) f.WindowState = FormWindowState.Maximized;
+                    c.Visible = true;
+                    break;
+                case 6:
+                    if (f != null) f.WindowState = FormWindowState.Minimized;
+                    break;
+                case 9:
+                    if (f != null) f.WindowState = FormWindowState.Normal;
+                    c.Visible = true;
+                    break;
+                default:
+                    c.Visible = true;
+                    break;
+            }
+        }
+
+        private static byte KeyCode(IntPtr display, int vk)
+        {
+            uint sym;
+            if (!KeySyms.TryGetValue(vk, out sym))
+            {
+                if ((vk >= 0x30 && vk <= 0x39) || (vk >= 0x41 && vk <= 0x5A))
+                {
+                    sym = (uint)char.ToLowerInvariant((char)vk);
+                }
+                else if (vk >= 0x60 && vk <= 0x69)
+                {
+                    sym = 0xFFB0u + (uint)(vk - 0x60);
+                }
+                else if (vk >= 0x70 && vk <= 0x87)
+                {
+                    sym = 0xFFBEu + (uint)(vk - 0x70);
+                }
+                else
+                {
+                    return 0;
+                }
+            }
+            return XKeysymToKeycode(display, (IntPtr)sym);
+        }
+
+        /// <summary>
+        /// Windows virtual-key codes and the X keysyms of the same keys (US layout); letters,
+        /// digits, the numeric pad and the function keys are computed in KeyCode.
+        /// </summary>
+        private static readonly Dictionary<int, uint> KeySyms = new Dictionary<int, uint>
+        {
+            { 0x08, 0xFF08 }, { 0x09, 0xFF09 }, { 0x0C, 0xFF0B }, { 0x0D, 0xFF0D },
+            { 0x10, 0xFFE1 }, { 0x11, 0xFFE3 }, { 0x12, 0xFFE9 }, { 0x13, 0xFF13 },
+            { 0x14, 0xFFE5 }, { 0x1B, 0xFF1B }, { 0x20, 0x0020 }, { 0x21, 0xFF55 },
+            { 0x22, 0xFF56 }, { 0x23, 0xFF57 }, { 0x24, 0xFF50 }, { 0x25, 0xFF51 },
+            { 0x26, 0xFF52 }, { 0x27, 0xFF53 }, { 0x28, 0xFF54 }, { 0x2C, 0xFF61 },
+            { 0x2D, 0xFF63 }, { 0x2E, 0xFFFF }, { 0x5B, 0xFFEB }, { 0x5C, 0xFFEC },
+            { 0x5D, 0xFF67 }, { 0x6A, 0xFFAA }, { 0x6B, 0xFFAB }, { 0x6D, 0xFFAD },
+            { 0x6E, 0xFFAE }, { 0x6F, 0xFFAF }, { 0x90, 0xFF7F }, { 0x91, 0xFF14 },
+            { 0xA0, 0xFFE1 }, { 0xA1, 0xFFE2 }, { 0xA2, 0xFFE3 }, { 0xA3, 0xFFE4 },
+            { 0xA4, 0xFFE9 }, { 0xA5, 0xFFEA }, { 0xAD, 0x1008FF12 }, { 0xAE, 0x1008FF11 },
+            { 0xAF, 0x1008FF13 }, { 0xB0, 0x1008FF17 }, { 0xB1, 0x1008FF16 }, { 0xB2, 0x1008FF15 },
+            { 0xB3, 0x1008FF14 }, { 0xBA, 0x003B }, { 0xBB, 0x003D }, { 0xBC, 0x002C },
+            { 0xBD, 0x002D }, { 0xBE, 0x002E }, { 0xBF, 0x002F }, { 0xC0, 0x0060 },
+            { 0xDB, 0x005B }, { 0xDC, 0x005C }, { 0xDD, 0x005D }, { 0xDE, 0x0027 },
+        };
+
+        private const string LibX11 = "libX11.so.6";
+        private const string LibXtst = "libXtst.so.6";
+        private const string LibXext = "libXext.so.6";
+
+        [DllImport(LibX11)] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport(LibX11)] private static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [DllImport(LibX11)] private static extern int XFlush(IntPtr display);
+        [DllImport(LibX11)] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [DllImport(LibX11)] private static extern int XQueryKeymap(IntPtr display, byte[] keys);
+        [DllImport(LibX11)]
+        private static extern bool XQueryPointer(IntPtr display, IntPtr window, out IntPtr root, out IntPtr child,
+            out int rootX, out int rootY, out int winX, out int winY, out uint mask);
+        [DllImport(LibX11)]
+        private static extern int XGetScreenSaver(IntPtr display, out int timeout, out int interval, out int blanking, out int exposures);
+        [DllImport(LibX11)]
+        private static extern int XSetScreenSaver(IntPtr display, int timeout, int interval, int blanking, int exposures);
+        [DllImport(LibXtst)] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, ulong delay);
+        [DllImport(LibXtst)] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
+        [DllImport(LibXtst)] private static extern int XTestFakeRelativeMotionEvent(IntPtr display, int dx, int dy, ulong delay);
+        [DllImport(LibXext)] private static extern int DPMSEnable(IntPtr display);
+        [DllImport(LibXext)] private static extern int DPMSForceLevel(IntPtr display, ushort level);
+    }
+}
