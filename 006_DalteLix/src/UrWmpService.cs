@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
+using DalteLix.Activation;
 using DalteLix.Config;
 using DalteLix.Widget;
 
@@ -20,6 +21,7 @@ namespace DalteLix
 		private const int QUICKKEYCOUNT = 6;
 		private const string DATAFOLDER = "DalteLix";
 		private const string CONFIGFILE = "Config.xml";
+		private const string LICENCEFILE = "Licence.xml";
 
 		private StartupOption MyStartupOption;
 		private string MyDataPath;
@@ -38,6 +40,14 @@ namespace DalteLix
 		private ToolStripMenuItem MyStandByDisableItem;
 		private ToolStripMenuItem MyShowItem;
 		private ToolStripMenuItem MyExitItem;
+		private ToolStripMenuItem MyActivateItem;
+		private Button MyActivateButton;
+		private ActivationWizard MyActivationWizard;
+
+		/// <summary>
+		/// False until the activation wizard has registered a key and written the licence file.
+		/// </summary>
+		public bool FullVersionMode { get; set; }
 
 		public UrWmpService(StartupOption option)
 		{
@@ -160,6 +170,20 @@ namespace DalteLix
 			Activate();
 		}
 
+		/// <summary>
+		/// Shows the activation wizard over this window; the licence file goes beside the settings
+		/// file. The wizard hides itself when done and is shown again, on its key page, next time.
+		/// </summary>
+		private void ActivateItem_Click(object sender, EventArgs e)
+		{
+			if (MyActivationWizard == null || MyActivationWizard.IsDisposed)
+			{
+				MyActivationWizard = new ActivationWizard(this, GetDataFile(LICENCEFILE), VERSION);
+			}
+			MyActivationWizard.Show(this);
+			MyActivationWizard.Activate();
+		}
+
 		private void ExitItem_Click(object sender, EventArgs e)
 		{
 			MyExit = true;
@@ -215,6 +239,11 @@ namespace DalteLix
 			MyStandByDisableItem = new ToolStripMenuItem("Disable Stand By", null, ContextMenuItem_Click);
 			MyShowItem = new ToolStripMenuItem("Show", null, ShowItem_Click);
 			MyExitItem = new ToolStripMenuItem("Exit", null, ExitItem_Click);
+			MyActivateItem = new ToolStripMenuItem("Activate", null, ActivateItem_Click);
+			MyActivateButton = new Button();
+			MyActivateButton.Text = "Activate";
+			MyActivateButton.Dock = DockStyle.Bottom;
+			MyActivateButton.Click += new EventHandler(ActivateItem_Click);
 
 			MyContextMenu = new ContextMenuStrip();
 			MyContextMenu.Items.AddRange(new ToolStripItem[]
@@ -226,6 +255,7 @@ namespace DalteLix
 				MyStandByDisableItem,
 				new ToolStripSeparator(),
 				MyShowItem,
+				MyActivateItem,
 				MyExitItem,
 			});
 
@@ -236,8 +266,9 @@ namespace DalteLix
 			MyNotifyIcon.DoubleClick += new EventHandler(ShowItem_Click);
 			MyNotifyIcon.Visible = true;
 
-			this.ClientSize = new Size(420, 160);
+			this.ClientSize = new Size(420, 160 + MyActivateButton.Height);
 			this.Controls.Add(MyDashBoard);
+			this.Controls.Add(MyActivateButton);
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.Name = "UrWmpService";

@@ -510,6 +510,7 @@ namespace DalteLix.Activation
       this.MyButtonActivationCancel.Size = new System.Drawing.Size(100, 40);
       this.MyButtonActivationCancel.TabIndex = 1;
       this.MyButtonActivationCancel.UseVisualStyleBackColor = false;
+      this.MyButtonActivationCancel.Click += new System.EventHandler(this.MyButtonActivationCancel_Click);
       // 
       // MyButtonActivationOkay
       // 

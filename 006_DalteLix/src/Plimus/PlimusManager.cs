@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Xml;
 using System.Net;
@@ -26,6 +27,11 @@ namespace DalteLix.Plimus
         public PlimusManager(string k)
         {
             Key = k;
+            // The LicenceServer setting in the program's .config replaces BASEURI; empty or absent
+            // keeps it.
+            string server = ConfigurationManager.AppSettings["LicenceServer"];
+            if (!String.IsNullOrEmpty(server))
+                BASEURI = server;
         }
 
         public bool Register()
