@@ -4,6 +4,8 @@ using System.IO;
 using System.Windows.Forms;
 
 using DalteLix.Config;
+using DalteLix.Nexus;
+using DalteLix.Plugin;
 using DalteLix.Widget;
 
 using WellaZo.Device;
@@ -28,6 +30,8 @@ namespace DalteLix
 		private bool MyExit = false;
 
 		private DashBoard MyDashBoard;
+		private PluginManager MyPluginManager;
+		private NexusCommander MyNexusCommander;
 		private NotifyIcon MyNotifyIcon;
 		private ContextMenuStrip MyContextMenu;
 		private ToolStripMenuItem MyOSDMenuItem;
@@ -48,7 +52,27 @@ namespace DalteLix
 			// The handle exists from the start, even when the window starts hidden: the parts
 			// that marshal onto this window's thread need it.
 			CreateHandle();
+			StartLink();
 			ApplyConfiguration();
+		}
+
+		/// <summary>
+		/// Starts the phone link: the plugins, and the listening socket.
+		/// </summary>
+		private void StartLink()
+		{
+			MyPluginManager = new PluginManager();
+			AddPlugins();
+			MyNexusCommander = new NexusCommander(this, MyPluginManager);
+			MyNexusCommander.Start();
+		}
+
+		/// <summary>
+		/// The plugins that answer the phone's packets, one line each.
+		/// </summary>
+		private void AddPlugins()
+		{
+			MyPluginManager.AddPlugin(new AdminPlugin(this));
 		}
 
 		public DashBoard GetDashBoard()
@@ -122,6 +146,7 @@ namespace DalteLix
 				SystemController.EndPresentationMode();
 				MyPresentationMode = false;
 			}
+			MyNexusCommander.Update();
 		}
 
 		private void ContextMenuItem_Click(object sender, EventArgs e)
@@ -190,6 +215,7 @@ namespace DalteLix
 				SystemController.EndPresentationMode();
 				MyPresentationMode = false;
 			}
+			MyNexusCommander.Stop();
 			MyNotifyIcon.Visible = false;
 		}
 

@@ -5,6 +5,36 @@ namespace BlueLink.Socket {
     public class SocketCreator : SocketTerminal {
 
         /// <summary>
+        /// Constructors: s is the listening socket.
+        /// </summary>
+        public SocketCreator(uint s) : base(s) {
+            MyAcceptConnections = true;
+        }
+
+        /// <summary>
+        /// Accept loop: each accepted socket is raised as a new-connect command whose Tag is the
+        /// peer's device address; a failed accept, as when the socket is closed, ends the loop.
+        /// </summary>
+        unsafe protected override bool Procedure() {
+            _SOCKADDR_BTH sa = new _SOCKADDR_BTH();
+            int len = sizeof(_SOCKADDR_BTH);
+            uint c = Module1.accept(MySID, &sa, &len);
+            if (uint.MaxValue == c) {
+                if (SocketStateType.SocketOpened == MyCurrentSocketState)
+                    EvokeSocketError(this, new Event.Socket.SocketErrorEventArgs(MySID,
+                        Event.Socket.SocketErrorType.ErrorFroListenInvalid, 0, null));
+                return false;
+            }
+            // Lowest byte first, as a Bluetooth address is stored.
+            byte[] address = new byte[BTHADDRBYTESLEN];
+            for (int i = 0; i < BTHADDRBYTESLEN; i++)
+                address[i] = (byte)(sa.btAddr >> (8 * i));
+            EvokeSocketCommand(this, new Event.Socket.SocketCommandEventArgs(c,
+                Event.Socket.SocketCommandType.CommandFroNewConnect, address));
+            return MyAcceptConnections;
+        }
+
+        /// <summary>
         /// After Thread is started.
         /// </summary>
         protected override void ThreadStarted() {

@@ -11,6 +11,12 @@ namespace BlueLink.Socket {
     public abstract class SocketDriver : SocketTerminal, Interface.ISocketDriver {
 
         /// <summary>
+        /// Constructors.
+        /// </summary>
+        public SocketDriver(uint s) : base(s) {
+        }
+
+        /// <summary>
         /// Dispose.
         /// </summary>
         protected override void Dispose(bool c) {

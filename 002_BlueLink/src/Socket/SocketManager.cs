@@ -175,6 +175,21 @@ namespace BlueLink.Socket {
         }
 
         /// <summary>
+        /// Copy from managed byte array
+        /// </summary>
+        /// <param name="iData">byte array</param>
+        /// <param name="iBuffer">buffer to write</param>
+        /// <param name="iOff">offset</param>
+        /// <param name="iCount">count to copy</param>
+        unsafe void CopyFromManaged(byte [] iData, sbyte* iBuffer, int iOff, int iCount) {
+            if (0 < iCount) {
+            // iData is read from iOff onwards and written into the buffer from its start.
+            for (int i = iOff; iCount > 0; --iCount, i++)
+                *(iBuffer + i - iOff) = (sbyte)iData[i];
+            }
+        }
+
+        /// <summary>
         /// Handling SocketCommand event
         /// </summary>
         /// <param name="o"></param>

@@ -11,6 +11,12 @@ namespace BlueLink.Socket {
     public abstract class SocketTerminal : SocketThread, Interface.ISocketTerminal {
 
         /// <summary>
+        /// Constructors.
+        /// </summary>
+        public SocketTerminal(uint s) : base(s) {
+        }
+
+        /// <summary>
         /// Dispose.
         /// </summary>
         protected override void Dispose(bool c) {

@@ -75,6 +75,15 @@ public abstract class SocketThread : ISocketRun, IDisposable {
 		}
  }
  
+  public virtual void  StartThread(){
+      // A background thread, so a connection still open does not keep the program alive.
+      Thread th = new Thread(new ThreadStart(Run));
+      th.IsBackground = true;
+      MyThread = th;
+      MyCurrentThreadState = ThreadStateType.ThreadRunning;
+      th.Start();
+ }
+
   public virtual void  StopThread(){
   	// Only closes the socket; the loop ends when Procedure next returns false or throws.
   	CloseSocket();

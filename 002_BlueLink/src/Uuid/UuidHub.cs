@@ -29,6 +29,36 @@ namespace BlueLink.Uuid
         }
 
         /// <summary>
+        /// Commands and controls go both ways: the hub's events reach the participant's handlers,
+        /// and the participant's events reach the hub's handlers.
+        /// </summary>
+        public virtual void AttachSocketCommander(ISocketCommander n)
+        {
+            MySocketCommandEvent += n.SocketCommandHandler;
+            MySocketControlEvent += n.SocketControlHandler;
+            n.SocketCommandEvent += MySocketCommandHandler;
+            n.SocketControlEvent += MySocketControlHandler;
+        }
+        public virtual void DetachSocketCommander(ISocketCommander n)
+        {
+            MySocketCommandEvent -= n.SocketCommandHandler;
+            MySocketControlEvent -= n.SocketControlHandler;
+            n.SocketCommandEvent -= MySocketCommandHandler;
+            n.SocketControlEvent -= MySocketControlHandler;
+        }
+
+        public virtual void AttachSocketData(ISocketData n)
+        {
+            MySocketDataEvent += n.SocketDataHandler;
+            n.SocketDataEvent += MySocketDataHandler;
+        }
+        public virtual void DetachSocketData(ISocketData n)
+        {
+            MySocketDataEvent -= n.SocketDataHandler;
+            n.SocketDataEvent -= MySocketDataHandler;
+        }
+
+        /// <summary>
         /// A terminal gets command and error wiring, but no data wiring; that is only added for
         /// drivers in UuidKernel.
         /// </summary>

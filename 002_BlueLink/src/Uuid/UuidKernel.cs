@@ -19,8 +19,35 @@ namespace BlueLink.Uuid
         /// </summary>
         public System.ValueType MyUUID;
 
+        public UuidKernel(System.ValueType g)
+        {
+            MyUUID = g;
+        }
+
         private void Cleanup() 
         { 
+        }
+
+        /// <summary>
+        /// The way back: a transport event for this identifier is unwrapped, and the socket event
+        /// it carries goes to the attached drivers and terminals.
+        /// </summary>
+        public override void UuidTransportHandler(object o, UuidTransportEventArgs ea)
+        {
+            if (!ea.UUID.Equals(MyUUID) || ea.TransportType != UuidTransportType.TransportSocketEvent)
+                return;
+            switch (ea.SocketEventArguments.EventType)
+            {
+                case SocketEventType.SocketData:
+                    EvokeMySocketData(o, (SocketDataEventArgs)ea.SocketEventArguments);
+                    break;
+                case SocketEventType.SocketControl:
+                    EvokeMySocketControl(o, (SocketControlEventArgs)ea.SocketEventArguments);
+                    break;
+                case SocketEventType.SocketCommand:
+                    EvokeMySocketCommand(o, (SocketCommandEventArgs)ea.SocketEventArguments);
+                    break;
+            }
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using BlueLink.Bluetooth;
 using BlueLink.Interface;
 using System;
 using System.Runtime.CompilerServices;

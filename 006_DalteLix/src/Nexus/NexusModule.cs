@@ -46,6 +46,18 @@ namespace DalteLix.Nexus
       ud.UuidErrorEvent += MyUuidErrorHandler;
     } // PROTECTED
 
+    protected void AddUuidSystem(Uuid.UuidSystem us)                // PROTECTED
+    {
+      MySystemTransportEvent += us.UuidTransportHandler;
+      us.UuidTransportEvent += MySystemTransportHandler;
+      MySystemControlEvent += us.UuidControlHandler;
+      us.UuidControlEvent += MySystemControlHandler;
+      MySystemCommandEvent += us.UuidCommandHandler;
+      us.UuidCommandEvent += MySystemCommandHandler;
+      us.UuidDebugEvent += MyUuidDebugHandler;
+      us.UuidErrorEvent += MyUuidErrorHandler;
+    } // PROTECTED
+
     protected virtual event UuidControlEventDlg MyDriverControlEvent      // PROTECTED
     {
       [MethodImpl(MethodImplOptions.Synchronized)]

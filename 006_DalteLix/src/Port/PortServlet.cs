@@ -1,6 +1,8 @@
 using System;
 using DalteLix.Port;
 using DalteLix.Interface;
+using DalteLix.Event.Port;
+using DalteLix.Event.Plugin;
 
 namespace DalteLix.Port
 {
@@ -121,6 +123,117 @@ namespace DalteLix.Port
             DetachPortData(ps);
             DetachPortControl(ps);
             DetachPortError(ps);
+        }
+    }
+
+    /// <summary>
+    /// The servlet of one connection's port: the port's data goes to the plugin manager, and the
+    /// plugins' replies for this connection go back to the port. It raises the plugin commands:
+    /// Connected when the port is established, Update when the settings change, and Disconnected
+    /// when the port or its socket closes. Each data packet, either way, also goes to the counter.
+    /// </summary>
+    internal class PortServlet : IPortServlet
+    {
+        private UrWmpService MyUrWmpService;
+        private DalteLix.Plugin.PluginManager MyPluginManager;
+        private PortDataEventDlg MyCounter;
+        private bool MyConnected = false;
+        private bool MyClosed = false;
+        private uint MySID;
+
+        public PortServlet(UrWmpService bsrv, DalteLix.Plugin.PluginManager pm, PortDataEventDlg counter)
+        {
+            MyUrWmpService = bsrv;
+            MyPluginManager = pm;
+            MyCounter = counter;
+            MyPluginManager.PortDataEvent += PluginDataHandler;
+        }
+
+        public event PortDataEventDlg PortDataEvent;
+        public event PortControlEventDlg PortControlEvent;
+        public event PortCommandEventDlg PortCommandEvent;
+
+        public void PortDataHandler(object o, PortDataEventArgs ea)
+        {
+            if (ea.DataType != PortDataType.DataReceived)
+                return;
+            MyCounter(this, ea);
+            MyPluginManager.PortDataHandler(this, ea);
+        }
+
+        // The plugins answer every connection through the one manager; only this one's go on.
+        private void PluginDataHandler(object o, PortDataEventArgs ea)
+        {
+            PortDataEventDlg eh = PortDataEvent;
+            if (eh == null || ea.SID != MySID || !MyConnected)
+                return;
+            MyCounter(this, ea);
+            eh(o, ea);
+        }
+
+        public void PortControlHandler(object o, PortControlEventArgs ea)
+        {
+            switch (ea.StateTab)
+            {
+                case ControlStateTab.StateEstablished:
+                    lock (this)
+                    {
+                        if (MyClosed)
+                            return;
+                        MySID = ea.SID;
+                        MyConnected = true;
+                    }
+                    Command(PluginCommandType.CommandConnected);
+                    break;
+                case ControlStateTab.StateShutdown:
+                case ControlStateTab.StateInvalid:
+                    Close();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// CommandSocketClose: the socket under this port has closed.
+        /// </summary>
+        public void PortCommandHandler(object o, PortCommandEventArgs ea)
+        {
+            if (ea.CommandType == PortCommandType.CommandSocketClose)
+                Close();
+        }
+
+        public void PortErrorHandler(object o, PortErrorEventArgs ea)
+        {
+        }
+
+        public void PortDebugHandler(object o, PortDebugEventArgs ea)
+        {
+        }
+
+        public void Update()
+        {
+            if (MyConnected)
+                Command(PluginCommandType.CommandUpdate);
+        }
+
+        private void Close()
+        {
+            bool connected;
+            lock (this)
+            {
+                if (MyClosed)
+                    return;
+                MyClosed = true;
+                connected = MyConnected;
+                MyConnected = false;
+            }
+            MyPluginManager.PortDataEvent -= PluginDataHandler;
+            if (connected)
+                Command(PluginCommandType.CommandDisconnected);
+        }
+
+        private void Command(PluginCommandType ct)
+        {
+            MyPluginManager.PluginCommandHandler(this, new PluginCommandEventArgs(MyUrWmpService.GetConfigState(), ct));
         }
     }
 }

@@ -190,7 +190,7 @@ namespace DalteLix.Port
                     MyServerSequenceSend++;
 
                     tempPacket = new CommonPacket();
-                    tempPacket.SetData(MyRemoteID, MyLocalID, 3 /* FIN */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, null);
+                    tempPacket.SetData(MyRemoteID, MyLocalID, 3 /* FIN */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                     MyCurrentState = SERVER_STATE.ST_LDIS_FIN_SENT;
                 }
@@ -346,7 +346,7 @@ namespace DalteLix.Port
                         MyClientAcknowledgeSend = MyClientSequenceReceived + 1;
 
                         CommonPacket synack_packet = new CommonPacket();
-                        synack_packet.SetData(MyRemoteID, MyLocalID, 1 /* SYNACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, null);
+                        synack_packet.SetData(MyRemoteID, MyLocalID, 1 /* SYNACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(synack_packet);
                         MyCurrentState = SERVER_STATE.ST_CON_SYNACK_SENT;
@@ -416,7 +416,7 @@ namespace DalteLix.Port
                         MyClientAcknowledgeSend = MyClientSequenceReceived + 1;
 
                         CommonPacket ack_packet = new CommonPacket();
-                        ack_packet.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, null);
+                        ack_packet.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(ack_packet);
                         MyCurrentState = SERVER_STATE.ST_RDIS_ACK_SENT;
@@ -428,7 +428,7 @@ namespace DalteLix.Port
                         MyServerSequenceSend++;
 
                         CommonPacket finack_packet = new CommonPacket();
-                        finack_packet.SetData(MyRemoteID, MyLocalID, 3 /* FIN */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, null);
+                        finack_packet.SetData(MyRemoteID, MyLocalID, 3 /* FIN */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(finack_packet);
                         MyCurrentState = SERVER_STATE.ST_RDIS_FIN_SENT;
@@ -516,7 +516,7 @@ namespace DalteLix.Port
                         MyServerSequenceSend++;
 
                         CommonPacket finack_ME = new CommonPacket();
-                        finack_ME.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, null);
+                        finack_ME.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(finack_ME);
                         MyCurrentState = SERVER_STATE.ST_LDIS01_ACK_SENT;
@@ -537,7 +537,7 @@ namespace DalteLix.Port
                         MyServerSequenceSend++;
 
                         CommonPacket finack_ME2 = new CommonPacket();
-                        finack_ME2.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, null);
+                        finack_ME2.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(finack_ME2);
                         MyCurrentState = SERVER_STATE.ST_LDIS02_ACK_SENT;

@@ -23,7 +23,7 @@ namespace DalteLix.Socket
             if (ea.SID != MySID) return;
             switch (ea.DataType)
             {
-                case BlueLink.Event.Socket.SocketDataType.SocketReceived:
+                case BlueLink.Event.Socket.SocketDataType.DataReceived:
                     bool next = true;
                     byte[] nextBuffer = ea.Data;
                     int nextOffset = 0;
@@ -61,13 +61,14 @@ namespace DalteLix.Socket
                             }
                             else
                             {
-                                // invalid packet
-                                this.EvokeSocketError(obj, new BlueLink.Event.Socket.SocketErrorEventArgs(MySID, BlueLink.Event.Socket.SocketErrorType.UnknownType));
+                                // invalid packet; the next bytes start a new one
+                                this.EvokeSocketError(obj, new BlueLink.Event.Socket.SocketErrorEventArgs(MySID, BlueLink.Event.Socket.SocketErrorType.ErrorFroPacketInvalid, 0, null));
+                                MyCommonPacket = new CommonPacket();
                             }
                         }
                     }
                     break;
-                case BlueLink.Event.Socket.SocketDataType.SocketSent:
+                case BlueLink.Event.Socket.SocketDataType.DataSend:
                     break;
                 default:
                     break;
@@ -82,7 +83,7 @@ namespace DalteLix.Socket
             if (ea.PacketType != DalteLix.Event.Port.PortPacketType.PacketSend) return;
             byte[] data = ea.Packet.ToByteArray();
             this.EvokeSocketData(obj, new BlueLink.Event.Socket.SocketDataEventArgs(MySID, 
-                BlueLink.Event.Socket.SocketDataType.SocketSent, data, data.Length));
+                BlueLink.Event.Socket.SocketDataType.DataSend, data, data.Length));
         }
     }
 }

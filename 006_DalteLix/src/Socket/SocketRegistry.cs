@@ -3,14 +3,12 @@ using System.Collections;
 
 using BlueLink.Interface;
 using BlueLink.Event.Socket;
-using BlueLink.Event.Connection;
 
 namespace DalteLix.Socket
 {
 	using DalteLix.Interface;
 	using DalteLix.Port;
 	using DalteLix.Event.Port;
-	using DalteLix.Disk;
 
     /// <summary>
     /// Owns the port services of one socket. Each AddPort wires a servlet and a PortService in, and
@@ -57,7 +55,7 @@ namespace DalteLix.Socket
 
         public virtual void	Start()
         {
-            SocketControlEventArgs	ea = new SocketControlEventArgs( MySID, SocketControlType.Initiated, null );
+            SocketControlEventArgs	ea = new SocketControlEventArgs( MySID, SocketControlType.ControlToNewConnect, null );
             EvokeSocketControl( this, ea );
         }
 
@@ -100,7 +98,7 @@ namespace DalteLix.Socket
                 {
                     Clear();
 
-                    SocketControlEventArgs	ea = new SocketControlEventArgs( MySID, SocketControlType.Shutdown, null );
+                    SocketControlEventArgs	ea = new SocketControlEventArgs( MySID, SocketControlType.ControlToSocketClose, null );
                     EvokeSocketControl( this, ea );
                     return;
                 }
@@ -111,7 +109,7 @@ namespace DalteLix.Socket
 
             Clear();
 
-            SocketControlEventArgs ea_1 = new SocketControlEventArgs( MySID, SocketControlType.Shutdown, null );
+            SocketControlEventArgs ea_1 = new SocketControlEventArgs( MySID, SocketControlType.ControlToSocketClose, null );
             EvokeSocketControl( this, ea_1 );
         }
 

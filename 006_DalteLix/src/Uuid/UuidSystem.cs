@@ -31,36 +31,36 @@ namespace DalteLix.Uuid
 		{
 			switch (ea.ControlType)
 			{
-			case UuidControlType.ControlListenSocketCreated:
+			case UuidControlType.ControlFroListenSocketCreated:
 				// Events for any other UUID are ignored here.
 				if (ea.UUID.Equals(this.MyUUID))
 				{
-					this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, UuidCommandType.CommandFroListenSocketCreated, null));
+					this.EvokeUuidCommand(o, new UuidCommandEventArgs((Guid)this.MyUUID, UuidCommandType.CommandFroListenSocketCreated, null));
 					return;
 				}
 				break;
-			case UuidControlType.ControlListenSocketCreateFailed:
+			case UuidControlType.ControlFroListenSocketCreateFailed:
 				if (ea.UUID.Equals(this.MyUUID))
 				{
-					this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, UuidCommandType.CommandFroListenSocketCreateFailed, null));
+					this.EvokeUuidCommand(o, new UuidCommandEventArgs((Guid)this.MyUUID, UuidCommandType.CommandFroListenSocketCreateFailed, null));
 					return;
 				}
 				break;
-			case UuidControlType.ControlListenSocketClosed:
+			case UuidControlType.ControlFroListenSocketClosed:
 				if (ea.UUID.Equals(this.MyUUID))
 				{
-					this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, UuidCommandType.CommandFroListenSocketClosed, null));
+					this.EvokeUuidCommand(o, new UuidCommandEventArgs((Guid)this.MyUUID, UuidCommandType.CommandFroListenSocketClosed, null));
 					return;
 				}
 				break;
-			case UuidControlType.ControlCommSocket:
+			case UuidControlType.ControlCommTab:
 				if (ea.UUID.Equals(this.MyUUID))
 				{
 					ControlCommTab commtab = ea.CommTab;
 					// Only creation and close of a client socket are handled; other tabs return.
-					if (commtab != ControlCommTab.SocketCreated)
+					if (commtab != ControlCommTab.CommFroNewConnect)
 					{
-						if (commtab != ControlCommTab.SocketClosed)
+						if (commtab != ControlCommTab.CommFroSocketClosed)
 						{
 							return;
 						}
@@ -95,7 +95,7 @@ namespace DalteLix.Uuid
 						}
 						if (ea.UUID.Equals(this.MyUUID))
 						{
-							this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, cid, ea.SID, CommandSocketTab.SocketCommFroClosed, null));
+							this.EvokeUuidCommand(o, new UuidCommandEventArgs((Guid)this.MyUUID, cid, ea.SID, CommandSocketTab.SocketCommFroClosed, null));
 							return;
 						}
 					}
@@ -116,11 +116,11 @@ namespace DalteLix.Uuid
 						ISocketRegistry socketRegistry2 = null;
 						if (flag2)
 						{
-							socketRegistry2 = this.MyCustomRegistry.Create(this.MyUUID, buffer, ea.SID);
+							socketRegistry2 = this.MyCustomRegistry.Create((Guid)this.MyUUID, buffer, ea.SID);
 						}
 						else
 						{
-							socketRegistry2 = this.MyCustomRegistry.Create(this.MyUUID, null, ea.SID);
+							socketRegistry2 = this.MyCustomRegistry.Create((Guid)this.MyUUID, null, ea.SID);
 						}
 						UuidSystem uuidSystem = this;
 						lock (uuidSystem)
@@ -131,7 +131,7 @@ namespace DalteLix.Uuid
 						// Subscribers get the created command before the registry starts.
 						if (ea.UUID.Equals(this.MyUUID))
 						{
-							this.EvokeUuidCommand(o, new UuidCommandEventArgs(this.MyUUID, buffer, ea.SID, CommandSocketTab.SocketCommFroCreated, null));
+							this.EvokeUuidCommand(o, new UuidCommandEventArgs((Guid)this.MyUUID, buffer, ea.SID, CommandSocketTab.SocketCommFroCreated, null));
 						}
 						// Started outside the lock, after it is listed, so a close arriving next
 						// can find it.
@@ -176,11 +176,11 @@ namespace DalteLix.Uuid
 				{
 					return;
 				}
-				this.EvokeUuidControl(this, new UuidControlEventArgs(this.MyUUID, UuidControlType.CommandToCreateListenSocket, null));
+				this.EvokeUuidControl(this, new UuidControlEventArgs(this.MyUUID, UuidControlType.ControlToListenSocketCreate, null));
 				return;
 			// Unlike the create command, this is forwarded whatever UUID the event carries.
 			case UuidCommandType.CommandToListenSocketToClose:
-				this.EvokeUuidControl(this, new UuidControlEventArgs(this.MyUUID, UuidControlType.CommmandToCloseListenSocket, null));
+				this.EvokeUuidControl(this, new UuidControlEventArgs(this.MyUUID, UuidControlType.ControlToListenSocketToClose, null));
 				return;
 			case UuidCommandType.CommandFroListenSocketClosed:
 				return;

@@ -1,4 +1,3 @@
-using BlueLink.Bluetooth;
 using System;
 
 namespace BlueLink.Event.Uuid
@@ -17,6 +16,10 @@ public class UuidEventArgs : EventArgs, IDisposable{
 	/// </summary>
 	public ValueType UUID;
 	
+	public UuidEventArgs(ValueType g, UuidEventType t){
+		UUID = g;
+		EventType = t;
+	}
 	
 //==================================================================
 #region "IDisposable Support"

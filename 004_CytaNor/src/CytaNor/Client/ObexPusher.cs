@@ -40,6 +40,51 @@ namespace CytaNor.Client
             return false;
         }
 
+        /// <summary>
+        /// The OBEX CONNECT request: opcode 0x80, the 7-byte length, version 1.0, no flags, and
+        /// the largest packet this side takes.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        protected virtual unsafe bool SendConnect(uint s)
+        {
+            sbyte* packet = stackalloc sbyte[7];
+            packet[0] = -128;
+            packet[1] = 0;
+            packet[2] = 7;
+            packet[3] = 0x10;
+            packet[4] = 0;
+            packet[5] = (sbyte)(MAXPACKETSIZE >> 8);
+            packet[6] = (sbyte)(MAXPACKETSIZE & 0xFF);
+            return this.SendData(s, packet, 0, 7);
+        }
+
+        /// <summary>
+        /// The CONNECT response: success (0xA0), its length, version, flags and the peer's largest
+        /// packet, which goes to *max_packet_size; any headers after them are read and dropped.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        protected virtual unsafe bool RecvConnect(uint s, int* max_packet_size)
+        {
+            sbyte* response = stackalloc sbyte[7];
+            if (!this.RecvData(s, response, 0, 7))
+            {
+                return false;
+            }
+            int length = this.UShortToInt(response[1], response[2]);
+            if ((byte)response[0] != 0xA0 || length < 7)
+            {
+                return false;
+            }
+            *max_packet_size = this.UShortToInt(response[5], response[6]);
+            sbyte[] headers = new sbyte[length - 7];
+            fixed (sbyte* rest = headers)
+            {
+                return this.RecvData(s, rest, 0, length - 7);
+            }
+        }
+
+        private const int MAXPACKETSIZE = 0x2000;
+
         [return: MarshalAs(UnmanagedType.U1)]
         protected virtual unsafe bool SendData(uint s, sbyte* data, int offset, int count)
         {

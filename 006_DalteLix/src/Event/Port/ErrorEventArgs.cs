@@ -16,4 +16,19 @@ namespace DalteLix.Event.Port
 		PacketInvalid = 1,
 	}
 	public delegate void PortErrorEventDlg(object o, PortErrorEventArgs ea);
+
+	public class PortErrorEventArgs : PortEventArgs
+	{
+		public PortErrorType ErrorType;
+		public int ErrorCode;
+		public object Tag;
+
+		public PortErrorEventArgs(System.Guid g, byte[] c, uint s, int r, int l, PortAddressType at, PortErrorType t, int code, object o)
+			: base(PortEventType.PortError, g, c, s, r, l, at)
+		{
+			this.ErrorType = t;
+			this.ErrorCode = code;
+			this.Tag = o;
+		}
+	}
 }

@@ -1,0 +1,7 @@
+namespace BlueLink.Interface {
+    /// <summary>
+    /// Driver interface: a terminal that also carries data.
+    /// </summary>
+    public interface ISocketDriver: ISocketTerminal, ISocketData {
+    }
+}
