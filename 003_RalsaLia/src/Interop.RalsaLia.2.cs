@@ -29,7 +29,6 @@ namespace RalsaLia
 
         public void Dispose()
         {
-            Finalize();
             GC.SuppressFinalize(this);
         }
     }
@@ -184,9 +183,55 @@ namespace RalsaLia
             m_ConnectionPointContainer = (IConnectionPointContainer)RCWObj;
         }
 
+        event _IMediaViewEvents_PlayerChangeEventHandler _IMediaViewEvents_Event.PlayerChange
+        {
+            add { add_PlayerChange(value); }
+            remove { remove_PlayerChange(value); }
+        }
+
+        event _IMediaViewEvents_UserChangeEventHandler _IMediaViewEvents_Event.UserChange
+        {
+            add { add_UserChange(value); }
+            remove { remove_UserChange(value); }
+        }
+
+        ~_IMediaViewEvents_EventProvider()
+        {
+            Release();
+        }
+
+        /// <summary>
+        /// Unadvises every sink still attached and releases the connection point.
+        /// </summary>
+        private void Release()
+        {
+            Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint == null)
+                {
+                    return;
+                }
+                for (int index = 0; index < m_aEventSinkHelpers.Count; index++)
+                {
+                    m_ConnectionPoint.Unadvise(((_IMediaViewEvents_SinkHelper)m_aEventSinkHelpers[index]).m_dwCookie);
+                }
+                Marshal.ReleaseComObject(m_ConnectionPoint);
+                m_ConnectionPoint = null;
+                m_aEventSinkHelpers = null;
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+
         public void Dispose()
         {
-            Finalize();
+            Release();
             GC.SuppressFinalize(this);
         }
     }

@@ -104,6 +104,38 @@ namespace RalsaLia
         [DispId(11)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void EvokePlayerChange([In] int ID, [In] int val, [In] int Tag);
+
+        [DispId(-515)]
+        public virtual extern int HWND { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; }
+        [DispId(-524)]
+        public virtual extern bool Valid { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(4)]
+        public virtual extern bool PlayerExist { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; }
+        [DispId(5)]
+        public virtual extern int WindowMode { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(6)]
+        public virtual extern int Hue { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(7)]
+        public virtual extern int Saturation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(8)]
+        public virtual extern int Contrast { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(9)]
+        public virtual extern int Brightness { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(10)]
+        public virtual extern int UserReturn { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+
+        public virtual extern event _IMediaViewEvents_PlayerChangeEventHandler PlayerChange;
+        public virtual extern event _IMediaViewEvents_UserChangeEventHandler UserChange;
+    }
+
+    /// <summary>
+    /// The coclass's default interface, with its events.
+    /// </summary>
+    [ComImport]
+    [Guid("2A059B09-9F54-4FC0-9D2A-D8F64E78D6E7")]
+    [CoClass(typeof(CMediaViewClass))]
+    public interface CMediaView : IMediaView, _IMediaViewEvents_Event
+    {
     }
 
     [ComImport]
@@ -126,6 +158,25 @@ namespace RalsaLia
         [DispId(11)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         void EvokePlayerChange([In] int ID, [In] int val, [In] int Tag);
+
+        [DispId(-515)]
+        int HWND { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; }
+        [DispId(-524)]
+        bool Valid { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(4)]
+        bool PlayerExist { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; }
+        [DispId(5)]
+        int WindowMode { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(6)]
+        int Hue { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(7)]
+        int Saturation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(8)]
+        int Contrast { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(9)]
+        int Brightness { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
+        [DispId(10)]
+        int UserReturn { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] set; }
     }
 
     /// <summary>
@@ -145,6 +196,33 @@ namespace RalsaLia
         [DispId(2)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         void UserChange([In] int Op, [In] int ID, [In] int Value, [In] int Tag);
+    }
+
+    [ComEventInterface(typeof(_IMediaViewEvents), typeof(_IMediaViewEvents_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ComVisible(false)]
+    public interface _IMediaViewEvents_Event
+    {
+        event _IMediaViewEvents_PlayerChangeEventHandler PlayerChange;
+        event _IMediaViewEvents_UserChangeEventHandler UserChange;
+    }
+
+    /// <summary>
+    /// The remote services' outgoing interface; it declares no events.
+    /// </summary>
+    [ComImport]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable)]
+    [Guid("721FB722-5F20-4683-A113-02FB70857947")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface _IRemoteServicesEvents
+    {
+    }
+
+    [ComEventInterface(typeof(_IRemoteServicesEvents), typeof(_IRemoteServicesEvents_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ComVisible(false)]
+    public interface _IRemoteServicesEvents_Event
+    {
     }
 
     [ComVisible(false)]

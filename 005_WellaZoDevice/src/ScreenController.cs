@@ -1,5 +1,6 @@
 using Microsoft.VisualC;
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using static WellaZo.Device.NativeMethods;
 
@@ -178,6 +179,49 @@ namespace WellaZo.Device
                     {
                         return false;
                     }
+            }
+        }
+        /// <summary>
+        /// Draw a bitmap to a layered window
+        /// </summary>
+        /// <param name="handle">target window handle (a window with the layered style)</param>
+        /// <param name="x">window left on the screen</param>
+        /// <param name="y">window top on the screen</param>
+        /// <param name="width">window width</param>
+        /// <param name="height">window height</param>
+        /// <param name="srcX">left of the part of the bitmap shown</param>
+        /// <param name="srcY">top of the part of the bitmap shown</param>
+        /// <param name="bitmap">32bpp bitmap with per-pixel alpha</param>
+        /// <param name="alpha">constant alpha 0-255 over the whole window</param>
+        /// <returns>bool</returns>
+        public static unsafe bool DrawToLayeredWindow(IntPtr handle, int x, int y, int width, int height, int srcX, int srcY, ref Bitmap bitmap, int alpha)
+        {
+            IntPtr screenDC = GetDC((HWND__*)0);
+            IntPtr memDC = CreateCompatibleDC(screenDC);
+            IntPtr hBitmap = IntPtr.Zero;
+            IntPtr oldBitmap = IntPtr.Zero;
+            try
+            {
+                // The background colour with zero alpha keeps the bitmap's own alpha channel.
+                hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
+                oldBitmap = SelectObject(memDC, hBitmap);
+
+                POINT dst = new POINT { x = x, y = y };
+                POINT src = new POINT { x = srcX, y = srcY };
+                SIZE size = new SIZE { cx = width, cy = height };
+                BLENDFUNCTION blend = new BLENDFUNCTION { BlendOp = AC_SRC_OVER, BlendFlags = 0, SourceConstantAlpha = (byte)alpha, AlphaFormat = AC_SRC_ALPHA };
+
+                return 0 != UpdateLayeredWindow((HWND__*)handle.ToPointer(), screenDC, &dst, &size, memDC, &src, 0, &blend, ULW_ALPHA);
+            }
+            finally
+            {
+                if (hBitmap != IntPtr.Zero)
+                {
+                    SelectObject(memDC, oldBitmap);
+                    DeleteObject(hBitmap);
+                }
+                DeleteDC(memDC);
+                ReleaseDC((HWND__*)0, screenDC);
             }
         }
         /// <summary>

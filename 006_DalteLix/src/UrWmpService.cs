@@ -4,6 +4,8 @@ using System.IO;
 using System.Windows.Forms;
 
 using DalteLix.Config;
+using DalteLix.Display;
+using DalteLix.Media;
 using DalteLix.Widget;
 
 using WellaZo.Device;
@@ -20,12 +22,16 @@ namespace DalteLix
 		private const int QUICKKEYCOUNT = 6;
 		private const string DATAFOLDER = "DalteLix";
 		private const string CONFIGFILE = "Config.xml";
+		private const string MEDIATYPESFILE = "MediaTypes.xml";
 
 		private StartupOption MyStartupOption;
 		private string MyDataPath;
 		private ConfigManager MyConfigManager;
 		private bool MyPresentationMode = false;
 		private bool MyExit = false;
+		private AxRalsaLia.AxCMediaView MyMediaView;
+		private MediaManager MyMediaManager;
+		private MediaController MyMediaController;
 
 		private DashBoard MyDashBoard;
 		private NotifyIcon MyNotifyIcon;
@@ -48,12 +54,32 @@ namespace DalteLix
 			// The handle exists from the start, even when the window starts hidden: the parts
 			// that marshal onto this window's thread need it.
 			CreateHandle();
+			LoadMediaTypes();
+#if STANDIN
+			MyMediaView = new RalsaLia.AxCMediaViewStandIn();
+#else
+			MyMediaView = new AxRalsaLia.AxCMediaView();
+#endif
+			MyMediaController = new MediaController(this, MyMediaView, MyMediaManager);
 			ApplyConfiguration();
 		}
 
 		public DashBoard GetDashBoard()
 		{
 			return MyDashBoard;
+		}
+
+		public MediaController GetMediaController()
+		{
+			return MyMediaController;
+		}
+
+		/// <summary>
+		/// The OSD may show while a phone is connected, or at any time with OSDStandalone set.
+		/// </summary>
+		public bool OsdEnable()
+		{
+			return MyDashBoard.Connected || MyConfigManager.GetState().OSDStandalone;
 		}
 
 		/// <summary>
@@ -90,6 +116,22 @@ namespace DalteLix
 			MyConfigManager.SetState(cs);
 		}
 
+		/// <summary>
+		/// Reads the media types file beside the settings file; where there is none, or it cannot
+		/// be read, the default types are kept and written to it.
+		/// </summary>
+		private void LoadMediaTypes()
+		{
+			string path = GetDataFile(MEDIATYPESFILE);
+			MyMediaManager = new MediaManager(VERSION);
+			if (!File.Exists(path) || !MyMediaManager.ReadConfiguration(path))
+			{
+				MyMediaManager = new MediaManager(VERSION);
+				Directory.CreateDirectory(MyDataPath);
+				MyMediaManager.WriteConfiguration(path);
+			}
+		}
+
 		public bool SaveConfiguration()
 		{
 			Directory.CreateDirectory(MyDataPath);
@@ -111,6 +153,12 @@ namespace DalteLix
 			MyOSDStandaloneItem.Checked = cs.OSDStandalone;
 			MyScreenSaverDisableItem.Checked = cs.ScreenSaverDisable;
 			MyStandByDisableItem.Checked = cs.StandByDisable;
+
+			OnScreenManager osm = MyMediaController.GetOnScreenManager();
+			osm.SetOSDMode(cs.OnScreenDisplay);
+			osm.DisplayInterval = cs.DisplayInterval;
+			osm.DisplayRender = cs.DisplayRender;
+			osm.ScrollEnable = cs.OSDScrollEnable;
 
 			bool presentation = cs.ScreenSaverDisable || cs.StandByDisable;
 			if (presentation && !MyPresentationMode)
@@ -190,6 +238,7 @@ namespace DalteLix
 				SystemController.EndPresentationMode();
 				MyPresentationMode = false;
 			}
+			MyMediaController.Close();
 			MyNotifyIcon.Visible = false;
 		}
 

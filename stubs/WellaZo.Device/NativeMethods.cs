@@ -268,6 +268,132 @@ namespace WellaZo.Device
             return 0;
         }
 
+        // ---------------------------------------------------------------- layered windows (GDI)
+        // Device contexts are handles of this stand-in; a bitmap handle is the one that
+        // Bitmap.GetHbitmap gives. UpdateLayeredWindow shows the bitmap selected into the source
+        // context on the Form that Control.FromHandle finds, at that place and size, with the
+        // constant alpha as the Form's opacity.
+
+        public struct POINT
+        {
+            public int x;
+            public int y;
+        }
+
+        public struct SIZE
+        {
+            public int cx;
+            public int cy;
+        }
+
+        public struct BLENDFUNCTION
+        {
+            public byte BlendOp;
+            public byte BlendFlags;
+            public byte SourceConstantAlpha;
+            public byte AlphaFormat;
+        }
+
+        public const byte AC_SRC_OVER = 0x00;
+        public const byte AC_SRC_ALPHA = 0x01;
+        public const uint ULW_ALPHA = 0x00000002;
+
+        private static readonly Dictionary<IntPtr, IntPtr> DCSelected = new Dictionary<IntPtr, IntPtr>();
+        private static long DCCount = 0;
+
+        public static IntPtr GetDC(HWND__* hWnd)
+        {
+            return CreateCompatibleDC(IntPtr.Zero);
+        }
+
+        public static IntPtr CreateCompatibleDC(IntPtr hdc)
+        {
+            lock (DCSelected)
+            {
+                IntPtr dc = (IntPtr)(++DCCount);
+                DCSelected[dc] = IntPtr.Zero;
+                return dc;
+            }
+        }
+
+        public static IntPtr SelectObject(IntPtr hdc, IntPtr h)
+        {
+            lock (DCSelected)
+            {
+                IntPtr previous;
+                if (!DCSelected.TryGetValue(hdc, out previous))
+                {
+                    return IntPtr.Zero;
+                }
+                DCSelected[hdc] = h;
+                return previous;
+            }
+        }
+
+        public static int DeleteDC(IntPtr hdc)
+        {
+            lock (DCSelected)
+            {
+                return DCSelected.Remove(hdc) ? 1 : 0;
+            }
+        }
+
+        public static int ReleaseDC(HWND__* hWnd, IntPtr hDC)
+        {
+            return DeleteDC(hDC);
+        }
+
+        public static int DeleteObject(IntPtr ho)
+        {
+            return (ho != IntPtr.Zero && GdipDisposeImage(ho) == 0) ? 1 : 0;
+        }
+
+        public static int UpdateLayeredWindow(HWND__* hWnd, IntPtr hdcDst, POINT* pptDst, SIZE* psize, IntPtr hdcSrc, POINT* pptSrc, uint crKey, BLENDFUNCTION* pblend, uint dwFlags)
+        {
+            IntPtr hbitmap;
+            lock (DCSelected)
+            {
+                if (!DCSelected.TryGetValue(hdcSrc, out hbitmap) || hbitmap == IntPtr.Zero)
+                {
+                    return 0;
+                }
+            }
+            System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(pptDst->x, pptDst->y, psize->cx, psize->cy);
+            System.Drawing.Rectangle source = new System.Drawing.Rectangle(pptSrc->x, pptSrc->y, psize->cx, psize->cy);
+            double opacity = pblend->SourceConstantAlpha / 255.0;
+            using (System.Drawing.Image image = System.Drawing.Image.FromHbitmap(hbitmap))
+            {
+                return OnControl(hWnd, c =>
+                {
+                    Form f = c as Form;
+                    if (f == null)
+                    {
+                        return;
+                    }
+                    // The bitmap covers the whole window; where Mono gives the window a frame,
+                    // it is fitted to the client area inside it. X has no per-pixel alpha without
+                    // a compositor: the pixels are blended over black, the bare desktop's colour.
+                    f.Bounds = bounds;
+                    System.Drawing.Bitmap shown = new System.Drawing.Bitmap(f.ClientSize.Width, f.ClientSize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(shown))
+                    {
+                        g.Clear(System.Drawing.Color.Black);
+                        g.DrawImage(image, new System.Drawing.Rectangle(System.Drawing.Point.Empty, shown.Size), source, System.Drawing.GraphicsUnit.Pixel);
+                    }
+                    System.Drawing.Image previous = f.BackgroundImage;
+                    f.BackgroundImageLayout = ImageLayout.None;
+                    f.BackgroundImage = shown;
+                    f.Opacity = opacity;
+                    if (previous != null)
+                    {
+                        previous.Dispose();
+                    }
+                }) ? 1 : 0;
+            }
+        }
+
+        [DllImport("gdiplus")] private static extern int GdipDisposeImage(IntPtr image);
+
         // ---------------------------------------------------------------- helpers
 
         private static readonly object XLock = new object();

@@ -167,7 +167,7 @@ namespace DalteLix.Display
             {
                 border_alpha = 0xFF;
             }
-            using (Pen pen = new Pen(Color.FromArgb((int)BackGroundAlpha, Color.White), FormBorderThickness))
+            using (Pen pen = new Pen(Color.FromArgb(border_alpha, Color.White), FormBorderThickness))
             {
                 g.DrawPath(pen, back_path);
             }
@@ -956,11 +956,11 @@ namespace DalteLix.Display
 
             p.StartFigure();
 
-            float sin = (float)Math.Sin(2 * (Math.PI) / 5);
-            float sin2 = (float)Math.Sin(4 * (Math.PI) / 5);
+            float sin = (float)Math.Sin((Math.PI) / 5);
+            float sin2 = (float)Math.Sin(2 * (Math.PI) / 5);
 
-            float cos2 = (float)Math.Cos(4 * (Math.PI) / 5);
-            float cos = (float)Math.Cos(2 * (Math.PI) / 5);
+            float cos2 = (float)Math.Cos(2 * (Math.PI) / 5);
+            float cos = (float)Math.Cos((Math.PI) / 5);
 
             float r = width / 2 * sin2;
             float rr = height / (1 + sin2);
