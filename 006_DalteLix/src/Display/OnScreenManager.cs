@@ -317,6 +317,8 @@ namespace DalteLix.Display
             if (mode >= 0 && mode < 3)
             {
                 if (null != ScreenUpdateTimer) ScreenUpdateTimer.Enabled = (mode != 0) ? true : false;
+                // The tick that would hide the overlay no longer runs.
+                if (mode == 0) MyOnScreenDisplay.Visible = false;
                 OSDMode = mode;
                 return true;
             }
