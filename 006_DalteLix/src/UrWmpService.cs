@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 using DalteLix.Activation;
 using DalteLix.Config;
+using DalteLix.Display;
+using DalteLix.Media;
 using DalteLix.Nexus;
 using DalteLix.Plugin;
 using DalteLix.Widget;
@@ -24,12 +26,16 @@ namespace DalteLix
 		private const string DATAFOLDER = "DalteLix";
 		private const string CONFIGFILE = "Config.xml";
 		private const string LICENCEFILE = "Licence.xml";
+		private const string MEDIATYPESFILE = "MediaTypes.xml";
 
 		private StartupOption MyStartupOption;
 		private string MyDataPath;
 		private ConfigManager MyConfigManager;
 		private bool MyPresentationMode = false;
 		private bool MyExit = false;
+		private AxRalsaLia.AxCMediaView MyMediaView;
+		private MediaManager MyMediaManager;
+		private MediaController MyMediaController;
 
 		private DashBoard MyDashBoard;
 		private PluginManager MyPluginManager;
@@ -62,6 +68,13 @@ namespace DalteLix
 			// The handle exists from the start, even when the window starts hidden: the parts
 			// that marshal onto this window's thread need it.
 			CreateHandle();
+			LoadMediaTypes();
+#if STANDIN
+			MyMediaView = new RalsaLia.AxCMediaViewStandIn();
+#else
+			MyMediaView = new AxRalsaLia.AxCMediaView();
+#endif
+			MyMediaController = new MediaController(this, MyMediaView, MyMediaManager);
 			StartLink();
 			ApplyConfiguration();
 		}
@@ -88,6 +101,19 @@ namespace DalteLix
 		public DashBoard GetDashBoard()
 		{
 			return MyDashBoard;
+		}
+
+		public MediaController GetMediaController()
+		{
+			return MyMediaController;
+		}
+
+		/// <summary>
+		/// The OSD may show while a phone is connected, or at any time with OSDStandalone set.
+		/// </summary>
+		public bool OsdEnable()
+		{
+			return MyDashBoard.Connected || MyConfigManager.GetState().OSDStandalone;
 		}
 
 		/// <summary>
@@ -124,6 +150,22 @@ namespace DalteLix
 			MyConfigManager.SetState(cs);
 		}
 
+		/// <summary>
+		/// Reads the media types file beside the settings file; where there is none, or it cannot
+		/// be read, the default types are kept and written to it.
+		/// </summary>
+		private void LoadMediaTypes()
+		{
+			string path = GetDataFile(MEDIATYPESFILE);
+			MyMediaManager = new MediaManager(VERSION);
+			if (!File.Exists(path) || !MyMediaManager.ReadConfiguration(path))
+			{
+				MyMediaManager = new MediaManager(VERSION);
+				Directory.CreateDirectory(MyDataPath);
+				MyMediaManager.WriteConfiguration(path);
+			}
+		}
+
 		public bool SaveConfiguration()
 		{
 			Directory.CreateDirectory(MyDataPath);
@@ -145,6 +187,12 @@ namespace DalteLix
 			MyOSDStandaloneItem.Checked = cs.OSDStandalone;
 			MyScreenSaverDisableItem.Checked = cs.ScreenSaverDisable;
 			MyStandByDisableItem.Checked = cs.StandByDisable;
+
+			OnScreenManager osm = MyMediaController.GetOnScreenManager();
+			osm.SetOSDMode(cs.OnScreenDisplay);
+			osm.DisplayInterval = cs.DisplayInterval;
+			osm.DisplayRender = cs.DisplayRender;
+			osm.ScrollEnable = cs.OSDScrollEnable;
 
 			bool presentation = cs.ScreenSaverDisable || cs.StandByDisable;
 			if (presentation && !MyPresentationMode)
@@ -240,6 +288,7 @@ namespace DalteLix
 				MyPresentationMode = false;
 			}
 			MyNexusCommander.Stop();
+			MyMediaController.Close();
 			MyNotifyIcon.Visible = false;
 		}
 
