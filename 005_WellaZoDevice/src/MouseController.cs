@@ -36,6 +36,14 @@ namespace WellaZo.Device
         }
 
         /// <summary>
+        /// Moves the pointer by dx, dy pixels
+        /// </summary>
+        public static void MoveCursor(int dx, int dy)
+        {
+            mouse_event(MOUSEEVENTF_MOVE, dx, dy, 0, UIntPtr.Zero);
+        }
+
+        /// <summary>
         /// Holds no resources, so this does nothing in either case; it is where a derived class
         /// releases what it adds.
         /// </summary>

@@ -15,6 +15,22 @@ namespace WellaZo.Device
         /// </summary>
         public ScreenController() { }
         /// <summary>
+        /// Get the mouse pointer position on the screen
+        /// </summary>
+        /// <param name="point">the position, in screen coordinates</param>
+        /// <returns>bool</returns>
+        public static unsafe bool GetCursorPosition(ref System.Drawing.Point point)
+        {
+            tagPOINT p;
+            if (0 == GetCursorPos(&p))
+            {
+                return false;
+            }
+            point.X = p.x;
+            point.Y = p.y;
+            return true;
+        }
+        /// <summary>
         /// Set parent window(To Desktop)
         /// </summary>
         /// <param name="handle">target window handle</param>

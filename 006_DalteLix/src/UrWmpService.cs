@@ -83,6 +83,7 @@ namespace DalteLix
 		private void AddPlugins()
 		{
 			MyPluginManager.AddPlugin(new AdminPlugin(this));
+			MyPluginManager.AddPlugin(new MousePlugin(this));
 		}
 
 		public DashBoard GetDashBoard()

@@ -123,6 +123,34 @@ namespace WellaZo.Device
             }
         }
 
+        // ---------------------------------------------------------------- pointer position
+
+        public struct tagPOINT
+        {
+            public int x;
+            public int y;
+        }
+
+        public static int GetCursorPos(tagPOINT* lpPoint)
+        {
+            lock (XLock)
+            {
+                IntPtr display = Display();
+                if (display == IntPtr.Zero)
+                {
+                    return 0;
+                }
+                IntPtr root, child;
+                int wx, wy;
+                uint mask;
+                if (!XQueryPointer(display, XDefaultRootWindow(display), out root, out child, out lpPoint->x, out lpPoint->y, out wx, out wy, out mask))
+                {
+                    return 0;
+                }
+            }
+            return 1;
+        }
+
         // ---------------------------------------------------------------- windows
 
         public static HWND__* SetParent(HWND__* hWndChild, HWND__* hWndNewParent)
