@@ -96,6 +96,7 @@ namespace DalteLix
 		private void AddPlugins()
 		{
 			MyPluginManager.AddPlugin(new AdminPlugin(this));
+			MyPluginManager.AddPlugin(new MousePlugin(this));
 		}
 
 		public DashBoard GetDashBoard()
