@@ -36,6 +36,7 @@ namespace WMPLib
         IWMPCdromCollection cdromCollection { get; }
         bool fullScreen { get; set; }
         IWMPMedia newMedia(string bstrURL);
+        IWMPPlaylist newPlaylist(string bstrName, string bstrURL);
         void close();
     }
 
@@ -104,12 +105,27 @@ namespace WMPLib
         IWMPPlaylist getAll();
         IWMPPlaylist getByAttribute(string bstrAttribute, string bstrValue);
         IWMPStringCollection getAttributeStringCollection(string bstrAttribute, string bstrMediaType);
+        IWMPMedia add(string bstrURL);
+        void remove(IWMPMedia pItem, bool varfDeleteFile);
+    }
+
+    public interface IWMPMediaCollection2 : IWMPMediaCollection
+    {
+        IWMPQuery createQuery();
+        IWMPPlaylist getPlaylistByQuery(IWMPQuery pQuery, string bstrMediaType, string bstrSortAttribute, bool fSortAscending);
+        IWMPStringCollection getStringCollectionByQuery(string bstrAttribute, IWMPQuery pQuery, string bstrMediaType, string bstrSortAttribute, bool fSortAscending);
+    }
+
+    public interface IWMPQuery
+    {
+        void addCondition(string bstrAttribute, string bstrOperator, string bstrValue);
     }
 
     public interface IWMPCdrom
     {
         string driveSpecifier { get; }
         IWMPPlaylist Playlist { get; }
+        void eject();
     }
 
     public interface IWMPCdromCollection

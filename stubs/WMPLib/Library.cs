@@ -1,11 +1,15 @@
 // Stand-in for the Windows Media Player library (see Interfaces.cs). The library is the media
 // files under the user's music, video and picture folders, or under the one folder that the
 // environment variable DALTELIX_LIBRARY names; their attributes come from the files' tags through
-// TagLibSharp. The static playlists are the .m3u files in those folders, written back when they
-// change. The CD drives are the machine's optical drives.
+// TagLibSharp (a picture's keywords are its HMEAlbumTitle). Items added or removed while the
+// program runs, and ratings, are kept until it ends. The static playlists are the .m3u files in
+// those folders, written back when they change; one auto playlist, music rated 4 or 5 stars,
+// follows them. Queries hold conditions that all must match. The CD drives are the machine's
+// optical drives.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace WMPLib
 {
@@ -52,6 +56,8 @@ namespace WMPLib
                         : (types & TagLib.MediaTypes.Audio) != 0 ? "audio"
                         : (types & TagLib.MediaTypes.Photo) != 0 ? "photo" : "other";
                     if (m.MyInfo["MediaType"] == "video") m.MyInfo["Actor"] = m.MyInfo["Artist"];
+                    TagLib.Image.ImageTag image = tag as TagLib.Image.ImageTag;
+                    if (image != null && image.Keywords != null) m.MyInfo["HMEAlbumTitle"] = string.Join("; ", image.Keywords);
                 }
             }
             catch (Exception)
@@ -69,9 +75,14 @@ namespace WMPLib
             get { return TimeSpan.FromSeconds(Math.Floor(MyDuration)).ToString(MyDuration >= 3600 ? @"h\:mm\:ss" : @"mm\:ss"); }
         }
 
+        /// <summary>
+        /// An attribute's value; the effective rating is the user's (no play counts here to
+        /// rate from).
+        /// </summary>
         public string getItemInfo(string bstrItemName)
         {
             string val;
+            if (string.Equals(bstrItemName, "UserEffectiveRating", StringComparison.OrdinalIgnoreCase)) bstrItemName = "UserRating";
             return MyInfo.TryGetValue(bstrItemName, out val) ? val : "";
         }
 
@@ -192,6 +203,11 @@ namespace WMPLib
 
         public string driveSpecifier { get { return MyDrive.Name; } }
 
+        public void eject()
+        {
+            System.Diagnostics.Process.Start("eject", "\"" + MyDrive.Name + "\"");
+        }
+
         /// <summary>
         /// The media files on the disc; none while the drive is empty.
         /// </summary>
@@ -206,7 +222,26 @@ namespace WMPLib
         }
     }
 
-    internal class MediaLibrary : IWMPMediaCollection, IWMPPlaylistCollection
+    internal class Query : IWMPQuery
+    {
+        public readonly List<KeyValuePair<string, string>> Conditions = new List<KeyValuePair<string, string>>();
+
+        /// <summary>
+        /// The one operator the program uses, Equals (case aside).
+        /// </summary>
+        public void addCondition(string bstrAttribute, string bstrOperator, string bstrValue)
+        {
+            if (bstrOperator != "Equals") throw new ArgumentException(bstrOperator);
+            Conditions.Add(new KeyValuePair<string, string>(bstrAttribute, bstrValue));
+        }
+
+        public bool Matches(IWMPMedia m)
+        {
+            return Conditions.TrueForAll(c => string.Equals(m.getItemInfo(c.Key), c.Value, StringComparison.OrdinalIgnoreCase));
+        }
+    }
+
+    internal class MediaLibrary : IWMPMediaCollection2, IWMPPlaylistCollection
     {
         private List<IWMPMedia> MyMedia;
         private List<IWMPPlaylist> MyPlaylists;
@@ -313,10 +348,65 @@ namespace WMPLib
             return new ItemArray<string>(new List<string>(values));
         }
 
+        public IWMPMedia add(string bstrURL)
+        {
+            IWMPMedia m = Find(bstrURL);
+            if (!MyMedia.Contains(m)) MyMedia.Add(m);
+            return m;
+        }
+
+        /// <summary>
+        /// Takes the item out of the library; its file stays (the program deletes no files).
+        /// </summary>
+        public void remove(IWMPMedia pItem, bool varfDeleteFile)
+        {
+            Load();
+            MyMedia.Remove(pItem);
+        }
+
+        public IWMPQuery createQuery()
+        {
+            return new Query();
+        }
+
+        /// <summary>
+        /// The items of the media type that match the query, in library order or sorted by an
+        /// attribute.
+        /// </summary>
+        public IWMPPlaylist getPlaylistByQuery(IWMPQuery pQuery, string bstrMediaType, string bstrSortAttribute, bool fSortAscending)
+        {
+            Load();
+            IEnumerable<IWMPMedia> found = MyMedia.Where(m => m.getItemInfo("MediaType") == bstrMediaType && ((Query)pQuery).Matches(m));
+            if (!string.IsNullOrEmpty(bstrSortAttribute))
+            {
+                found = fSortAscending ? found.OrderBy(m => m.getItemInfo(bstrSortAttribute), StringComparer.OrdinalIgnoreCase)
+                    : found.OrderByDescending(m => m.getItemInfo(bstrSortAttribute), StringComparer.OrdinalIgnoreCase);
+            }
+            Playlist pl = new Playlist(bstrMediaType, null);
+            pl.Items.AddRange(found);
+            return pl;
+        }
+
+        /// <summary>
+        /// The distinct values of an attribute (case aside) over the items that match the query,
+        /// sorted by that attribute.
+        /// </summary>
+        public IWMPStringCollection getStringCollectionByQuery(string bstrAttribute, IWMPQuery pQuery, string bstrMediaType, string bstrSortAttribute, bool fSortAscending)
+        {
+            Playlist pl = (Playlist)getPlaylistByQuery(pQuery, bstrMediaType, bstrSortAttribute, fSortAscending);
+            List<string> values = pl.Items.Select(m => m.getItemInfo(bstrAttribute)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            return new ItemArray<string>(values);
+        }
+
+        /// <summary>
+        /// The static playlists, then the auto playlist as it stands now.
+        /// </summary>
         IWMPPlaylistArray IWMPPlaylistCollection.getAll()
         {
             Load();
-            return new ItemArray<IWMPPlaylist>(MyPlaylists);
+            Playlist rated = new Playlist("Music rated at 4 or 5 stars", null);
+            rated.Items.AddRange(MyMedia.Where(m => m.getItemInfo("MediaType") == "audio" && int.TryParse(m.getItemInfo("UserRating"), out int r) && r >= 63));
+            return new ItemArray<IWMPPlaylist>(new List<IWMPPlaylist>(MyPlaylists) { rated });
         }
 
         public IWMPPlaylistArray getByName(string bstrName)

@@ -88,13 +88,15 @@ namespace WMPLib
 
         /// <summary>
         /// Setting it starts the new playlist from its first item, as the player's auto start does.
+        /// The player plays a copy: changes to Now Playing leave the playlist it came from.
         /// </summary>
         public IWMPPlaylist currentPlaylist
         {
             get { return MyPlaylist; }
             set
             {
-                MyPlaylist = (Playlist)value;
+                MyPlaylist = new Playlist(value.name, null);
+                MyPlaylist.Items.AddRange(((Playlist)value).Items);
                 MyIndex = -1;
                 MyPosition = 0;
                 SetState(WMPPlayState.wmppsStopped);
@@ -111,6 +113,14 @@ namespace WMPLib
         public IWMPMedia newMedia(string bstrURL)
         {
             return MyLibrary.Find(bstrURL);
+        }
+
+        /// <summary>
+        /// An empty playlist outside the library (the program gives no URL).
+        /// </summary>
+        public IWMPPlaylist newPlaylist(string bstrName, string bstrURL)
+        {
+            return new Playlist(bstrName, null);
         }
 
         public void close()

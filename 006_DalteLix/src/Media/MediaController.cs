@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 using AxRalsaLia;
@@ -188,13 +189,13 @@ namespace DalteLix.Media
         }
 
         /// <summary>
-        /// The player's rating (UserRating 0-99) in stars: 0 unrated, 1-12 one star, 13-37 two,
-        /// 38-62 three, 63-86 four, 87-99 five.
+        /// The player's rating (UserRating, or another rating attribute, 0-99) in stars:
+        /// 0 unrated, 1-12 one star, 13-37 two, 38-62 three, 63-86 four, 87-99 five.
         /// </summary>
-        private static int GetRatingInStars(IWMPMedia media)
+        private static int GetRatingInStars(IWMPMedia media, string attribute = "UserRating")
         {
             int rating = 0;
-            int.TryParse(media.getItemInfo("UserRating"), out rating);
+            int.TryParse(media.getItemInfo(attribute), out rating);
             if (rating <= 0) return STARS.S_UNRATED;
             if (rating < 13) return STARS.S_1_STAR;
             if (rating < 38) return STARS.S_2_STARS;
@@ -366,6 +367,395 @@ namespace DalteLix.Media
             {
                 ExecutePlayerAction(functions[option], PLAYERACTION.STEP.TOOGLE);
             }
+        }
+
+        // ---------------------------------------------------------------- the library: pages
+
+        /// <summary>
+        /// Cuts one page from a fixed list of rows and their row codes: page_strings and page_opts
+        /// get the rows from offset, at most page_size of them; last_offset is the count of rows
+        /// on the page, total_count the count of the list. An offset outside the list is reset to
+        /// 0. No list (both arrays null) makes an empty page. False when the arrays don't pair
+        /// or the page size is not positive.
+        /// </summary>
+        public static bool CreateStringsPage(string[] strings, int[] opts, ref int offset, int page_size,
+            ref int last_offset, ref int total_count, ref string[] page_strings, ref int[] page_opts)
+        {
+            last_offset = 0;
+            total_count = 0;
+            page_strings = null;
+            page_opts = null;
+            if ((strings == null) != (opts == null)) return false;
+            if (strings != null && strings.Length != opts.Length) return false;
+            if (page_size <= 0) return false;
+
+            total_count = (strings != null) ? strings.Length : 0;
+            if (offset < 0 || offset >= total_count) offset = 0;
+            if (total_count == 0) return true;
+
+            last_offset = Math.Min(page_size, total_count - offset);
+            page_strings = new string[last_offset];
+            page_opts = new int[last_offset];
+            Array.Copy(strings, offset, page_strings, 0, last_offset);
+            Array.Copy(opts, offset, page_opts, 0, last_offset);
+            return true;
+        }
+
+        /// <summary>
+        /// One page of a list of names, paged as CreateStringsPage does.
+        /// </summary>
+        private static string[] CreateNamesPage(string[] names, ref int offset, int page_size, ref int last_offset, ref int total_count)
+        {
+            string[] page = null;
+            int[] opts = null;
+            CreateStringsPage(names, new int[names.Length], ref offset, page_size, ref last_offset, ref total_count, ref page, ref opts);
+            return page;
+        }
+
+        /// <summary>
+        /// One page of a playlist's item names.
+        /// </summary>
+        public static string[] CreatePlayListPage(IWMPPlaylist pl, ref int offset, int page_size, ref int last_offset, ref int total_count)
+        {
+            string[] names = new string[pl.count];
+            for (int i = 0; i < names.Length; i++) names[i] = pl[i].name;
+            return CreateNamesPage(names, ref offset, page_size, ref last_offset, ref total_count);
+        }
+
+        /// <summary>
+        /// One page of the optical drives; with none, the one row says so.
+        /// </summary>
+        public static string[] CreateCdromPage(IWMPCdromCollection cdc, ref int offset, int page_size, ref int last_offset, ref int total_count)
+        {
+            string[] names = new string[cdc.count];
+            for (int i = 0; i < names.Length; i++) names[i] = cdc.Item(i).driveSpecifier;
+            if (names.Length == 0) names = new string[] { "No DVD/CD Drive" };
+            return CreateNamesPage(names, ref offset, page_size, ref last_offset, ref total_count);
+        }
+
+        public static bool IsStaticPlaylist(IWMPPlaylist pl)
+        {
+            return pl != null && string.Equals(pl.getItemInfo("PlaylistType"), "Static", StringComparison.OrdinalIgnoreCase);
+        }
+
+        private IWMPMediaCollection2 Library()
+        {
+            return (IWMPMediaCollection2)MyPlayer.mediaCollection;
+        }
+
+        /// <summary>
+        /// A query of the items whose attributes hold the chosen values: query_operator[i] is a
+        /// row of the distinct values of attributes[i] among the items the rows before it chose,
+        /// so each level lists as the page it was chosen on did. values gets the chosen values.
+        /// No attributes means all items; null when a row is out of range.
+        /// </summary>
+        private IWMPQuery CreateQuery(string media_type, string[] attributes, int[] query_operator, ref string[] values)
+        {
+            values = null;
+            if (MyPlayer == null) return null;
+            IWMPQuery query = Library().createQuery();
+            if (attributes == null) return query;
+            if (query_operator == null || query_operator.Length != attributes.Length) return null;
+
+            values = new string[attributes.Length];
+            for (int i = 0; i < attributes.Length; i++)
+            {
+                IWMPStringCollection choices = Library().getStringCollectionByQuery(attributes[i], query, media_type, attributes[i], true);
+                if (query_operator[i] < 0 || query_operator[i] >= choices.count) return null;
+                values[i] = choices.Item(query_operator[i]);
+                query.addCondition(attributes[i], "Equals", values[i]);
+            }
+            return query;
+        }
+
+        /// <summary>
+        /// One page of the distinct values of an attribute ("Artist", "WM/AlbumTitle", ...) over
+        /// the items of the media type ("audio", "video", "photo") that the chosen rows select
+        /// (see CreateQuery), in a stable order.
+        /// </summary>
+        public string[] CreateAttributePage(string media_type, string attribute, string[] attributes, int[] query_operator, ref string[] values,
+            ref int offset, int page_size, ref int last_offset, ref int total_count)
+        {
+            last_offset = 0;
+            total_count = 0;
+            IWMPQuery query = CreateQuery(media_type, attributes, query_operator, ref values);
+            if (query == null)
+            {
+                offset = 0;
+                return null;
+            }
+            IWMPStringCollection found = Library().getStringCollectionByQuery(attribute, query, media_type, attribute, true);
+            string[] names = new string[found.count];
+            for (int i = 0; i < names.Length; i++) names[i] = found.Item(i);
+            return CreateNamesPage(names, ref offset, page_size, ref last_offset, ref total_count);
+        }
+
+        /// <summary>
+        /// The items of the media type that the chosen rows select (see CreateQuery).
+        /// </summary>
+        public IWMPPlaylist CreatePlayList(string media_type, string[] attributes, int[] query_operator, ref string[] values)
+        {
+            IWMPQuery query = CreateQuery(media_type, attributes, query_operator, ref values);
+            return (query != null) ? Library().getPlaylistByQuery(query, media_type, "", true) : null;
+        }
+
+        public IWMPPlaylist GetPlayListByEffectiveRating(string media_type, int stars)
+        {
+            return GetPlayListByRating(media_type, "UserEffectiveRating", stars);
+        }
+
+        public IWMPPlaylist GetPlayListByUserRating(string media_type, int stars)
+        {
+            return GetPlayListByRating(media_type, "UserRating", stars);
+        }
+
+        private IWMPPlaylist GetPlayListByRating(string media_type, string attribute, int stars)
+        {
+            if (MyPlayer == null || stars < STARS.MIN || stars > STARS.MAX) return null;
+            IWMPPlaylist all = Library().getPlaylistByQuery(Library().createQuery(), media_type, "", true);
+            IWMPPlaylist pl = MyPlayer.newPlaylist(media_type, "");
+            for (int i = 0; i < all.count; i++)
+            {
+                if (GetRatingInStars(all[i], attribute) == stars) pl.appendItem(all[i]);
+            }
+            return pl;
+        }
+
+        public IWMPPlaylistArray GetAllPlayLists()
+        {
+            return (MyPlayer != null) ? MyPlayer.playlistCollection.getAll() : null;
+        }
+
+        /// <summary>
+        /// The names of the library's playlists, or of its static ones alone (those the phone can
+        /// add to); null when there are none.
+        /// </summary>
+        public string[] GetAllPlayLists(bool static_only)
+        {
+            IWMPPlaylistArray all = GetAllPlayLists();
+            if (all == null) return null;
+            List<string> names = new List<string>();
+            for (int i = 0; i < all.count; i++)
+            {
+                if (!static_only || IsStaticPlaylist(all.Item(i))) names.Add(all.Item(i).name);
+            }
+            return (names.Count > 0) ? names.ToArray() : null;
+        }
+
+        /// <summary>
+        /// One page of the library's playlist names, in GetAllPlayLists() order.
+        /// </summary>
+        public string[] CreatePlayListsCollectionPage(ref int offset, int page_size, ref int last_offset, ref int total_count)
+        {
+            IWMPPlaylistArray all = GetAllPlayLists();
+            string[] names = new string[(all != null) ? all.count : 0];
+            for (int i = 0; i < names.Length; i++) names[i] = all.Item(i).name;
+            return CreateNamesPage(names, ref offset, page_size, ref last_offset, ref total_count);
+        }
+
+        public IWMPCdromCollection GetAllCdroms()
+        {
+            return (MyPlayer != null) ? MyPlayer.cdromCollection : null;
+        }
+
+        /// <summary>
+        /// Now Playing.
+        /// </summary>
+        public IWMPPlaylist GetCurrentPlaylist()
+        {
+            return (MyPlayer != null) ? MyPlayer.currentPlaylist : null;
+        }
+
+        // ---------------------------------------------------------------- the library: actions
+
+        private static IWMPMedia ItemOf(IWMPPlaylist pl, int index)
+        {
+            return (pl != null && index >= 0 && index < pl.count) ? pl[index] : null;
+        }
+
+        /// <summary>
+        /// The media files of the file's folder, in the order the disk pages list them.
+        /// </summary>
+        private List<string> MediaFilesBeside(string url)
+        {
+            List<string> files = new List<string>();
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(url)))
+            {
+                if (IsMediaFile(file)) files.Add(file);
+            }
+            return files;
+        }
+
+        /// <summary>
+        /// Plays a playlist's item: alone, or with the whole list (Now Playing becomes the list)
+        /// from that item on.
+        /// </summary>
+        public void LoadMedia(IWMPPlaylist pl, int index, bool wholeList)
+        {
+            IWMPMedia media = ItemOf(pl, index);
+            if (MyPlayer == null || media == null) return;
+            IWMPPlaylist list = pl;
+            if (!wholeList)
+            {
+                list = MyPlayer.newPlaylist(media.name, "");
+                list.appendItem(media);
+            }
+            MyPlayer.currentPlaylist = list;
+            MyPlayer.controls.playItem(media);
+            MyOnScreenManager.SetOSDState(OSDState.PlayState);
+        }
+
+        /// <summary>
+        /// Plays the item of Now Playing at index.
+        /// </summary>
+        public void LoadMedia(int index)
+        {
+            IWMPMedia media = ItemOf(GetCurrentPlaylist(), index);
+            if (media == null) return;
+            MyPlayer.controls.playItem(media);
+            MyOnScreenManager.SetOSDState(OSDState.PlayState);
+        }
+
+        /// <summary>
+        /// Plays the media files of the file's folder, from that file on.
+        /// </summary>
+        public void LoadAllMedia(string url)
+        {
+            if (MyPlayer == null) return;
+            IWMPPlaylist list = MyPlayer.newPlaylist(Path.GetFileName(Path.GetDirectoryName(url)), "");
+            List<string> files = MediaFilesBeside(url);
+            foreach (string file in files) list.appendItem(MyPlayer.newMedia(file));
+            LoadMedia(list, Math.Max(0, files.IndexOf(url)), true);
+        }
+
+        public void AddToNowPlaying(IWMPPlaylist pl, int index)
+        {
+            IWMPMedia media = ItemOf(pl, index);
+            if (media != null) GetCurrentPlaylist().appendItem(media);
+        }
+
+        public void AddToNowPlaying(string url)
+        {
+            if (MyPlayer != null) GetCurrentPlaylist().appendItem(MyPlayer.newMedia(url));
+        }
+
+        public void AddAllToNowPlaying(IWMPPlaylist pl)
+        {
+            for (int i = 0; pl != null && i < pl.count; i++) AddToNowPlaying(pl, i);
+        }
+
+        /// <summary>
+        /// Adds the media files of the file's folder.
+        /// </summary>
+        public void AddAllToNowPlaying(string url)
+        {
+            foreach (string file in MediaFilesBeside(url)) AddToNowPlaying(file);
+        }
+
+        private IWMPPlaylist GetStaticPlaylist(string name)
+        {
+            IWMPPlaylistArray found = (MyPlayer != null) ? MyPlayer.playlistCollection.getByName(name) : null;
+            return (found != null && found.count > 0 && IsStaticPlaylist(found.Item(0))) ? found.Item(0) : null;
+        }
+
+        public void AddToStaticPlaylist(IWMPPlaylist pl, int index, string name)
+        {
+            IWMPPlaylist target = GetStaticPlaylist(name);
+            IWMPMedia media = ItemOf(pl, index);
+            if (target != null && media != null) target.appendItem(media);
+        }
+
+        public void AddToStaticPlaylist(string url, string name)
+        {
+            IWMPPlaylist target = GetStaticPlaylist(name);
+            if (target != null) target.appendItem(MyPlayer.newMedia(url));
+        }
+
+        public void AddAllToStaticPlaylist(IWMPPlaylist pl, string name)
+        {
+            for (int i = 0; pl != null && i < pl.count; i++) AddToStaticPlaylist(pl, i, name);
+        }
+
+        public void AddAllToStaticPlaylist(string url, string name)
+        {
+            foreach (string file in MediaFilesBeside(url)) AddToStaticPlaylist(file, name);
+        }
+
+        public void AddToLibrary(string url)
+        {
+            if (MyPlayer != null) MyPlayer.mediaCollection.add(url);
+        }
+
+        public void AddAllToLibrary(string url)
+        {
+            foreach (string file in MediaFilesBeside(url)) AddToLibrary(file);
+        }
+
+        /// <summary>
+        /// The item's rating in stars (0 for no item); current_item tells whether it is the one
+        /// playing.
+        /// </summary>
+        public int GetMediaRatingInStars(IWMPPlaylist pl, int index, ref bool current_item)
+        {
+            IWMPMedia media = ItemOf(pl, index);
+            current_item = media != null && MyPlayer != null && media == MyPlayer.currentMedia;
+            return (media != null) ? GetRatingInStars(media) : STARS.S_UNRATED;
+        }
+
+        public void SetMediaRatingInStars(IWMPPlaylist pl, int index, int stars)
+        {
+            IWMPMedia media = ItemOf(pl, index);
+            if (media != null && stars >= STARS.MIN && stars <= STARS.MAX) media.setItemInfo("UserRating", GetUserRating(stars).ToString());
+        }
+
+        /// <summary>
+        /// Takes the item out of the library (its file stays).
+        /// </summary>
+        public void DeleteMedia(IWMPPlaylist pl, int index)
+        {
+            IWMPMedia media = ItemOf(pl, index);
+            if (media != null) MyPlayer.mediaCollection.remove(media, false);
+        }
+
+        /// <summary>
+        /// Takes the item out of the playlist.
+        /// </summary>
+        public void RemoveMedia(IWMPPlaylist pl, int index)
+        {
+            IWMPMedia media = ItemOf(pl, index);
+            if (media != null) pl.removeItem(media);
+        }
+
+        /// <summary>
+        /// Empties the playlist; emptying Now Playing stops the player.
+        /// </summary>
+        public void RemoveAllMedia(IWMPPlaylist pl)
+        {
+            if (pl == GetCurrentPlaylist()) MyPlayer.controls.stop();
+            pl.clear();
+        }
+
+        public void MoveMediaInPlayList(IWMPPlaylist pl, int index, int new_index)
+        {
+            if (ItemOf(pl, index) != null && ItemOf(pl, new_index) != null) pl.moveItem(index, new_index);
+        }
+
+        /// <summary>
+        /// The item's details as text lines: title, artist, album, genre, duration, rating and
+        /// file; null for no item.
+        /// </summary>
+        public string[] GetMediaDetails(IWMPPlaylist pl, int index)
+        {
+            IWMPMedia media = ItemOf(pl, index);
+            if (media == null) return null;
+            return new string[] {
+                "Title: " + media.name,
+                "Artist: " + media.getItemInfo("Artist"),
+                "Album: " + media.getItemInfo("WM/AlbumTitle"),
+                "Genre: " + media.getItemInfo("WM/Genre"),
+                "Duration: " + media.durationString,
+                "Rating: " + GetRatingInStars(media) + " / " + STARS.MAX,
+                "File: " + media.sourceURL };
         }
 
         /// <summary>

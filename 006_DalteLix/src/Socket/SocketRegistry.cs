@@ -9,6 +9,7 @@ namespace DalteLix.Socket
 	using DalteLix.Interface;
 	using DalteLix.Port;
 	using DalteLix.Event.Port;
+	using DalteLix.Disk;
 
     /// <summary>
     /// Owns the port services of one socket. Each AddPort wires a servlet and a PortService in, and
