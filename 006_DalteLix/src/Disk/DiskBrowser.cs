@@ -9,9 +9,9 @@ namespace DalteLix.Disk
 		public DiskBrowser(){}
 
 		/// <summary>
-		/// Returns the last backslash-separated segment. For example, "C:\music\a.mp3" gives
-		/// "a.mp3". The result is empty for null or empty input, input without a backslash, or a
-		/// trailing backslash.
+		/// Returns the last segment, split at backslashes and at the system's separator. For
+		/// example, "C:\music\a.mp3" gives "a.mp3". The result is empty for null or empty input,
+		/// input without a separator, or a trailing separator.
 		/// </summary>
 		public static string GetFileName( string url )
 		{
@@ -21,7 +21,7 @@ namespace DalteLix.Disk
 			if( url.Length == 0 )
 				return string.Empty;
 
-			string[] toks = url.Split( '\\' );
+			string[] toks = url.Split( '\\', Path.DirectorySeparatorChar );
 
 			if( toks == null )
 				return string.Empty;
@@ -128,7 +128,7 @@ namespace DalteLix.Disk
                     title = "";
                     // The title is the last path segment. For a path ending in a backslash, such
                     // as "C:\", that segment is empty, so the one before it ("C:") is used.
-                    string[] toks = path.Split( '\\' );
+                    string[] toks = path.Split( '\\', Path.DirectorySeparatorChar );
                     if( toks != null )
                     {
                         if( toks.Length > 0 )
@@ -209,7 +209,7 @@ namespace DalteLix.Disk
                                 {
                                     if( toks1[toks1.Length - 1] != null )
                                     {
-                                        string[] toks2 = toks1[toks1.Length - 1].Split( '\\' );
+                                        string[] toks2 = toks1[toks1.Length - 1].Split( '\\', Path.DirectorySeparatorChar );
                                         if( toks2 != null )
                                         {
                                             if( toks2.Length > 0 )

@@ -952,10 +952,11 @@ namespace DalteLix.Comm.List
         // GET PICTURE PLAYLISTS
         String title = "Pictures";
         String[] strings = {
-          "All Pictures"
+          "All Pictures",
+          "Keywords"
           };
 
-        int[] opts = { 0 };
+        int[] opts = { 0, 0 };
 
         int last_offset = 0;
         int total_count = 0;
@@ -2742,9 +2743,9 @@ namespace DalteLix.Comm.List
         int[] opts = null;
 
         String title = "Menu";
+        if (filename != null) title = filename;
 
-        // When the path ends exactly at the file, the menu shows "Open" under the title "Menu".
-        // Only the null-path case uses the file name as the title.
+        // When the path ends exactly at the file, the menu shows "Open" under the file's name.
         String[] menu_strings = { "Open" };
 
         int[] menu_opts = new int[menu_strings.Length];
