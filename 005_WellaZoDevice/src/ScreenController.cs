@@ -22,7 +22,7 @@ namespace WellaZo.Device
         /// <returns>bool</returns>
         public static unsafe bool GetCursorPosition(ref System.Drawing.Point point)
         {
-            tagPOINT p;
+            POINT p;
             if (0 == GetCursorPos(&p))
             {
                 return false;

@@ -125,13 +125,7 @@ namespace WellaZo.Device
 
         // ---------------------------------------------------------------- pointer position
 
-        public struct tagPOINT
-        {
-            public int x;
-            public int y;
-        }
-
-        public static int GetCursorPos(tagPOINT* lpPoint)
+        public static int GetCursorPos(POINT* lpPoint)
         {
             lock (XLock)
             {

@@ -7,6 +7,7 @@ using DalteLix.Comm.Mouse;
 using DalteLix.Input;
 using DalteLix.Message.Mobile;
 using DalteLix.Message.Server;
+using DalteLix.Mouse;
 using WellaZo.Device;
 using Xunit;
 
@@ -72,6 +73,18 @@ namespace DalteLix.Tests
 			XSetInputFocus(display, window.Handle, 2, IntPtr.Zero);
 			XCloseDisplay(display);
 			Assert.True(PhoneClient.Pump(() => Form.ActiveForm == window));
+		}
+
+		private static int ScreenColor(Point p)
+		{
+			using (Bitmap b = new Bitmap(1, 1))
+			{
+				using (Graphics g = Graphics.FromImage(b))
+				{
+					g.CopyFromScreen(p, Point.Empty, b.Size);
+				}
+				return b.GetPixel(0, 0).ToArgb();
+			}
 		}
 
 		[DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
@@ -173,6 +186,30 @@ namespace DalteLix.Tests
 			Assert.Equal(MOUSESTATE.MODE.ACTION, Mode(action));
 			Assert.Equal(MouseActionExec.ACTIONOPTS, action.Ints[MOUSESTATE.INTS.ACTIONOPT]);
 			window.Dispose();
+		}
+
+		[Fact]
+		public void TheShowSlotShowsTheLocatorAroundThePointerWhichFollowsItUntilAgain()
+		{
+			Cursor.Position = new Point(400, 300);
+			Assert.True(PhoneClient.Pump(() => Pointer() == new Point(400, 300)));
+			Assert.Equal(MOUSESTATE.MODE.SHOW, Mode(Key(STD_INPUT.KEYPAD.NUM.N5, STD_INPUT.EVENT.PRESSED)));
+			Key(STD_INPUT.KEYPAD.NUM.N5, STD_INPUT.EVENT.RELEASED);
+			MouseTracker tracker = null;
+			foreach (Form f in Application.OpenForms)
+			{
+				if (f is MouseTracker && f.Visible) tracker = (MouseTracker)f;
+			}
+			Assert.NotNull(tracker);
+			Assert.Equal(new Point(400 - tracker.Width / 2, 300 - tracker.Height / 2), tracker.Location);
+			// The locator is drawn: its picture is on the screen around the pointer.
+			Assert.True(PhoneClient.Pump(() => ScreenColor(new Point(400, 300)) == Color.White.ToArgb()));
+
+			Cursor.Position = new Point(600, 500);
+			Assert.True(PhoneClient.Pump(() => tracker.Location == new Point(600 - tracker.Width / 2, 500 - tracker.Height / 2)));
+
+			Assert.Equal(MOUSESTATE.MODE.SHOW, Mode(Key(STD_INPUT.KEYPAD.NUM.N5, STD_INPUT.EVENT.PRESSED)));
+			Assert.False(tracker.Visible);
 		}
 
 		[Fact]

@@ -163,6 +163,7 @@ namespace DalteLix.Mouse
 					this.Location = mousepos;
 					MyMouseTrackerTimer.Enabled=true;
 					Visible=true;
+					Draw();
 					return;
 				}
 			}

@@ -6,6 +6,7 @@ using DalteLix.Event.Plugin;
 using DalteLix.Input;
 using DalteLix.Message.Mobile;
 using DalteLix.Message.Server;
+using DalteLix.Mouse;
 
 using WellaZo.Device;
 
@@ -37,6 +38,7 @@ namespace DalteLix.Comm.Mouse
 
 		private ConfigState MyConfigState = null;
 		private object MyStateLock = new object();
+		private MouseTracker MyMouseTracker;
 		private Timer MyMoveTimer;
 		private int MyMoveX = 0;
 		private int MyMoveY = 0;
@@ -47,6 +49,7 @@ namespace DalteLix.Comm.Mouse
 		/// </summary>
 		public MouseActionExec()
 		{
+			MyMouseTracker = new MouseTracker();
 			MyMoveTimer = new Timer();
 			MyMoveTimer.Tick += new EventHandler(MyMoveTimer_Tick);
 		}
@@ -150,6 +153,7 @@ namespace DalteLix.Comm.Mouse
 				case MOUSESTATE.MAP.M04_MAP:
 					if (down)
 					{
+						MyMouseTracker.ToggleTrack();
 						return MOUSESTATE.MODE.SHOW;
 					}
 					break;
