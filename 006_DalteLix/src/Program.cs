@@ -21,7 +21,8 @@ namespace DalteLix
 			}
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new UrWmpService(option));
+			UrWmpService service = new UrWmpService(option);
+			Application.Run(service.CreateApplicationContext());
 		}
 	}
 }

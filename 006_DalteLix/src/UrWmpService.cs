@@ -264,15 +264,20 @@ namespace DalteLix
 			Close();
 		}
 
-		protected override void SetVisibleCore(bool value)
+		/// <summary>
+		/// The message loop's context for this start: the window's own, or, for a hidden start,
+		/// one without a main form that ends when the window closes (a hidden main form would
+		/// stop the window's timers under Mono).
+		/// </summary>
+		public ApplicationContext CreateApplicationContext()
 		{
-			// A hidden start keeps the window hidden when the message loop first shows it.
 			if (MyStartupOption == StartupOption.StartHidden)
 			{
-				MyStartupOption = StartupOption.StartNormal;
-				value = false;
+				ApplicationContext context = new ApplicationContext();
+				FormClosed += delegate { Application.ExitThread(); };
+				return context;
 			}
-			base.SetVisibleCore(value);
+			return new ApplicationContext(this);
 		}
 
 		private void UrWmpService_FormClosing(object sender, FormClosingEventArgs e)

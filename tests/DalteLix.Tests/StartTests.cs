@@ -1,6 +1,12 @@
 using System;
 using System.IO;
+using System.Diagnostics;
+using System.Drawing;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
 using DalteLix.Config;
 using WellaZo.Device;
 using Xunit;
@@ -12,18 +18,86 @@ namespace DalteLix.Tests
 		[Fact]
 		public void StartShowsTheWindowOrOnlyTheTrayWhenHidden()
 		{
-			TestData.NewDataFolder();
-			UrWmpService normal = new UrWmpService(StartupOption.StartNormal);
-			normal.Show();
-			Assert.True(normal.Visible);
-			Assert.False(normal.GetDashBoard().Connected);
-			TestData.Exit(normal);
+			foreach (bool hidden in new bool[] { false, true })
+			{
+				// The on-screen display always on, without a phone: its timer shows it.
+				string folder = TestData.NewDataFolder();
+				ConfigManager settings = new ConfigManager(null, UrWmpService.VERSION, 6);
+				ConfigState cs = settings.GetState();
+				cs.OnScreenDisplay = 2;
+				cs.OSDStandalone = true;
+				settings.SetState(cs);
+				Directory.CreateDirectory(folder);
+				Assert.True(settings.WriteConfiguration(Path.Combine(folder, "Config.xml")));
 
-			UrWmpService hidden = new UrWmpService(StartupOption.StartHidden);
-			hidden.Show();
-			Assert.False(hidden.Visible);
-			Assert.True(hidden.IsHandleCreated);
-			TestData.Exit(hidden);
+				Process program = StartProgram(hidden ? "/hidden" : "");
+				try
+				{
+					Rectangle screen = Screen.PrimaryScreen.Bounds;
+					string osd = (screen.Width * 27 / 32) + "x" + (screen.Height * 9 / 32) + "+";
+					string window = null, display = null;
+					for (int i = 0; i < 100 && (window != "IsViewable" || display == null); i++)
+					{
+						Thread.Sleep(100);
+						window = MapState("\"DalteLix\"");
+						display = MapState(osd);
+					}
+					Assert.Equal(hidden ? "IsUnMapped" : "IsViewable", window);
+					Assert.Equal("IsViewable", display);
+				}
+				finally
+				{
+					program.Kill();
+					program.WaitForExit();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Starts DalteLix.exe in its own process, on a free link port, with the data folder set.
+		/// </summary>
+		private static Process StartProgram(string arguments)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DalteLix.exe") + "\" " + arguments);
+			start.UseShellExecute = false;
+			start.EnvironmentVariables["DALTELIX_LINK_PORT"] = port.ToString();
+			return Process.Start(start);
+		}
+
+		/// <summary>
+		/// The map state of the first window whose line in xwininfo's tree holds the text.
+		/// </summary>
+		private static string MapState(string text)
+		{
+			foreach (string line in Run("xwininfo", "-root -tree").Split('\n'))
+			{
+				if (line.Contains(text))
+				{
+					string id = line.Trim().Split(' ')[0];
+					foreach (string info in Run("xwininfo", "-id " + id).Split('\n'))
+					{
+						if (info.Contains("Map State:")) return info.Split(':')[1].Trim();
+					}
+				}
+			}
+			return null;
+		}
+
+		private static string Run(string file, string arguments)
+		{
+			ProcessStartInfo start = new ProcessStartInfo(file, arguments);
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			using (Process p = Process.Start(start))
+			{
+				string output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return output;
+			}
 		}
 
 		[Fact]
