@@ -38,6 +38,33 @@ namespace WellaZo.Device
         {
             keybd_event((byte)key, 0, down ? 0 : KEYEVENTF_KEYUP, UIntPtr.Zero);
         }
+        /// <summary>
+        /// 가상 키를 현재 키보드 상태의 유니코드 문자로 바꾼다
+        /// </summary>
+        /// <param name="vk">BYTE vk</param> 가상 키
+        /// <param name="c">char c</param> 문자
+        /// <param name="isDead">bool isDead</param> 데드 키 여부
+        /// <returns>bool</returns> 문자가 있으면 true
+        public static unsafe bool ConvertVirtualKeyToUnicode(byte vk, out char c, out bool isDead)
+        {
+            c = '\0';
+            isDead = false;
+            byte* state = stackalloc byte[256];
+            char* buffer = stackalloc char[4];
+            if (0 == GetKeyboardState(state))
+            {
+                return false;
+            }
+            // A dead key gives -1 and its own character; no character gives 0.
+            int count = ToUnicode(vk, 0, state, buffer, 4, 0);
+            if (count == 0)
+            {
+                return false;
+            }
+            isDead = (count < 0);
+            c = buffer[0];
+            return true;
+        }
         protected virtual void Dispose(bool disposing)
         {
             if (!disposing)

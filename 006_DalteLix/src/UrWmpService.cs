@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
+using DalteLix.Action;
 using DalteLix.Activation;
 using DalteLix.Config;
 using DalteLix.Display;
@@ -27,6 +28,7 @@ namespace DalteLix
 		private const string CONFIGFILE = "Config.xml";
 		private const string LICENCEFILE = "Licence.xml";
 		private const string MEDIATYPESFILE = "MediaTypes.xml";
+		private const string ACTIONSFILE = "Actions.xml";
 
 		private StartupOption MyStartupOption;
 		private string MyDataPath;
@@ -36,6 +38,10 @@ namespace DalteLix
 		private AxRalsaLia.AxCMediaView MyMediaView;
 		private MediaManager MyMediaManager;
 		private MediaController MyMediaController;
+		private ActionManager MyActionManager;
+		private ListView MyActionListView;
+		private FlowLayoutPanel MyActionPanel;
+		private Button[] MyActionButtons;
 
 		private DashBoard MyDashBoard;
 		private PluginManager MyPluginManager;
@@ -75,6 +81,7 @@ namespace DalteLix
 			MyMediaView = new AxRalsaLia.AxCMediaView();
 #endif
 			MyMediaController = new MediaController(this, MyMediaView, MyMediaManager);
+			LoadActions();
 			StartLink();
 			ApplyConfiguration();
 		}
@@ -97,6 +104,40 @@ namespace DalteLix
 		{
 			MyPluginManager.AddPlugin(new AdminPlugin(this));
 			MyPluginManager.AddPlugin(new MousePlugin(this));
+		}
+
+		/// <summary>
+		/// Reads the actions file beside the settings file into the list; the manager writes it
+		/// after every change.
+		/// </summary>
+		private void LoadActions()
+		{
+			string path = GetDataFile(ACTIONSFILE);
+			MyActionManager = new ActionManager(this, MyMediaController, path, MyActionListView, VERSION);
+			if (!MyActionManager.ReadConfiguration(path))
+			{
+				MyActionManager.UpdateListView();
+			}
+		}
+
+		public ActionManager GetActionManager()
+		{
+			return MyActionManager;
+		}
+
+		/// <summary>
+		/// The buttons under the action list: Create, Edit, Remove, Move Up, Move Down.
+		/// </summary>
+		private void ActionButton_Click(object sender, EventArgs e)
+		{
+			switch (Array.IndexOf(MyActionButtons, sender))
+			{
+				case 0: MyActionManager.ShowCreate(); break;
+				case 1: MyActionManager.ShowEdit(); break;
+				case 2: MyActionManager.Remove(); break;
+				case 3: MyActionManager.MoveUp(); break;
+				case 4: MyActionManager.MoveDown(); break;
+			}
 		}
 
 		public DashBoard GetDashBoard()
@@ -290,6 +331,7 @@ namespace DalteLix
 			}
 			MyNexusCommander.Stop();
 			MyMediaController.Close();
+			MyActionManager.DeposeWizard();
 			MyNotifyIcon.Visible = false;
 		}
 
@@ -321,6 +363,31 @@ namespace DalteLix
 			MyActivateButton.Dock = DockStyle.Bottom;
 			MyActivateButton.Click += new EventHandler(ActivateItem_Click);
 
+			MyActionListView = new ListView();
+			MyActionListView.View = View.Details;
+			MyActionListView.HeaderStyle = ColumnHeaderStyle.None;
+			MyActionListView.Columns.Add("No.", 40);
+			MyActionListView.Columns.Add("Label", 120);
+			MyActionListView.Columns.Add("Action", 236);
+			MyActionListView.FullRowSelect = true;
+			MyActionListView.MultiSelect = false;
+			MyActionListView.HideSelection = false;
+			MyActionListView.ShowItemToolTips = true;
+			MyActionListView.Dock = DockStyle.Fill;
+			MyActionPanel = new FlowLayoutPanel();
+			MyActionPanel.Dock = DockStyle.Bottom;
+			MyActionPanel.Height = 32;
+			MyActionButtons = new Button[5];
+			string[] actionTexts = { "Create", "Edit", "Remove", "Move Up", "Move Down" };
+			for (int i = 0; i < MyActionButtons.Length; i++)
+			{
+				MyActionButtons[i] = new Button();
+				MyActionButtons[i].Text = actionTexts[i];
+				MyActionButtons[i].Width = 76;
+				MyActionButtons[i].Click += new EventHandler(ActionButton_Click);
+				MyActionPanel.Controls.Add(MyActionButtons[i]);
+			}
+
 			MyContextMenu = new ContextMenuStrip();
 			MyContextMenu.Items.AddRange(new ToolStripItem[]
 			{
@@ -342,9 +409,13 @@ namespace DalteLix
 			MyNotifyIcon.DoubleClick += new EventHandler(ShowItem_Click);
 			MyNotifyIcon.Visible = true;
 
-			this.ClientSize = new Size(420, 160 + MyActivateButton.Height);
+			this.ClientSize = new Size(420, 160 + 200 + MyActionPanel.Height + MyActivateButton.Height);
 			this.Controls.Add(MyDashBoard);
 			this.Controls.Add(MyActivateButton);
+			this.Controls.Add(MyActionPanel);
+			this.Controls.Add(MyActionListView);
+			MyActionPanel.BringToFront();
+			MyActionListView.BringToFront();
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.Name = "UrWmpService";

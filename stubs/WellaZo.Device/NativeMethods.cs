@@ -123,6 +123,71 @@ namespace WellaZo.Device
             }
         }
 
+        // ---------------------------------------------------------------- key to character
+        // The keyboard state is the keys held now, as XQueryKeymap reports them; ToUnicode gives
+        // the character of a virtual key on the US layout, shifted while a Shift key is held.
+        // The US layout has no dead keys.
+
+        public static int GetKeyboardState(byte* lpKeyState)
+        {
+            lock (XLock)
+            {
+                IntPtr display = Display();
+                if (display == IntPtr.Zero)
+                {
+                    return 0;
+                }
+                byte[] keys = new byte[32];
+                XQueryKeymap(display, keys);
+                for (int vk = 0; vk < 256; vk++)
+                {
+                    byte code = KeyCode(display, vk);
+                    bool down = (code != 0) && (keys[code >> 3] & (1 << (code & 7))) != 0;
+                    lpKeyState[vk] = down ? (byte)0x80 : (byte)0;
+                }
+            }
+            return 1;
+        }
+
+        public static int ToUnicode(uint wVirtKey, uint wScanCode, byte* lpKeyState, char* pwszBuff, int cchBuff, uint wFlags)
+        {
+            bool shift = ((lpKeyState[0x10] | lpKeyState[0xA0] | lpKeyState[0xA1]) & 0x80) != 0;
+            string pair;
+            if (wVirtKey >= 0x41 && wVirtKey <= 0x5A)
+            {
+                pair = ((char)(wVirtKey + 0x20)).ToString() + (char)wVirtKey;
+            }
+            else if (wVirtKey >= 0x30 && wVirtKey <= 0x39)
+            {
+                pair = ((char)wVirtKey).ToString() + ")!@#$%^&*("[(int)wVirtKey - 0x30];
+            }
+            else if (wVirtKey >= 0x60 && wVirtKey <= 0x69)
+            {
+                pair = new string((char)(wVirtKey - 0x30), 2);
+            }
+            else if (!USLayout.TryGetValue((int)wVirtKey, out pair))
+            {
+                return 0;
+            }
+            if (cchBuff < 1)
+            {
+                return 0;
+            }
+            pwszBuff[0] = pair[shift ? 1 : 0];
+            return 1;
+        }
+
+        /// <summary>
+        /// The other keys that type a character: unshifted, then shifted.
+        /// </summary>
+        private static readonly Dictionary<int, string> USLayout = new Dictionary<int, string>
+        {
+            { 0x20, "  " }, { 0x6A, "**" }, { 0x6B, "++" }, { 0x6D, "--" }, { 0x6E, ".." },
+            { 0x6F, "//" }, { 0xBA, ";:" }, { 0xBB, "=+" }, { 0xBC, ",<" }, { 0xBD, "-_" },
+            { 0xBE, ".>" }, { 0xBF, "/?" }, { 0xC0, "`~" }, { 0xDB, "[{" }, { 0xDC, "\\|" },
+            { 0xDD, "]}" }, { 0xDE, "'\"" },
+        };
+
         // ---------------------------------------------------------------- pointer position
 
         public struct tagPOINT
