@@ -52,7 +52,29 @@ namespace DalteLix.Action
             MyComboBoxActionFunctionId.SelectedIndex = 0;
 
             Reset();
+#if STANDIN
+            VisibleChanged += new EventHandler(ActionWizard_VisibleChanged);
+#endif
         }
+
+#if STANDIN
+        /// <summary>
+        /// Under Mono, a page that Reset or Edit hides while the wizard is hidden stays drawn over
+        /// the page shown later; hiding the other pages again once the wizard shows clears them.
+        /// </summary>
+        private void ActionWizard_VisibleChanged(object sender, EventArgs e)
+        {
+            if (!Visible) return;
+            foreach (TabPage page in MyTabControlActionWizard.TabPages)
+            {
+                if (page != MyTabControlActionWizard.SelectedTab)
+                {
+                    ((Control)page).Visible = true;
+                    ((Control)page).Visible = false;
+                }
+            }
+        }
+#endif
 
         private void ActionWizard_Load(object sender, EventArgs e)
         {
@@ -171,7 +193,9 @@ namespace DalteLix.Action
             // The form is hidden rather than closed so it can be reused, and callers run Reset or
             // Edit before showing it again. The configuration is written even when no action was
             // added, for example when Finish runs on the Select page or a field is empty.
-            Visible = false;
+            // Setting the result hides the modal form and ends ShowDialog; under Mono, hiding it
+            // through Visible = false ends ShowDialog too but leaves the main window disabled.
+            DialogResult = DialogResult.OK;
             MyActionManager.WriteConfiguration(MyPathString);
             MyActionManager.UpdateListView();
         }
@@ -218,7 +242,7 @@ namespace DalteLix.Action
                             byte byteKeyCode = (byte)e.KeyCode;
                             char resultCode = '\0';
                             bool isDead = false;
-                            if (KeyBoardController.ConvertVirtualKeyToUnicode(byteKeyCode, out resultCode, out isDead) && (isDead != false))
+                            if (KeyBoardController.ConvertVirtualKeyToUnicode(byteKeyCode, out resultCode, out isDead) && (isDead == false))
                             {
                                 // Generate the send sequence with the resultCode char, requires conversion
                                 send = KeyMap.ConvertCharToToken(resultCode);
