@@ -1,23 +1,33 @@
+using System;
 using System.Diagnostics;
 
 namespace DalteLix.Utils
 {
+	/// <summary>
+	/// Hands a file or a URL to the shell, which opens it with the program it is registered for.
+	/// Under Mono the shell start runs only programs, so there the desktop's opener, xdg-open, is
+	/// started with it.
+	/// </summary>
 	public class URLHelper
 	{
-		/// <summary>
-		/// Opens a file or URL with the program the shell gives it. Under Mono the shell start
-		/// runs only programs, so there the desktop's opener, xdg-open, is started with it.
-		/// </summary>
-		public static void OpenUrl(string url)
+		public static bool OpenUrl(string url)
 		{
+			try
+			{
 #if STANDIN
-			ProcessStartInfo info = new ProcessStartInfo("xdg-open", "\"" + url + "\"");
-			info.UseShellExecute = false;
+				ProcessStartInfo psi = new ProcessStartInfo("xdg-open", "\"" + url + "\"");
+				psi.UseShellExecute = false;
 #else
-			ProcessStartInfo info = new ProcessStartInfo(url);
-			info.UseShellExecute = true;
+				ProcessStartInfo psi = new ProcessStartInfo(url);
+				psi.UseShellExecute = true;
 #endif
-			Process.Start(info);
+				Process.Start(psi);
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
 		}
 	}
 }
