@@ -104,6 +104,7 @@ namespace DalteLix
 		{
 			MyPluginManager.AddPlugin(new AdminPlugin(this));
 			MyPluginManager.AddPlugin(new MousePlugin(this));
+			MyPluginManager.AddPlugin(new ListPlugin(this));
 		}
 
 		/// <summary>
