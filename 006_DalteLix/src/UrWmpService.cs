@@ -97,6 +97,7 @@ namespace DalteLix
 		{
 			MyPluginManager.AddPlugin(new AdminPlugin(this));
 			MyPluginManager.AddPlugin(new MousePlugin(this));
+			MyPluginManager.AddPlugin(new PlayerPlugin(this));
 		}
 
 		public DashBoard GetDashBoard()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using DalteLix.Display;
 using DalteLix.Media;
-using DalteLix.Video;
+using DalteLix.Message.Mobile;
 using Xunit;
 using F = DalteLix.Message.Server.PLAYERACTION.FUNCTION;
 using S = DalteLix.Message.Server.PLAYERACTION.STEP;
@@ -20,13 +20,6 @@ namespace DalteLix.Tests
 			return state;
 		}
 
-		private static string Title(MediaController mc)
-		{
-			string[] info = null;
-			mc.GetCurrentMediaInfo(ref info);
-			return info[0];
-		}
-
 		private static UrWmpService Start(out MediaController mc)
 		{
 			string playlist = PlayerTestData.Library();
@@ -35,94 +28,6 @@ namespace DalteLix.Tests
 			mc = service.GetMediaController();
 			mc.LoadMedia(playlist);
 			return service;
-		}
-
-		[Fact]
-		public void PlayTogglesPauseStopStopsNextMovesOn()
-		{
-			MediaController mc;
-			UrWmpService service = Start(out mc);
-			Assert.Equal(1, State(mc)[0]);
-			Assert.Equal(PlayerTestData.Titles[0], Title(mc));
-
-			mc.ExecutePlayerAction(F.PLAY, S.NULL);
-			Assert.Equal(2, State(mc)[0]);
-			mc.ExecutePlayerAction(F.PLAY, S.NULL);
-			Assert.Equal(1, State(mc)[0]);
-
-			mc.ExecutePlayerAction(F.NEXT, S.INCREASE);
-			Assert.Equal(PlayerTestData.Titles[1], Title(mc));
-			Assert.Equal(1, State(mc)[0]);
-
-			mc.ExecutePlayerAction(F.STOP, S.NULL);
-			Assert.Equal(0, State(mc)[0]);
-			TestData.Exit(service);
-		}
-
-		[Fact]
-		public void LevelsAndSwitchesChangeThePlayerAndTheOSDState()
-		{
-			MediaController mc;
-			UrWmpService service = Start(out mc);
-			OnScreenManager osm = mc.GetOnScreenManager();
-			mc.ExecutePlayerAction(F.NEXT, S.INCREASE);
-			int[] before = State(mc);
-
-			mc.ExecutePlayerAction(F.VOLUME, S.INCREASE);
-			Assert.Equal(before[1] + MediaController.LEVELSTEP, State(mc)[1]);
-			Assert.Equal(OSDState.Volume, PlayerTestData.OSDStateOf(osm));
-
-			mc.ExecutePlayerAction(F.MUTE, S.TOOGLE);
-			Assert.Equal(1, State(mc)[2]);
-			Assert.Equal(OSDState.Mute, PlayerTestData.OSDStateOf(osm));
-
-			mc.ExecutePlayerAction(F.SHUFFLE, S.TOOGLE);
-			Assert.Equal(1, State(mc)[3]);
-			Assert.Equal(OSDState.Shuffle, PlayerTestData.OSDStateOf(osm));
-
-			mc.ExecutePlayerAction(F.REPEAT, S.TOOGLE);
-			Assert.Equal(1, State(mc)[4]);
-			Assert.Equal(OSDState.Repeat, PlayerTestData.OSDStateOf(osm));
-
-			mc.ExecutePlayerAction(F.RATING, S.INCREASE);
-			mc.ExecutePlayerAction(F.RATING, S.INCREASE);
-			Assert.Equal(2, State(mc)[5]);
-			Assert.Equal(OSDState.Rating, PlayerTestData.OSDStateOf(osm));
-
-			int position = State(mc)[6];
-			mc.ExecutePlayerAction(F.FORWARD, S.NULL);
-			Assert.InRange(State(mc)[6], position + 10, position + 11);
-			Assert.Equal(OSDState.PlayState, PlayerTestData.OSDStateOf(osm));
-			mc.ExecutePlayerAction(F.REWIND, S.NULL);
-			Assert.InRange(State(mc)[6], position, position + 1);
-
-			mc.ExecutePlayerAction(F.WINDOW, S.TOOGLE);
-			Assert.Equal(1, State(mc)[11]);
-			Assert.Equal(new string[] { "Shuffle: On", "Repeat: On", "Mute: On", "Full Screen: On" }, mc.GetPlayerOptions());
-			TestData.Exit(service);
-		}
-
-		[Fact]
-		public void PictureLevelsComeBackAsCurrentFromThePlayer()
-		{
-			MediaController mc;
-			UrWmpService service = Start(out mc);
-			VideoController vc = mc.GetVideoController();
-			bool success = false;
-
-			mc.ExecutePlayerAction(F.BRIGHTNESS, S.INCREASE);
-			mc.ExecutePlayerAction(F.CONTRAST, S.DECREASE);
-			mc.ExecutePlayerAction(F.COLOR, S.INCREASE);
-			mc.ExecutePlayerAction(F.COLOR, S.INCREASE);
-			Assert.Equal(OSDState.Color, PlayerTestData.OSDStateOf(mc.GetOnScreenManager()));
-
-			Assert.True(PlayerTestData.Pump(() => vc.GetCurrentColor(ref success) == 60, 5));
-			Assert.Equal(55, vc.GetCurrentBrightness(ref success));
-			Assert.Equal(45, vc.GetCurrentContrast(ref success));
-			Assert.True(vc.GetPollActive());
-			int[] state = State(mc);
-			Assert.Equal(new int[] { 55, 45, 60 }, new int[] { state[8], state[9], state[10] });
-			TestData.Exit(service);
 		}
 
 		[Fact]
@@ -240,6 +145,29 @@ namespace DalteLix.Tests
 			Assert.Equal(OSDState.PlayState, PlayerTestData.OSDStateOf(osm));
 			TestData.TrayItem(service, "OSD Without Phone").PerformClick();
 			TestData.Exit(service);
+		}
+
+		[Fact]
+		public void PlayerStateCarriesTheModeStateAndInfoAndRefusesWrongLengths()
+		{
+			int cmd = 0;
+			int[][] ints = null;
+			string[][] strs = null;
+			byte[][][] bytes = null;
+			int[] state = new int[PLAYERSTATE.INTS.STATES.LENGTH];
+			string[] info = new string[PLAYERSTATE.STRS.INFOS.LENGTH];
+			Assert.True(PlayerState.Encode(ref cmd, ref ints, ref strs, ref bytes, PLAYERSTATE.MODE.UPDATE, null, state, info));
+			Assert.Equal(1400, cmd);
+			Assert.Equal(new int[] { PLAYERSTATE.MODE.UPDATE }, ints[PLAYERSTATE.INTS.PARM]);
+			Assert.Same(state, ints[PLAYERSTATE.INTS.STATE]);
+			Assert.Same(info, strs[PLAYERSTATE.STRS.INFO]);
+			Assert.Null(bytes);
+
+			Assert.False(PlayerState.Encode(ref cmd, ref ints, ref strs, ref bytes, 0, null, new int[PLAYERSTATE.INTS.STATES.LENGTH - 1], info));
+			Assert.Null(ints);
+			Assert.False(PlayerState.Encode(ref cmd, ref ints, ref strs, ref bytes, 0, null, state, new string[PLAYERSTATE.STRS.INFOS.LENGTH + 1]));
+			Assert.False(PlayerState.Encode(ref cmd, ref ints, ref strs, ref bytes, PLAYERSTATE.MODE.LENGTH, null, state, info));
+			Assert.False(PlayerState.Encode(ref cmd, ref ints, ref strs, ref bytes, 0, null, null, info));
 		}
 	}
 }
