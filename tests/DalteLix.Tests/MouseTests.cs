@@ -66,7 +66,7 @@ namespace DalteLix.Tests
 		/// Gives the window the X focus, as a window manager would; bare Xvfb has none, and
 		/// SendKeys types into the window that Mono has seen get the focus.
 		/// </summary>
-		private static void Focus(Form window)
+		internal static void Focus(Form window)
 		{
 			IntPtr display = XOpenDisplay(IntPtr.Zero);
 			XSetInputFocus(display, window.Handle, 2, IntPtr.Zero);

@@ -12,9 +12,18 @@ namespace DalteLix.Utils
 		{
 			try
 			{
+#if STANDIN
+				// Mono's shell execute does not reach the desktop's opener here: xdg-open is asked
+				// directly, with the location as its one argument.
+				ProcessStartInfo psi = new ProcessStartInfo("xdg-open", "\"" + url.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
+				psi.UseShellExecute = false;
+#else
 				ProcessStartInfo psi = new ProcessStartInfo(url);
 				psi.UseShellExecute = true;
-				Process.Start(psi);
+#endif
+				using (Process.Start(psi))
+				{
+				}
 				return true;
 			}
 			catch (Exception)
