@@ -5,6 +5,8 @@ namespace DalteLix.Utils
 {
 	/// <summary>
 	/// Hands a file or a URL to the shell, which opens it with the program it is registered for.
+	/// Under Mono the shell start runs only programs, so there the desktop's opener, xdg-open, is
+	/// started with it.
 	/// </summary>
 	public class URLHelper
 	{
@@ -13,17 +15,13 @@ namespace DalteLix.Utils
 			try
 			{
 #if STANDIN
-				// Mono's shell execute does not reach the desktop's opener here: xdg-open is asked
-				// directly, with the location as its one argument.
-				ProcessStartInfo psi = new ProcessStartInfo("xdg-open", "\"" + url.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
+				ProcessStartInfo psi = new ProcessStartInfo("xdg-open", "\"" + url + "\"");
 				psi.UseShellExecute = false;
 #else
 				ProcessStartInfo psi = new ProcessStartInfo(url);
 				psi.UseShellExecute = true;
 #endif
-				using (Process.Start(psi))
-				{
-				}
+				Process.Start(psi);
 				return true;
 			}
 			catch (Exception)
