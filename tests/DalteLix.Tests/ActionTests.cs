@@ -4,7 +4,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DalteLix.Action;
+using DalteLix.Config;
 using DalteLix.Input;
+using DalteLix.Message.Mobile;
 using WellaZo.Device;
 using Xunit;
 
@@ -222,6 +224,49 @@ namespace DalteLix.Tests
 			UrWmpService service = Start();
 			Assert.Empty(Labels(service.GetActionManager()));
 			Assert.Equal("No.", List(service).Items.Cast<ListViewItem>().Single().Text);
+			TestData.Exit(service);
+		}
+
+		[Fact]
+		public void ThePhonesActionsPageListsTheLabelsAPageAtATimeAndRunsTheChosenOne()
+		{
+			UrWmpService service = PhoneClient.StartService();
+			object settings = Field<object>(service, "MyConfigManager");
+			Field<ConfigState>(settings, "MyConfigState").PageSize = 2;
+			PhoneClient phone = new PhoneClient();
+			Assert.True(phone.Handshake());
+			Assert.NotNull(phone.Login(service.GetConfigState().Password, UrWmpService.VERSION));
+			foreach (int id in new[] { 1, 3, 5 })
+			{
+				ActionExecuteFunction function = new ActionExecuteFunction(ActionExecuteFunction.FUNCTIONLABEL[id]);
+				function.SetFunctionID(id);
+				service.GetActionManager().AddAction(function);
+			}
+			Func<int, int[], PhoneClient.Reply> select = (offset, path) => phone.Request(500, 2000, new int[][] { new int[] { offset, 0 }, path }, null, null, 2000);
+
+			PhoneClient.Reply first = select(0, new[] { 4 });
+			Assert.Equal("Actions", first.Strs[LISTOPTION.STRS.META][0]);
+			Assert.Equal(new[] { "Monitor On", "Shut Down" }, first.Strs[LISTOPTION.STRS.ITEM]);
+			Assert.Equal(3, first.Ints[LISTOPTION.INTS.PARM][LISTOPTION.INTS.PARMS.LISTSIZE]);
+			PhoneClient.Reply second = select(2, new[] { 4 });
+			Assert.Equal(new[] { "Log Off" }, second.Strs[LISTOPTION.STRS.ITEM]);
+			Assert.Equal(2, second.Ints[LISTOPTION.INTS.PARM][LISTOPTION.INTS.PARMS.OFFSET]);
+
+			TextWriter error = Console.Error;
+			StringWriter said = new StringWriter();
+			Console.SetError(said);
+			try
+			{
+				Assert.Null(phone.Request(500, 2000, new int[][] { new int[] { 2, 0 }, new int[] { 4, 2 } }, null, null, 500));
+				Assert.True(PhoneClient.Pump(() => said.ToString().Contains("refused")));
+			}
+			finally
+			{
+				Console.SetError(error);
+			}
+			// Log off, forced.
+			Assert.Contains("ExitWindowsEx(0x4)", said.ToString());
+			phone.Close(service);
 			TestData.Exit(service);
 		}
 
