@@ -342,7 +342,7 @@ namespace WellaZo.Device
                     XSetScreenSaver(display, SavedTimeout, SavedInterval, SavedBlanking, SavedExposures);
                     SavedScreenSaver = false;
                 }
-                XFlush(display);
+                XSync(display, false);
                 uint previous = ExecutionState;
                 ExecutionState = esFlags;
                 return previous;
@@ -599,6 +599,7 @@ namespace WellaZo.Device
         [DllImport(LibX11)] private static extern IntPtr XOpenDisplay(IntPtr name);
         [DllImport(LibX11)] private static extern IntPtr XDefaultRootWindow(IntPtr display);
         [DllImport(LibX11)] private static extern int XFlush(IntPtr display);
+        [DllImport(LibX11)] private static extern int XSync(IntPtr display, bool discard);
         [DllImport(LibX11)] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
         [DllImport(LibX11)] private static extern int XQueryKeymap(IntPtr display, byte[] keys);
         [DllImport(LibX11)]
