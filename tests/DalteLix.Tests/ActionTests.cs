@@ -296,13 +296,8 @@ namespace DalteLix.Tests
 			string song = Path.Combine(Path.GetDirectoryName(PlayerTestData.Library()), "song1.mp3");
 			string folder = TestData.NewDataFolder();
 			// An opener first on the path writes down what the shell is asked to open.
-			string bin = Path.Combine(folder, "bin");
-			string opened = Path.Combine(folder, "opened.txt");
-			Directory.CreateDirectory(bin);
-			File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> '" + opened + "'\n");
-			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
 			string path = Environment.GetEnvironmentVariable("PATH");
-			Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+			string opened = TestData.FakeOpener(folder);
 			try
 			{
 				UrWmpService service = new UrWmpService(StartupOption.StartHidden);

@@ -234,16 +234,11 @@ namespace DalteLix.Tests
 			// A folder of its own under /var/tmp, whose parents' listings hold still (/tmp's
 			// don't, while other programs run).
 			string folder = "/var/tmp/daltelix-disk-" + Guid.NewGuid().ToString("N");
-			Directory.CreateDirectory(Path.Combine(folder, "bin"));
+			string path = Environment.GetEnvironmentVariable("PATH");
+			string opened = TestData.FakeOpener(folder);
 			File.Copy(Path.Combine(Path.GetDirectoryName(MyPlaylist), "song1.mp3"), Path.Combine(folder, "song1.mp3"));
 			string note = Path.Combine(folder, "note.txt");
 			File.WriteAllText(note, "a note");
-			string opened = Path.Combine(folder, "opened");
-			string opener = Path.Combine(folder, "bin", "xdg-open");
-			File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
-			System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
-			string path = Environment.GetEnvironmentVariable("PATH");
-			Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(opener) + ":" + path);
 
 			Assert.Equal(new[] { "Drives" }.Concat(Directory.GetLogicalDrives()), Rows(0, 1, 5));
 			string[] listing = { Path.GetFileName(folder), "bin\\", "note.txt", "song1.mp3" };

@@ -184,7 +184,7 @@ namespace DalteLix.Tests
 
 			PhoneClient.Reply action = Key(STD_INPUT.KEYPAD.NUM.N6, STD_INPUT.EVENT.PRESSED);
 			Assert.Equal(MOUSESTATE.MODE.ACTION, Mode(action));
-			Assert.Equal(MouseActionExec.ACTIONOPTS, action.Ints[MOUSESTATE.INTS.ACTIONOPT]);
+			Assert.Equal(DalteLix.Comm.List.ListSelectExec.ACTIONOPTS, action.Ints[MOUSESTATE.INTS.ACTIONOPT]);
 			window.Dispose();
 		}
 

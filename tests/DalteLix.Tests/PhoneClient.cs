@@ -50,12 +50,20 @@ namespace DalteLix.Tests
 		public static UrWmpService StartService()
 		{
 			TestData.NewDataFolder();
+			Environment.SetEnvironmentVariable("DALTELIX_LINK_PORT", FreePort().ToString());
+			return new UrWmpService(StartupOption.StartHidden);
+		}
+
+		/// <summary>
+		/// A loopback port that nothing listens on now.
+		/// </summary>
+		public static int FreePort()
+		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			Environment.SetEnvironmentVariable("DALTELIX_LINK_PORT", port.ToString());
-			return new UrWmpService(StartupOption.StartHidden);
+			return port;
 		}
 
 		/// <summary>

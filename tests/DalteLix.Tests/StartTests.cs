@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Diagnostics;
 using System.Drawing;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -58,13 +56,9 @@ namespace DalteLix.Tests
 		/// </summary>
 		private static Process StartProgram(string arguments)
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
 			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DalteLix.exe") + "\" " + arguments);
 			start.UseShellExecute = false;
-			start.EnvironmentVariables["DALTELIX_LINK_PORT"] = port.ToString();
+			start.EnvironmentVariables["DALTELIX_LINK_PORT"] = PhoneClient.FreePort().ToString();
 			return Process.Start(start);
 		}
 

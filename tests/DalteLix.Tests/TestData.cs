@@ -25,6 +25,22 @@ namespace DalteLix.Tests
 			return Path.Combine(home, "DalteLix");
 		}
 
+		/// <summary>
+		/// Puts an xdg-open first on PATH that writes each path it is asked to open, a line each,
+		/// into the file it returns (in folder, beside its bin/); the caller restores PATH.
+		/// </summary>
+		public static string FakeOpener(string folder)
+		{
+			string bin = Path.Combine(folder, "bin");
+			string opened = Path.Combine(folder, "opened");
+			string opener = Path.Combine(bin, "xdg-open");
+			Directory.CreateDirectory(bin);
+			File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" >> '" + opened + "'\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+			Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+			return opened;
+		}
+
 		public static ToolStripMenuItem TrayItem(UrWmpService service, string text)
 		{
 			FieldInfo field = typeof(UrWmpService).GetField("MyContextMenu", BindingFlags.NonPublic | BindingFlags.Instance);

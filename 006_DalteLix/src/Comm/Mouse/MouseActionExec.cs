@@ -21,11 +21,6 @@ namespace DalteLix.Comm.Mouse
 	internal class MouseActionExec : Executor
 	{
 		/// <summary>
-		/// The phone's menu row that lists the actions, as ListSelectExec.ACTIONOPTS.
-		/// </summary>
-		public static int[] ACTIONOPTS = { 4 };
-
-		/// <summary>
 		/// The keypad's keys in slot order: 1 2 3 / 4 5 6 / 7 8 9 / * 0 #.
 		/// </summary>
 		private static readonly int[] SLOTKEYS =
@@ -126,7 +121,7 @@ namespace DalteLix.Comm.Mouse
 			string[] quickkeys = null;
 			cs.GetKeyStateInfo(ref lockables, ref locks, ref downs, ref idxs, ref quickkeys);
 			async_respond = MouseState.Encode(ref cmd_out, ref ints_out, ref strs_out, ref bytes_out,
-				lockables, locks, downs, idxs, quickkeys, ACTIONOPTS, answer);
+				lockables, locks, downs, idxs, quickkeys, DalteLix.Comm.List.ListSelectExec.ACTIONOPTS, answer);
 			return async_respond;
 		}
 
