@@ -75,7 +75,7 @@ namespace WellaZo.Device
                     {
                         byte[] keys = new byte[32];
                         XQueryKeymap(display, keys);
-                        down = (keys[code >> 3] & (1 << (code & 7))) != 0;
+                        down = KeyDown(keys, code);
                     }
                 }
             }
@@ -142,7 +142,7 @@ namespace WellaZo.Device
                 for (int vk = 0; vk < 256; vk++)
                 {
                     byte code = KeyCode(display, vk);
-                    bool down = (code != 0) && (keys[code >> 3] & (1 << (code & 7))) != 0;
+                    bool down = (code != 0) && KeyDown(keys, code);
                     lpKeyState[vk] = down ? (byte)0x80 : (byte)0;
                 }
             }
@@ -543,6 +543,14 @@ namespace WellaZo.Device
                     c.Visible = true;
                     break;
             }
+        }
+
+        /// <summary>
+        /// Whether XQueryKeymap's bit for the keycode is set.
+        /// </summary>
+        private static bool KeyDown(byte[] keys, byte code)
+        {
+            return (keys[code >> 3] & (1 << (code & 7))) != 0;
         }
 
         private static byte KeyCode(IntPtr display, int vk)
