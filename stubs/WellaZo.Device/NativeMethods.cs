@@ -1,8 +1,9 @@
 // Stand-in for the Win32 API (user32, kernel32) that WellaZo.Device calls. Windows is not on
 // these machines, so each call keeps its Win32 name and shape and does its work here instead:
 // keys, buttons, the pointer and the key state through X11 (libX11, libXtst); window calls
-// through the Form that Control.FromHandle finds; SetThreadExecutionState through the X screen
-// saver; monitor power through DPMS (libXext). ExitWindowsEx never ends this machine's session:
+// through the Form that Control.FromHandle finds, with the layered and transparent styles given
+// through XShape (libXext); SetThreadExecutionState through the X screen saver; monitor power
+// through DPMS (libXext). ExitWindowsEx never ends this machine's session:
 // it refuses and says so on standard error.
 using System;
 using System.Collections.Generic;
@@ -359,7 +360,7 @@ namespace WellaZo.Device
         // Device contexts are handles of this stand-in; a bitmap handle is the one that
         // Bitmap.GetHbitmap gives. UpdateLayeredWindow shows the bitmap selected into the source
         // context on the Form that Control.FromHandle finds, at that place and size, with the
-        // constant alpha as the Form's opacity.
+        // constant alpha as the Form's opacity and the window shaped to the bitmap.
 
         public struct POINT
         {
@@ -385,6 +386,7 @@ namespace WellaZo.Device
         public const byte AC_SRC_ALPHA = 0x01;
         public const uint ULW_ALPHA = 0x00000002;
 
+        private static readonly Dictionary<Form, System.Drawing.Bitmap> Shown = new Dictionary<Form, System.Drawing.Bitmap>();
         private static readonly Dictionary<IntPtr, IntPtr> DCSelected = new Dictionary<IntPtr, IntPtr>();
         private static long DCCount = 0;
 
@@ -458,24 +460,91 @@ namespace WellaZo.Device
                         return;
                     }
                     // The bitmap covers the whole window; where Mono gives the window a frame,
-                    // it is fitted to the client area inside it. X has no per-pixel alpha without
-                    // a compositor: the pixels are blended over black, the bare desktop's colour.
+                    // it is fitted to the client area inside it. Its pixels with alpha 0 are cut
+                    // out of the window (Shape); X has no per-pixel alpha without a compositor,
+                    // so the others are blended over black. It is painted over the Form's own
+                    // background, which stays the Form's (the locator draws from it).
                     f.Bounds = bounds;
                     System.Drawing.Bitmap shown = new System.Drawing.Bitmap(f.ClientSize.Width, f.ClientSize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                     using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(shown))
                     {
+                        g.DrawImage(image, new System.Drawing.Rectangle(System.Drawing.Point.Empty, shown.Size), source, System.Drawing.GraphicsUnit.Pixel);
+                        Shape(f, shown);
                         g.Clear(System.Drawing.Color.Black);
                         g.DrawImage(image, new System.Drawing.Rectangle(System.Drawing.Point.Empty, shown.Size), source, System.Drawing.GraphicsUnit.Pixel);
                     }
-                    System.Drawing.Image previous = f.BackgroundImage;
-                    f.BackgroundImageLayout = ImageLayout.None;
-                    f.BackgroundImage = shown;
+                    System.Drawing.Bitmap previous;
+                    if (!Shown.TryGetValue(f, out previous))
+                    {
+                        f.Paint += (sender, e) => e.Graphics.DrawImageUnscaled(Shown[f], 0, 0);
+                        f.Disposed += (sender, e) => Shown.Remove(f);
+                    }
+                    Shown[f] = shown;
+                    f.Invalidate();
                     f.Opacity = opacity;
                     if (previous != null)
                     {
                         previous.Dispose();
                     }
                 }) ? 1 : 0;
+            }
+        }
+
+        /// <summary>
+        /// Gives a layered Form's X window what its styles ask of Windows, as Mono ignores them:
+        /// the pixels of the bitmap with alpha 0 are not part of the window (the XShape bounding
+        /// shape), and a window created with WS_EX_TRANSPARENT takes no mouse input (an empty
+        /// input shape), so the pointer's events go to the windows beneath.
+        /// </summary>
+        private static void Shape(Form f, System.Drawing.Bitmap shown)
+        {
+            int width = shown.Width, height = shown.Height, stride = (width + 7) / 8;
+            byte[] mask = new byte[stride * height];
+            System.Drawing.Imaging.BitmapData data = shown.LockBits(new System.Drawing.Rectangle(0, 0, width, height),
+                System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            for (int y = 0; y < height; y++)
+            {
+                byte* row = (byte*)data.Scan0 + y * data.Stride;
+                for (int x = 0; x < width; x++)
+                {
+                    if (row[x * 4 + 3] != 0)
+                    {
+                        mask[y * stride + (x >> 3)] |= (byte)(1 << (x & 7));
+                    }
+                }
+            }
+            shown.UnlockBits(data);
+            CreateParams cp = (CreateParams)typeof(Control).GetProperty("CreateParams",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f, null);
+            lock (XLock)
+            {
+                IntPtr display = Display();
+                if (display == IntPtr.Zero)
+                {
+                    return;
+                }
+                // The shapes go on the client window's ancestor that is a child of the root.
+                IntPtr root = XDefaultRootWindow(display), window = f.Handle, top = window, r, children;
+                uint count;
+                while (window != root)
+                {
+                    top = window;
+                    if (XQueryTree(display, top, out r, out window, out children, out count) == 0)
+                    {
+                        return;
+                    }
+                    XFree(children);
+                }
+                int ox, oy;
+                XTranslateCoordinates(display, f.Handle, top, 0, 0, out ox, out oy, out r);
+                IntPtr pixmap = XCreateBitmapFromData(display, top, mask, (uint)width, (uint)height);
+                XShapeCombineMask(display, top, 0 /* ShapeBounding */, ox, oy, pixmap, 0 /* ShapeSet */);
+                XFreePixmap(display, pixmap);
+                if ((cp.ExStyle & 0x20) != 0) // WS_EX_TRANSPARENT
+                {
+                    XShapeCombineRectangles(display, top, 2 /* ShapeInput */, 0, 0, IntPtr.Zero, 0, 0 /* ShapeSet */, 0);
+                }
+                XSync(display, false);
             }
         }
 
@@ -620,6 +689,16 @@ namespace WellaZo.Device
         [DllImport(LibXtst)] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, ulong delay);
         [DllImport(LibXtst)] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
         [DllImport(LibXtst)] private static extern int XTestFakeRelativeMotionEvent(IntPtr display, int dx, int dy, ulong delay);
+        [DllImport(LibX11)]
+        private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out uint count);
+        [DllImport(LibX11)] private static extern int XFree(IntPtr data);
+        [DllImport(LibX11)]
+        private static extern bool XTranslateCoordinates(IntPtr display, IntPtr src, IntPtr dest, int x, int y, out int destX, out int destY, out IntPtr child);
+        [DllImport(LibX11)] private static extern IntPtr XCreateBitmapFromData(IntPtr display, IntPtr drawable, byte[] data, uint width, uint height);
+        [DllImport(LibX11)] private static extern int XFreePixmap(IntPtr display, IntPtr pixmap);
+        [DllImport(LibXext)] private static extern void XShapeCombineMask(IntPtr display, IntPtr window, int kind, int x, int y, IntPtr pixmap, int op);
+        [DllImport(LibXext)]
+        private static extern void XShapeCombineRectangles(IntPtr display, IntPtr window, int kind, int x, int y, IntPtr rectangles, int count, int op, int ordering);
         [DllImport(LibXext)] private static extern int DPMSEnable(IntPtr display);
         [DllImport(LibXext)] private static extern int DPMSForceLevel(IntPtr display, ushort level);
     }

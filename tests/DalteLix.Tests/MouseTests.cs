@@ -75,7 +75,7 @@ namespace DalteLix.Tests
 			Assert.True(PhoneClient.Pump(() => Form.ActiveForm == window));
 		}
 
-		private static int ScreenColor(Point p)
+		internal static int ScreenColor(Point p)
 		{
 			using (Bitmap b = new Bitmap(1, 1))
 			{
@@ -189,27 +189,48 @@ namespace DalteLix.Tests
 		}
 
 		[Fact]
-		public void TheShowSlotShowsTheLocatorAroundThePointerWhichFollowsItUntilAgain()
+		public void TheShowSlotShowsTheLocatorAroundThePointerWhichFollowsItAndLetsClicksThroughUntilAgain()
 		{
-			Cursor.Position = new Point(400, 300);
-			Assert.True(PhoneClient.Pump(() => Pointer() == new Point(400, 300)));
-			Assert.Equal(MOUSESTATE.MODE.SHOW, Mode(Key(STD_INPUT.KEYPAD.NUM.N5, STD_INPUT.EVENT.PRESSED)));
-			Key(STD_INPUT.KEYPAD.NUM.N5, STD_INPUT.EVENT.RELEASED);
+			Form window = new Form();
+			window.StartPosition = FormStartPosition.Manual;
+			window.Bounds = new Rectangle(250, 150, 300, 300);
+			Button button = new Button();
+			button.Bounds = new Rectangle(100, 100, 100, 100);
+			int clicks = 0;
+			button.Click += delegate { clicks++; };
+			window.Controls.Add(button);
+			window.Show();
+			Point center = button.PointToScreen(new Point(50, 50));
+			Cursor.Position = center;
+			Assert.True(PhoneClient.Pump(() => Pointer() == center));
+			// Shown, hidden and shown again: each show draws the locator anew.
+			for (int press = 0; press < 3; press++)
+			{
+				Assert.Equal(MOUSESTATE.MODE.SHOW, Mode(Key(STD_INPUT.KEYPAD.NUM.N5, STD_INPUT.EVENT.PRESSED)));
+				Key(STD_INPUT.KEYPAD.NUM.N5, STD_INPUT.EVENT.RELEASED);
+			}
 			MouseTracker tracker = null;
 			foreach (Form f in Application.OpenForms)
 			{
 				if (f is MouseTracker && f.Visible) tracker = (MouseTracker)f;
 			}
 			Assert.NotNull(tracker);
-			Assert.Equal(new Point(400 - tracker.Width / 2, 300 - tracker.Height / 2), tracker.Location);
-			// The locator is drawn: its picture is on the screen around the pointer.
-			Assert.True(PhoneClient.Pump(() => ScreenColor(new Point(400, 300)) == Color.White.ToArgb()));
+			Assert.Equal(new Point(center.X - tracker.Width / 2, center.Y - tracker.Height / 2), tracker.Location);
+			// The locator's picture is on the screen around the pointer, and the window beneath
+			// is seen where the picture is transparent.
+			Assert.True(PhoneClient.Pump(() => ScreenColor(center) == Color.White.ToArgb()));
+			Assert.Equal(window.BackColor.ToArgb(), ScreenColor(new Point(tracker.Left + 5, tracker.Top + 5)));
+			// The phone's left click goes through the locator to the button under the pointer.
+			Key(STD_INPUT.KEYPAD.NUM.N1, STD_INPUT.EVENT.PRESSED);
+			Key(STD_INPUT.KEYPAD.NUM.N1, STD_INPUT.EVENT.RELEASED);
+			Assert.True(PhoneClient.Pump(() => clicks == 1));
 
 			Cursor.Position = new Point(600, 500);
 			Assert.True(PhoneClient.Pump(() => tracker.Location == new Point(600 - tracker.Width / 2, 500 - tracker.Height / 2)));
 
 			Assert.Equal(MOUSESTATE.MODE.SHOW, Mode(Key(STD_INPUT.KEYPAD.NUM.N5, STD_INPUT.EVENT.PRESSED)));
 			Assert.False(tracker.Visible);
+			window.Dispose();
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using DalteLix.Display;
 using DalteLix.Media;
@@ -43,7 +44,7 @@ namespace DalteLix.Tests
 
 			TestData.TrayItem(service, "OSD Without Phone").PerformClick();
 			mc.ExecutePlayerAction(F.PLAY, S.NULL);
-			Assert.True(PlayerTestData.Pump(() => osd.Visible && osd.BackgroundImage != null, 3));
+			Assert.True(PlayerTestData.Pump(() => osd.Visible && MouseTests.ScreenColor(new Point(osd.Left + osd.Width / 2, osd.Top + osd.Height / 2)) != Color.Black.ToArgb(), 3));
 
 			TestData.TrayItem(service, "Off").PerformClick();
 			Assert.True(PlayerTestData.Pump(() => !osd.Visible, 2));
