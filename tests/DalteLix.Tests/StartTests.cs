@@ -33,14 +33,14 @@ namespace DalteLix.Tests
 				{
 					Rectangle screen = Screen.PrimaryScreen.Bounds;
 					string osd = (screen.Width * 27 / 32) + "x" + (screen.Height * 9 / 32) + "+";
-					string window = null, display = null;
-					for (int i = 0; i < 100 && (window != "IsViewable" || display == null); i++)
+					string expected = hidden ? "IsUnMapped" : "IsViewable", window = null, display = null;
+					for (int i = 0; i < 100 && (window != expected || display != "IsViewable"); i++)
 					{
 						Thread.Sleep(100);
 						window = MapState("\"DalteLix\"");
 						display = MapState(osd);
 					}
-					Assert.Equal(hidden ? "IsUnMapped" : "IsViewable", window);
+					Assert.Equal(expected, window);
 					Assert.Equal("IsViewable", display);
 				}
 				finally
