@@ -78,9 +78,11 @@ namespace WellaZo.Device
         /// <returns>bool</returns>
         public static unsafe bool ShowWindow(IntPtr handle, bool activate)
         {
-            // The activate flag picks one of two show commands. Only a native result of exactly 1
-            // maps to true.
-            return (activate) ? (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)5) ? true : false) : (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)4) ? true : false);            
+            // The activate flag picks one of two show commands. The native result tells whether the
+            // window was visible before, not whether the call worked, so the window's visibility
+            // after the call is the result.
+            NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (activate) ? (int)5 : (int)4);
+            return 0 != NativeMethods.IsWindowVisible((HWND__*)handle.ToPointer());
         }
         /// <summary>
         /// Show window asyncthnously without means
@@ -109,7 +111,8 @@ namespace WellaZo.Device
             {
                 case FormWindowState.Maximized:
                 {
-                    if (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)3)) 
+                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)3);
+                    if (0 != NativeMethods.IsWindowVisible((HWND__*)handle.ToPointer())) 
                     {
                         return true;
                     }
@@ -120,7 +123,8 @@ namespace WellaZo.Device
                 }
                 case FormWindowState.Minimized:
                 {
-                    if (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)6))
+                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)6);
+                    if (0 != NativeMethods.IsWindowVisible((HWND__*)handle.ToPointer()))
                     {
                         return true;
                     }
@@ -131,7 +135,8 @@ namespace WellaZo.Device
                 }
                 case FormWindowState.Normal:
                 {
-                    if (1 == NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)9))
+                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)9);
+                    if (0 != NativeMethods.IsWindowVisible((HWND__*)handle.ToPointer()))
                     {
                         return true;
                     }

@@ -271,6 +271,13 @@ namespace WellaZo.Device
             return wasVisible ? 1 : 0;
         }
 
+        public static int IsWindowVisible(HWND__* hWnd)
+        {
+            bool visible = false;
+            OnControl(hWnd, c => visible = c.Visible);
+            return visible ? 1 : 0;
+        }
+
         public static int ShowWindowAsync(HWND__* hWnd, int nCmdShow)
         {
             Control c = Control.FromHandle((IntPtr)hWnd);
@@ -603,6 +610,7 @@ namespace WellaZo.Device
                     break;
                 case 6:
                     if (f != null) f.WindowState = FormWindowState.Minimized;
+                    c.Visible = true;
                     break;
                 case 9:
                     if (f != null) f.WindowState = FormWindowState.Normal;

@@ -7,6 +7,7 @@ using DalteLix.Action;
 using DalteLix.Config;
 using DalteLix.Input;
 using DalteLix.Message.Mobile;
+using DalteLix.Widget;
 using WellaZo.Device;
 using Xunit;
 
@@ -132,6 +133,12 @@ namespace DalteLix.Tests
 				Key(0x41, true); Key(0x41, false);
 				Key(0x74, true); Key(0x74, false);
 				Assert.Equal("Ctrl + Shift + K | a | F5", combo.Text);
+
+				// Pressed with the pointer over it, the Clear button takes its press colour.
+				GlassView clear = Field<GlassView>(w, "MyGlassViewActionInputClear");
+				typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clear, new object[] { EventArgs.Empty });
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clear, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+				Assert.Equal(clear.MouseDownBackColor, Field<System.Drawing.Color>(clear, "MyBackColor"));
 				Finish(w);
 			});
 

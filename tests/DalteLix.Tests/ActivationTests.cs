@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 using DalteLix.Activation;
 using DalteLix.Licence;
+using DalteLix.Widget;
 using Xunit;
 
 namespace DalteLix.Tests
@@ -79,6 +80,12 @@ namespace DalteLix.Tests
 			Find<Button>(wizard, "MyButtonActivationOkay").PerformClick();
 			Assert.False(wizard.Visible);
 			Close(service, wizard);
+
+			// A progress view disposed while it runs stops its animation.
+			ProgressView progress = new ProgressView();
+			progress.Run = true;
+			progress.Dispose();
+			Assert.False(progress.Run);
 		}
 
 		[Fact]

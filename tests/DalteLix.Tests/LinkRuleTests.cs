@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using BlueLink.Base;
 using DalteLix.Comm.Admin;
 using DalteLix.Config;
 using DalteLix.Event.Plugin;
@@ -79,7 +81,34 @@ namespace DalteLix.Tests
 
 			Receive(port, service, cid, 530, 102, synack.GetSequence() + 2);
 			Assert.True(port.IsEstablished());
-			Receive(port, service, cid, 530, 104, synack.GetSequence() + 2);
+
+			// A second sender while the first packet goes out: the packet numbered first leaves
+			// first.
+			PortDataEventArgs reply = new PortDataEventArgs(service, cid, 9, 7, 1, 400, null, 0, null);
+			List<int> order = new List<int>();
+			bool first = true;
+			port.PortPacketEvent += (o, ea) =>
+			{
+				if (first)
+				{
+					first = false;
+					Thread other = new Thread(() => DataSend(port, reply));
+					other.Start();
+					other.Join(500);
+				}
+				lock (order) order.Add(ea.Packet.GetSequence());
+			};
+			DataSend(port, reply);
+			Assert.True(SpinWait.SpinUntil(() => order.Count == 2, 2000));
+			Assert.Equal(new[] { synack.GetSequence() + 2, synack.GetSequence() + 3 }, order);
+
+			// An older acknowledgement with a closed window leaves the next sequence past the
+			// limit: nothing more is sent.
+			Receive(port, service, cid, 530, 103, synack.GetSequence() + 2, 0);
+			DataSend(port, reply);
+			Assert.Equal(4, sent.Count);
+
+			Receive(port, service, cid, 530, 105, synack.GetSequence() + 4);
 			Assert.True(port.IsInvalid());
 
 			// The handshake's ACK must acknowledge the SYNACK's own sequence.
@@ -88,6 +117,20 @@ namespace DalteLix.Tests
 			Receive(other, service, cid, 0, 100, 0);
 			Receive(other, service, cid, 2, 101, sent[sent.Count - 1].GetSequence() + 2);
 			Assert.True(other.IsInvalid());
+		}
+
+		[Fact]
+		public void SignatureIsRecipientWhereItHoldsTheLayersTheOtherFillsIn()
+		{
+			Guid g = Guid.NewGuid();
+			Signature port = new Signature(2, 3, 4, 5, g);
+			Assert.True(port.IsRecipentOf(new Signature()));
+			Assert.True(port.IsRecipentOf(new Signature(g)));
+			Assert.True(port.IsRecipentOf(new Signature(4, 5, g)));
+			Assert.True(port.IsRecipentOf(new Signature(port)));
+			Assert.False(port.IsRecipentOf(new Signature(2, 9, 4, 5, g)));
+			Assert.False(port.IsRecipentOf(new Signature(Guid.NewGuid())));
+			Assert.True(port.Equals(new Signature(2, 3, 4, 5, g)));
 		}
 
 		[Fact]
@@ -188,10 +231,10 @@ namespace DalteLix.Tests
 			return notify;
 		}
 
-		private static void Receive(PortService port, Guid service, byte[] cid, int type, int sequence, int acknowledge)
+		private static void Receive(PortService port, Guid service, byte[] cid, int type, int sequence, int acknowledge, int window = 10)
 		{
 			CommonPacket cp = new CommonPacket();
-			cp.SetData(1, 7, type, sequence, acknowledge, 10, 0, (byte[])null);
+			cp.SetData(1, 7, type, sequence, acknowledge, window, 0, (byte[])null);
 			port.PortPacketHandler(null, new PortPacketEventArgs(service, cid, 9, PortPacketType.PacketReceived, cp));
 		}
 

@@ -1,7 +1,9 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using CytaNor.Protocol;
 using DalteLix.Message.Mobile;
 using DalteLix.Widget;
 using Xunit;
@@ -26,6 +28,11 @@ namespace DalteLix.Tests
 			Assert.Equal((0x7F000001UL << 16) | (uint)local.Port, dash.Address);
 			FieldInfo name = typeof(DashBoard).GetField("MyDeviceName", BindingFlags.NonPublic | BindingFlags.Instance);
 			Assert.True(PhoneClient.Pump(() => local.ToString() == (string)name.GetValue(dash)));
+			// A device's record, once disposed, is gone: a second Dispose frees nothing.
+			BluetoothDevice device = BluetoothScanner.ScanConnected().First(d => d.GetAddress() == dash.Address);
+			device.Dispose();
+			Assert.Null(device.GetName());
+			device.Dispose();
 
 			Assert.True(phone.Close(service));
 			TestData.Exit(service);

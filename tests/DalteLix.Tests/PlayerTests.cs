@@ -4,6 +4,7 @@ using System.IO;
 using DalteLix.Display;
 using DalteLix.Media;
 using DalteLix.Message.Mobile;
+using WellaZo.Device;
 using Xunit;
 using F = DalteLix.Message.Server.PLAYERACTION.FUNCTION;
 using S = DalteLix.Message.Server.PLAYERACTION.STEP;
@@ -48,6 +49,10 @@ namespace DalteLix.Tests
 
 			TestData.TrayItem(service, "Off").PerformClick();
 			Assert.True(PlayerTestData.Pump(() => !osd.Visible, 2));
+			// Showing the hidden window succeeds; a range of fewer steps than dots is drawn too.
+			Assert.True(ScreenController.ShowWindow(osd.Handle, false));
+			osd.Hide();
+			Assert.True(osd.DrawRange("VOLUME", 5, 10));
 			mc.ExecutePlayerAction(F.PLAY, S.NULL);
 			Assert.False(PlayerTestData.Pump(() => osd.Visible, 1));
 

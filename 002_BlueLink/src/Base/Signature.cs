@@ -107,8 +107,9 @@ namespace BlueLink.Base
         }
 
         /// <summary>
-        /// Returns true only for a ClassNone argument. Any other non-null argument is copied into
-        /// this instance, overwriting it, and the result is false.
+        /// True for a ClassNone argument, which matches anything; otherwise true when this
+        /// signature holds every layer that the argument's class fills in. This instance is not
+        /// changed.
         /// </summary>
         public virtual bool IsRecipentOf(Signature in_)
         {
@@ -121,13 +122,9 @@ namespace BlueLink.Base
 	        }
 	        else
 	        {
-		        UUID = in_.UUID;
-		        CID = in_.CID;
-		        SID = in_.SID;
-		        LID = in_.LID;
-		        RID = in_.RID;
-		        ClassType = in_.ClassType;
-		        return false;
+		        return (UUID == in_.UUID)
+		            && (in_.ClassType == SignatureClassType.ClassUUID || (CID == in_.CID && SID == in_.SID))
+		            && (in_.ClassType != SignatureClassType.ClassPID || (LID == in_.LID && RID == in_.RID));
 	        }
         }
 

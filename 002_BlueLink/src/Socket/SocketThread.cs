@@ -97,8 +97,10 @@ public abstract class SocketThread : ISocketRun, IDisposable {
 		return (false);
 	}
 	
+  [MethodImpl(MethodImplOptions.Synchronized)]
   public virtual void  CloseSocket(){
-			// The state check skips closesocket on repeated calls from StopThread and Run.
+			// The state check skips closesocket on repeated calls from StopThread and Run; the
+			// lock makes the check and the change one step, so two threads cannot both pass it.
 			if(MyCurrentSocketState != SocketStateType.SocketClosed)
 			{
       	MyCurrentSocketState = SocketStateType.SocketClosed;

@@ -127,7 +127,8 @@ namespace DalteLix.Display
             using (Graphics g = this.CreateGraphics())
             {
                 // The bitmap is reallocated so it always matches the form size passed along with
-                // it in Draw.
+                // it in Draw; the previous one is released.
+                if (OnScreenBitmap != null) OnScreenBitmap.Dispose();
                 OnScreenBitmap = new Bitmap(this.Width, this.Height, PixelFormat.Format32bppArgb);
                 OnScreenBitmap.SetResolution(g.DpiX, g.DpiY);
             }
@@ -148,8 +149,8 @@ namespace DalteLix.Display
                 return false;
             }
 
-            g.Clip = new Region(new RectangleF(0, 0, this.Width, this.Height));
-            GraphicsPath back_path = CreateRoundedRectangle(FormRadiusFactor, FormRoundnessFactor, this.Width, this.Height);
+            g.SetClip(new RectangleF(0, 0, this.Width, this.Height));
+            using GraphicsPath back_path = CreateRoundedRectangle(FormRadiusFactor, FormRoundnessFactor, this.Width, this.Height);
             // SourceCopy makes the fill write BackGroundAlpha directly instead of blending over
             // the previous frame or the black clear colour. It must be switched back to SourceOver
             // before the foreground is drawn.
@@ -181,7 +182,8 @@ namespace DalteLix.Display
         }
         public delegate bool DrawHandlerDlg(Graphics g, RectangleF rect, SolidBrush brush);
         /// <summary>
-        /// Renders one frame from two line-drawing callbacks. Returns false when no bitmap exists.
+        /// Renders one frame from two line-drawing callbacks. Returns false when no bitmap exists
+        /// or any step of the frame fails.
         /// </summary>
         public bool Draw(DrawHandlerDlg draw_upper, DrawHandlerDlg draw_lower)
         {
@@ -203,9 +205,9 @@ namespace DalteLix.Display
                         // Order matters: the background replaces the whole bitmap, the foreground
                         // blends onto it, and only then is the finished bitmap passed with
                         // FormConstantAlpha to the window at its current location.
-                        bOperated |= DrawBackGround(g, brush);
-                        bOperated |= DrawForeGround(g, brush, draw_upper, draw_lower);
-                        bOperated |= ScreenController.DrawToLayeredWindow(this.Handle, this.Location.X, this.Location.Y, this.Width, this.Height, 0, 0, ref OnScreenBitmap, FormConstantAlpha);
+                        bOperated &= DrawBackGround(g, brush);
+                        bOperated &= DrawForeGround(g, brush, draw_upper, draw_lower);
+                        bOperated &= ScreenController.DrawToLayeredWindow(this.Handle, this.Location.X, this.Location.Y, this.Width, this.Height, 0, 0, ref OnScreenBitmap, FormConstantAlpha);
 
                         return (bOperated);
                     }
@@ -226,8 +228,8 @@ namespace DalteLix.Display
 
 
             bool bOperated = true;
-            bOperated |= draw_upper(g, upper, brush);
-            bOperated |= draw_lower(g, lower, brush);
+            bOperated &= draw_upper(g, upper, brush);
+            bOperated &= draw_lower(g, lower, brush);
 
             return (bOperated);
         }
@@ -307,11 +309,9 @@ namespace DalteLix.Display
             {
                 // Maps value onto 1..RangeMaximum-1 by rounding up, so any nonzero value shows at
                 // least one dot and only the exact total shows all of them. Example: total 100 and
-                // maximum 20 give unit 5; 1 maps to 1, 96 would map to 20 but is held at 19. A
-                // total below RangeMaximum makes unit 0, and this division then throws for
-                // in-between values.
-                int unit = total / RangeMaximum;
-                int range_value = (value + unit - 1) / unit;
+                // maximum 20; 1 maps to 1, 96 would map to 20 but is held at 19. Scaling the value
+                // before dividing also serves a total below RangeMaximum.
+                int range_value = (value * RangeMaximum + total - 1) / total;
                 if (range_value == RangeMaximum)
                 {
                     range_value = RangeMaximum - 1;
@@ -336,7 +336,7 @@ namespace DalteLix.Display
         }
         private bool DrawUpperString(Graphics g, RectangleF rect, SolidBrush brush)
         {
-            StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
+            using StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
             sf.Alignment = StringAlignment.Center;
             // The upper line sits on the bottom of its box and the lower one on the top, so both
             // hug the middle gap.
@@ -347,7 +347,7 @@ namespace DalteLix.Display
         }
         public bool DrawLowerString(Graphics g, RectangleF rect, SolidBrush brush)
         {
-            StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
+            using StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Near;
             sf.Trimming = StringTrimming.EllipsisWord;
@@ -356,7 +356,7 @@ namespace DalteLix.Display
         }
         public bool DrawString(Graphics g, RectangleF rect, SolidBrush brush, string text)
         {
-            StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
+            using StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Far;
             sf.Trimming = StringTrimming.EllipsisWord;
@@ -424,23 +424,23 @@ namespace DalteLix.Display
                     }
                 }
 
-                StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
+                using StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
                 sf.Alignment = StringAlignment.Near;
                 sf.LineAlignment = StringAlignment.Far;
                 sf.Trimming = StringTrimming.None;
 
-                GraphicsPath gp = new GraphicsPath();
+                using GraphicsPath gp = new GraphicsPath();
                 gp.StartFigure();
                 // AddString takes the em size in pixels here (PageUnit is Pixel), so points are
                 // converted: 12 pt at 96 dpi is 16 px.
                 gp.AddString(sd.Text, Font.FontFamily, (int)Font.Style, g.DpiY * this.Font.SizeInPoints / 72.0f, rect, sf);
                 gp.CloseFigure();
 
-                Matrix m = new Matrix();
+                using Matrix m = new Matrix();
                 m.Translate(displacemet, 0);
                 gp.Transform(m);
 
-                g.Clip = new Region(rect);
+                g.SetClip(rect);
                 {
                     brush.Color = Color.FromArgb(alpha, color);
                     g.FillPath(brush, gp);
@@ -454,7 +454,8 @@ namespace DalteLix.Display
                     mm = new Matrix();
                     mm.Translate(s_width + k, 0);
                     gp.Transform(mm);
-                    g.Clip = new Region(rect);
+                    mm.Dispose();
+                    g.SetClip(rect);
                     {
                         brush.Color = Color.FromArgb(alpha, color);
                         g.FillPath(brush, gp);
@@ -464,7 +465,7 @@ namespace DalteLix.Display
             }
             else
             {
-                StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
+                using StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
                 sf.Alignment = StringAlignment.Center;
                 sf.LineAlignment = StringAlignment.Far;
                 sf.Trimming = StringTrimming.EllipsisWord;
@@ -487,7 +488,7 @@ namespace DalteLix.Display
             RectangleF icon_rect = new RectangleF(rect.X, rect.Y, h * icon_factor * icon_scale_factor, rect.Height);
             RectangleF string_rect = new RectangleF(rect.X + h * icon_displacement * icon_scale_factor, rect.Y, rect.Width - 2 * h * icon_displacement * icon_scale_factor, rect.Height);
 
-            StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
+            using StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Far;
             sf.Trimming = StringTrimming.Character;
@@ -768,7 +769,7 @@ namespace DalteLix.Display
         {
             brush.Color = Color.FromArgb(alpha, color);
 
-            GraphicsPath gp = new GraphicsPath();
+            using GraphicsPath gp = new GraphicsPath();
 
             gp.StartFigure();
             {
@@ -1044,6 +1045,10 @@ namespace DalteLix.Display
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (OnScreenBitmap != null))
+            {
+                OnScreenBitmap.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -149,8 +149,9 @@ namespace DalteLix.Display
             }
             else
             {
-                // Restarts the redraw cycle while the overlay is hidden.
-                DisplayRenderCount = 0;
+                // Restarts the redraw cycle while the overlay is hidden, so the first tick that
+                // shows it again redraws before the window appears.
+                DisplayRenderCount = DisplayRender - 1;
 
                 if (MyOnScreenDisplay.Visible) MyOnScreenDisplay.Hide();
             }

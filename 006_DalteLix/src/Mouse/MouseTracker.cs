@@ -126,7 +126,8 @@ namespace DalteLix.Mouse
 			using(Graphics g=CreateGraphics())
 			{
 				// The bitmap is rebuilt on each resize so it always matches the size passed to
-				// DrawToLayeredWindow.
+				// DrawToLayeredWindow; the previous one is released.
+				if(MouseTrackerBitmap!=null) MouseTrackerBitmap.Dispose();
 				MouseTrackerBitmap = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 				MouseTrackerBitmap.SetResolution(g.DpiX, g.DpiY);
 			}
@@ -279,7 +280,7 @@ namespace DalteLix.Mouse
 							float BackGroundImageY=(this.Height-this.BackgroundImage.Height)/2;
 							g.DrawImage(BackgroundImage,new RectangleF(BackGroundImageX,BackGroundImageY,BackgroundImage.Width,BackgroundImage.Height),new RectangleF(0,0,BackgroundImage.Width,BackgroundImage.Height),GraphicsUnit.Pixel);
 						}
-						bRet|=WellaZo.Device.ScreenController.DrawToLayeredWindow(Handle,Location.X,Location.Y,Width,Height,0,0,ref MouseTrackerBitmap,FormConstantAlpha);
+						bRet&=WellaZo.Device.ScreenController.DrawToLayeredWindow(Handle,Location.X,Location.Y,Width,Height,0,0,ref MouseTrackerBitmap,FormConstantAlpha);
 						return bRet;
 						
 					}

@@ -37,7 +37,7 @@ namespace DalteLix.Port
 
         /// <summary>
         /// All state changes happen under lock(this) in PortPacketHandler and StartClose; DataSend
-        /// and DataSendAll also check the state under that lock.
+        /// and DataSendAll also check the state, and send, under that lock.
         /// </summary>
         public PortTransport(int local)
             : base(local)
@@ -78,7 +78,7 @@ namespace DalteLix.Port
                             // The sequence is incremented before the packet is built, so the
                             // packet carries the new number and the ack covers the last client
                             // sequence seen.
-                            if ((MyServerSequenceSend + 1) != MyServerSendLimit)
+                            if ((MyServerSequenceSend + 1) < MyServerSendLimit)
                                 if (SERVER_STATE.ST_ESTABLISHED == MyCurrentState)
                                 {
                                     MyServerSequenceSend++;                         // for next one!
@@ -88,12 +88,12 @@ namespace DalteLix.Port
                                     tempPacket.SetData(MyRemoteID, MyLocalID, ea.UserPacketType, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, ea.More, ea.Data);
                                 }
                         }
-                    }
 
-                    // Data packets are sent after the lock is released, so subscribers run without
-                    // holding this port's lock.
-                    if (tempPacket != null)
-                        SendPacket(tempPacket);
+                        // Sent under the same lock that numbered it, as the control packets are,
+                        // so packets leave in the order of their sequence numbers.
+                        if (tempPacket != null)
+                            SendPacket(tempPacket);
+                    }
                     break;
 
                 case PortDataType.DataSendAll:
@@ -106,7 +106,7 @@ namespace DalteLix.Port
                         // data.
                         if (ea.UUID.Equals(MyUUID))
                         {
-                            if ((MyServerSequenceSend + 1) != MyServerSendLimit)
+                            if ((MyServerSequenceSend + 1) < MyServerSendLimit)
                                 if (SERVER_STATE.ST_ESTABLISHED == MyCurrentState)
                                 {
                                     tempPacket = new CommonPacket();
@@ -117,10 +117,10 @@ namespace DalteLix.Port
                                     tempPacket.SetData(MyRemoteID, MyLocalID, ea.UserPacketType, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, ea.More, ea.Data);
                                 }
                         }
-                    }
 
-                    if (tempPacket != null)
-                        SendPacket(tempPacket);
+                        if (tempPacket != null)
+                            SendPacket(tempPacket);
+                    }
 
                     break;
 

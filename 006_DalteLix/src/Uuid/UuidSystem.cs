@@ -195,11 +195,12 @@ namespace DalteLix.Uuid
 				if (addressType == PortAddressType.AddressAll)
 				{
 					// Removes one registry per lock and rechecks the count inside it, since
-					// another thread may empty the list; Close runs outside the lock.
+					// another thread may empty the list; the lock is this instance's, the one the
+					// add and remove take. Close runs outside the lock.
 					while (this.MySocketRegistryList.Count > 0)
 					{
 						ISocketRegistry socketRegistry = null;
-						Monitor.Enter(this.MySocketRegistryList);
+						Monitor.Enter(this);
 						try
 						{
 							if (this.MySocketRegistryList.Count > 0)
@@ -210,7 +211,7 @@ namespace DalteLix.Uuid
 						}
 						finally
 						{
-							Monitor.Exit(this.MySocketRegistryList);
+							Monitor.Exit(this);
 						}
 						if (socketRegistry != null)
 						{

@@ -366,7 +366,7 @@ namespace DalteLix.Widget
 			// The brush is shared with the background fill, so the fill must come before any text
 			// recolours it.
 			brush.Color = color;
-			StringFormat format = new StringFormat(StringFormatFlags.NoWrap);
+			using StringFormat format = new StringFormat(StringFormatFlags.NoWrap);
 			format.Alignment = StringAlignment.Near;
 			format.LineAlignment = StringAlignment.Near;
 			g.DrawString(text, fn, brush, point, format);
@@ -391,7 +391,7 @@ namespace DalteLix.Widget
 
 		public static string GetElaspedTimeString(DateTime now, DateTime connected)
 		{
-			DateTime     currTime = DateTime.Now;
+			DateTime     currTime = now;
 			TimeSpan     span     = currTime.Subtract(connected);
 			int          elasped  = (int)span.TotalSeconds;
 			int          seconds  = elasped % 60;
@@ -430,6 +430,8 @@ namespace DalteLix.Widget
 				{
 					components.Dispose();
 				}
+				// The update timer is not in components; disposing it stops it.
+				MyUpdateTimer.Dispose();
 			}
 			base.Dispose( disposing );
 		}

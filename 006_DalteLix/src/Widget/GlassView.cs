@@ -39,7 +39,7 @@ namespace DalteLix.Widget
             set { MyLabel = value; LocalInvalidate(); }
         }
         private Color MyMouseDownBackColor = Color.Gray;
-        [Category("Button"), Description("Mouse Down Background Color"), DefaultValue(typeof(Color), "White")]
+        [Category("Button"), Description("Mouse Down Background Color"), DefaultValue(typeof(Color), "Gray")]
         public Color MouseDownBackColor
         {
             get { return MyMouseDownBackColor; }
@@ -89,11 +89,11 @@ namespace DalteLix.Widget
         {
             if (MyMouseEntered)
             {
-                MyBackColor = this.BackColor;
+                MyBackColor = MyMouseDownBackColor;
             }
             else
             {
-                MyBackColor = MyMouseDownBackColor;
+                MyBackColor = this.BackColor;
             }
             LocalInvalidate();
             base.OnMouseDown(e);
@@ -170,7 +170,7 @@ namespace DalteLix.Widget
                     B.Color = this.ForeColor;
                     RectangleF R = new RectangleF(0, 0, this.Width, this.Height);
                     // NoWrap keeps the label on one line, centred and cut at the control edges.
-                    StringFormat F = new StringFormat(StringFormatFlags.NoWrap);
+                    using StringFormat F = new StringFormat(StringFormatFlags.NoWrap);
                     F.Alignment = StringAlignment.Center;
                     F.LineAlignment = StringAlignment.Center;
                     G.DrawString(MyLabel, this.Font, B, R, F);

@@ -328,7 +328,7 @@ namespace DalteLix.Widget
 
         RectangleF rect = new RectangleF (0, 0, Width, Height);
         // NoWrap keeps the message on one line, clipped to the control's bounds.
-        StringFormat format = new StringFormat (StringFormatFlags.NoWrap);
+        using StringFormat format = new StringFormat (StringFormatFlags.NoWrap);
         tmpBrush.Color = Color.FromArgb (MyMessageAlpha, MyMessageColor);
         format.Alignment = StringAlignment.Center;
         format.LineAlignment = StringAlignment.Center;
@@ -343,6 +343,11 @@ namespace DalteLix.Widget
       if (disposing && (components != null))
       {
           components.Dispose();
+      }
+      // The animation timer is not in components, so it is stopped and released here.
+      if (disposing)
+      {
+          MyAnimateTimer.Dispose();
       }
       base.Dispose(disposing);
     }

@@ -180,7 +180,7 @@ namespace DalteLix.Widget
                 R.Width = R.Width - 2 * MyCellSizeW;
                 // Trailing spaces count toward the text width, so spaces at the end of Status push
                 // it left from the right margin.
-                StringFormat F = new StringFormat(StringFormatFlags.MeasureTrailingSpaces);
+                using StringFormat F = new StringFormat(StringFormatFlags.MeasureTrailingSpaces);
                 // The alpha property replaces whatever alpha the chosen colour carries.
                 B.Color = Color.FromArgb(MyStatusAlpha, MyStatusColor);
                 F.Alignment = StringAlignment.Far;

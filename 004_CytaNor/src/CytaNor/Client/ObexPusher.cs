@@ -198,7 +198,7 @@ namespace CytaNor.Client
                 // Four bytes, high byte first.
                 for (int shift = 0x18; shift >= 0; shift -= 8)
                 {
-                    *p++ = (sbyte)((input.Length + 5L) >> shift);
+                    *p++ = (sbyte)(input.Length >> shift);
                 }
                 *p++ = (sbyte)(isLast ? 0x49 : 0x48);
                 *p++ = (sbyte)((chunk + 3) >> 8);

@@ -27,12 +27,21 @@ namespace CytaNor.Protocol
 			if (myDeviceInfo != null)
 			{
 				Module1.delete(myDeviceInfo);
+				MyDeviceInfo = null;
 			}
 		}
 
+		/// <summary>
+		/// Takes ownership of the record as the constructor does; a record held before, if another,
+		/// is deleted.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool SetData(_BLUETOOTH_DEVICE_INFO* info)
 		{
+			if (MyDeviceInfo != info)
+			{
+				ReleaseDeviceInfo();
+			}
 			MyDeviceInfo = info;
 			return (long)info != 0;
 		}
@@ -74,6 +83,9 @@ namespace CytaNor.Protocol
 				if (myDeviceInfo != null)
 				{
 					Module1.delete(myDeviceInfo);
+					// Cleared, so a second Dispose deletes nothing and GetName and GetAddress
+					// find no record.
+					MyDeviceInfo = null;
 				}
 			}
 		}

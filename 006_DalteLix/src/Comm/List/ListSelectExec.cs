@@ -265,6 +265,7 @@ namespace DalteLix.Comm.List
           return ListOption.Encode(ref cmd_out, ref ints_out, ref strs_out, ref bytes_out,
             offset, page_size, last_offset, total_count, jump, options, last_opts, title, last_string);
         }
+        return false;
       }
 
       if (options.Length == 1 && options[0] == MENU.DISCONNECT)
