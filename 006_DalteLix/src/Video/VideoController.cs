@@ -32,7 +32,7 @@ namespace DalteLix.Video
         /// <summary>
         /// Returns defaultval with success false when the key is missing, the value is missing, the
         /// stored value is negative, or anything throws. A value not stored as a QWord also ends in
-        /// the catch.
+        /// the catch; the key is closed on that path too.
         /// </summary>
         public long GetLongRegValue(string subkey_str, string value_str, long defaultval, ref bool success)
         {
@@ -42,7 +42,7 @@ namespace DalteLix.Video
                 RegistryKey rk = Registry.CurrentUser;
                 if (rk == null) return defaultval;
 
-                RegistryKey rkey = rk.OpenSubKey(subkey_str);
+                using RegistryKey rkey = rk.OpenSubKey(subkey_str);
                 if (rkey != null)
                 {
                     // Negative stored values count as absent, so they can never be read back as a
@@ -125,7 +125,7 @@ namespace DalteLix.Video
                 RegistryKey rk = Registry.CurrentUser;
                 if (rk == null) return defaultval;
 
-                RegistryKey rkey = rk.OpenSubKey(subkey_str);
+                using RegistryKey rkey = rk.OpenSubKey(subkey_str);
                 if (rkey != null)
                 {
                     int val = (int)rkey.GetValue(value_str, -1);
