@@ -109,12 +109,12 @@ internal static unsafe partial class Module1
         }
     }
 
-    public static void ma(std.ValueCopier* s, std.ValueCopier* t)
+    public static void CopyValue(std.ValueCopier* s, std.ValueCopier* t)
     {
         *t = *s;
     }
 
-    public static void mb(std.ValueMover* s, std.ValueMover* t)
+    public static void MoveValue(std.ValueMover* s, std.ValueMover* t)
     {
         *t = *s;
     }

@@ -9,7 +9,7 @@ namespace std
         [SpecialName]
         public unsafe static void Copy(ValueCopier* s, ValueCopier* t)
         {
-            Module1.ma(s, t);
+            Module1.CopyValue(s, t);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace std
         [SpecialName]
         public unsafe static void Move(ValueMover* s, ValueMover* t)
         {
-            Module1.mb(s, t);
+            Module1.MoveValue(s, t);
         }
     }
 }
