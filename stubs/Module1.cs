@@ -96,7 +96,7 @@ internal static unsafe partial class Module1
         new Dictionary<IntPtr, Queue<KeyValuePair<ulong, string>>>();
     private static int NextDeviceSearch = 1;
 
-    public static void* mm(uint size)
+    public static void* @new(uint size)
     {
         return (void*)Marshal.AllocHGlobal((int)size);
     }

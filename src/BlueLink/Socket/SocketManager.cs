@@ -20,11 +20,11 @@ namespace BlueLink.Socket {
             // first does not leak.
             bool YesNoGood= false;
             try {
-                sbyte*  iMyRecvBuffer = (sbyte*)Module1.mm((uint)MyBufferLength);
+                sbyte*  iMyRecvBuffer = (sbyte*)Module1.@new((uint)MyBufferLength);
 
                 MyRecvBuffer = iMyRecvBuffer;
                 {               
-                    sbyte*  iMySendBuffer = (sbyte*)Module1.mm((uint)MyBufferLength);
+                    sbyte*  iMySendBuffer = (sbyte*)Module1.@new((uint)MyBufferLength);
                     MySendBuffer = iMySendBuffer;
                 }
                 

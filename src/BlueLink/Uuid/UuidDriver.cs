@@ -81,7 +81,7 @@ namespace BlueLink.Uuid {
             }
             // The service record's address is the one the socket was given, with its channel.
             if (MyUUIDcptr == null) {
-                MyUUIDcptr = (_GUID*)Module1.mm((uint)sizeof(_GUID));
+                MyUUIDcptr = (_GUID*)Module1.@new((uint)sizeof(_GUID));
                 *(Guid*)MyUUIDcptr = (Guid)MyUUID;
             }
             if (MyCSAddrInfoDataPtr == null) {

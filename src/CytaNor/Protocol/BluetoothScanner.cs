@@ -41,7 +41,7 @@ namespace CytaNor.Protocol
 
 		private unsafe static _BLUETOOTH_DEVICE_INFO* NewDeviceInfo()
 		{
-			_BLUETOOTH_DEVICE_INFO* info = (_BLUETOOTH_DEVICE_INFO*)Module1.mm((uint)sizeof(_BLUETOOTH_DEVICE_INFO));
+			_BLUETOOTH_DEVICE_INFO* info = (_BLUETOOTH_DEVICE_INFO*)Module1.@new((uint)sizeof(_BLUETOOTH_DEVICE_INFO));
 			*info = new _BLUETOOTH_DEVICE_INFO();
 			info->dwSize = (uint)sizeof(_BLUETOOTH_DEVICE_INFO);
 			return info;
