@@ -244,7 +244,7 @@ namespace CytaNor.Client
             return this.SendData(s, buf, 0, packetLength);
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool s)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
         }
         public void Dispose()
