@@ -43,19 +43,19 @@ namespace CytaNor.Protocol
 				ReleaseDeviceInfo();
 			}
 			MyDeviceInfo = info;
-			return (long)info != 0;
+			return info != null;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsValid()
 		{
-			return (long)MyDeviceInfo != 0;
+			return MyDeviceInfo != null;
 		}
 
 		public string GetName()
 		{
 			_BLUETOOTH_DEVICE_INFO* myDeviceInfo = MyDeviceInfo;
-			if ((long)myDeviceInfo != 0)
+			if (myDeviceInfo != null)
 			{
 				// Copies UTF-16 characters starting 64 bytes into the record, up to the first NUL.
 				return new string((char*)((long)myDeviceInfo + 64));
@@ -66,7 +66,7 @@ namespace CytaNor.Protocol
 		public ulong GetAddress()
 		{
 			_BLUETOOTH_DEVICE_INFO* myDeviceInfo = MyDeviceInfo;
-			if ((long)myDeviceInfo != 0)
+			if (myDeviceInfo != null)
 			{
 				// The 64-bit address sits 8 bytes into the record.
 				return *(ulong*)((long)myDeviceInfo + 8);
