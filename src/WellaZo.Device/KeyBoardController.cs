@@ -26,7 +26,7 @@ namespace WellaZo.Device
             // A set low bit means the key is toggled on, so 0x8001 reads as held and toggled.
             int result = bits & 0x0001;
             toggle = (result == 1) ? true : false;   // toggle 값 true or false
-            bool input_result = ((int)bits >> 15) == 1 ? true : false; // 눌림 상태 true or false
+            bool input_result = (bits >> 15) == 1 ? true : false; // 눌림 상태 true or false
             return input_result; // 키 상태 리턴
         }
         /// <summary>

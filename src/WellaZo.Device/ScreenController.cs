@@ -20,7 +20,7 @@ namespace WellaZo.Device
         /// </summary>
         /// <param name="point">the position, in screen coordinates</param>
         /// <returns>bool</returns>
-        public static unsafe bool GetCursorPosition(ref System.Drawing.Point point)
+        public static unsafe bool GetCursorPosition(ref Point point)
         {
             POINT p;
             if (0 == GetCursorPos(&p))
@@ -81,7 +81,7 @@ namespace WellaZo.Device
             // The activate flag picks one of two show commands. The native result tells whether the
             // window was visible before, not whether the call worked, so the window's visibility
             // after the call is the result.
-            NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (activate) ? (int)5 : (int)4);
+            NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (activate) ? 5 : 4);
             return 0 != NativeMethods.IsWindowVisible((HWND__*)handle.ToPointer());
         }
         /// <summary>
@@ -94,7 +94,7 @@ namespace WellaZo.Device
         {
             // The same choice as ShowWindow, but the command is posted to the window's thread, so
             // the call does not wait for a window owned by another thread.
-            return (activate) ? (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)5) ? true : false) : (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)4) ? true : false);
+            return (activate) ? (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 5) ? true : false) : (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 4) ? true : false);
         }
         /// <summary>
         /// Change window state
@@ -111,7 +111,7 @@ namespace WellaZo.Device
             {
                 case FormWindowState.Maximized:
                 {
-                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)3);
+                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), 3);
                     if (0 != NativeMethods.IsWindowVisible((HWND__*)handle.ToPointer())) 
                     {
                         return true;
@@ -123,7 +123,7 @@ namespace WellaZo.Device
                 }
                 case FormWindowState.Minimized:
                 {
-                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)6);
+                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), 6);
                     if (0 != NativeMethods.IsWindowVisible((HWND__*)handle.ToPointer()))
                     {
                         return true;
@@ -135,7 +135,7 @@ namespace WellaZo.Device
                 }
                 case FormWindowState.Normal:
                 {
-                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), (int)9);
+                    NativeMethods.ShowWindow((HWND__*)handle.ToPointer(), 9);
                     if (0 != NativeMethods.IsWindowVisible((HWND__*)handle.ToPointer()))
                     {
                         return true;
@@ -165,7 +165,7 @@ namespace WellaZo.Device
             {
                 case FormWindowState.Maximized:
                     {
-                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)3))
+                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 3))
                         {
                             return true;
                         }
@@ -176,7 +176,7 @@ namespace WellaZo.Device
                     }
                 case FormWindowState.Minimized:
                     {
-                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)6))
+                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 6))
                         {
                             return true;
                         }
@@ -187,7 +187,7 @@ namespace WellaZo.Device
                     }
                 case FormWindowState.Normal:
                     {
-                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), (int)9))
+                        if (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 9))
                         {
                             return true;
                         }
