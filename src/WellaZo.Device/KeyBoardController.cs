@@ -24,10 +24,8 @@ namespace WellaZo.Device
             // key would shift to -1.
             ushort bits  = (ushort)GetKeyState(key);
             // A set low bit means the key is toggled on, so 0x8001 reads as held and toggled.
-            int result = bits & 0x0001;
-            toggle = (result == 1) ? true : false;   // toggle 값 true or false
-            bool input_result = (bits >> 15) == 1 ? true : false; // 눌림 상태 true or false
-            return input_result; // 키 상태 리턴
+            toggle = (bits & 0x0001) == 1;   // toggle 값 true or false
+            return (bits >> 15) == 1; // 키 상태 리턴 (눌림 상태 true or false)
         }
         /// <summary>
         /// 가상 키를 누르거나 뗀다

@@ -53,7 +53,7 @@ namespace WellaZo.Device
         {
             // The alpha is cast to byte, so values outside 0-255 wrap: 256 gives 0 and 300 gives
             // 44. The window must already carry the layered extended style or the call fails.
-            return 1 == SetLayeredWindowAttributes((HWND__*)handle.ToPointer(), 0, (byte)alpha, 0x00000002) ? true : false;           
+            return 1 == SetLayeredWindowAttributes((HWND__*)handle.ToPointer(), 0, (byte)alpha, 0x00000002);           
         }
         /// <summary>
         /// Set window position to the topmost
@@ -66,9 +66,9 @@ namespace WellaZo.Device
             // Both branches put the window in the topmost band without moving or resizing it.
             // Passing false adds SWP_NOACTIVATE, so focus stays where it is.
             if (activate)
-                return 1 == SetWindowPos((HWND__*)handle.ToPointer(), (HWND__*)HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE) ? true : false;
+                return 1 == SetWindowPos((HWND__*)handle.ToPointer(), (HWND__*)HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE);
             else
-                return 1 == SetWindowPos((HWND__*)handle.ToPointer(), (HWND__*)HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOACTIVATE) ? true : false;
+                return 1 == SetWindowPos((HWND__*)handle.ToPointer(), (HWND__*)HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOACTIVATE);
         }
         /// <summary>
         /// Show window without means
@@ -94,7 +94,7 @@ namespace WellaZo.Device
         {
             // The same choice as ShowWindow, but the command is posted to the window's thread, so
             // the call does not wait for a window owned by another thread.
-            return (activate) ? (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 5) ? true : false) : (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 4) ? true : false);
+            return (activate) ? (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 5)) : (1 == NativeMethods.ShowWindowAsync((HWND__*)handle.ToPointer(), 4));
         }
         /// <summary>
         /// Change window state

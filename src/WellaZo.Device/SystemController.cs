@@ -21,7 +21,7 @@ namespace WellaZo.Device
         {
             // ES_CONTINUOUS keeps these flags until the next call from this thread, so
             // EndPresentationMode must run on the same thread. A zero result means failure.
-            return (SetThreadExecutionState(ES_DISPLAY_REQUIRED | ES_SYSTEM_REQUIRED | ES_CONTINUOUS) == 0) ? false : true;
+            return SetThreadExecutionState(ES_DISPLAY_REQUIRED | ES_SYSTEM_REQUIRED | ES_CONTINUOUS) != 0;
         }
         /// <summary>
         /// 프레젠테이션 모드 종료
@@ -31,7 +31,7 @@ namespace WellaZo.Device
         {
             // ES_CONTINUOUS alone clears the display and system flags set by
             // StartPresentationMode.
-            return (SetThreadExecutionState(ES_CONTINUOUS) == 0) ? false : true;
+            return SetThreadExecutionState(ES_CONTINUOUS) != 0;
         }
         /// <summary>
         /// 모니터 전원 끄기
