@@ -155,7 +155,7 @@ namespace BlueLink.Socket {
             catch {
                 return false;
             }
-            return -1 == iPre ? false : true;
+            return -1 != iPre;
         }
 
         /// <summary>

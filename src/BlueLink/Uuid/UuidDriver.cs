@@ -253,7 +253,7 @@ namespace BlueLink.Uuid {
 
         bool CleanUp() {
             // WSACleanup returns zero on success.
-            return 0 == Module1.WSACleanup() ? true : false;
+            return 0 == Module1.WSACleanup();
         }
 
             /// <summary>
