@@ -40,11 +40,8 @@ namespace BlueLink.Socket {
         protected override void ThreadStarted() {
             // The owner tells the listening thread apart from client threads by comparing the
             // sender with its own SocketCreator.
-            Event.Socket.SocketCommandEventArgs eas = 
-                new BlueLink.Event.Socket.SocketCommandEventArgs(MySID, 
-                    Event.Socket.CommandThreadTab.ThreadStarted, null);
-
-            EvokeSocketCommand(this, eas);
+            EvokeSocketCommand(this, new Event.Socket.SocketCommandEventArgs(MySID, 
+                Event.Socket.CommandThreadTab.ThreadStarted, null));
         }
 
         /// <summary>
@@ -53,11 +50,8 @@ namespace BlueLink.Socket {
         protected override void ThreadStopped() {
             // Stopping the listener makes the owner remove it and report
             // ControlFroListenSocketClosed.
-            Event.Socket.SocketCommandEventArgs eas = 
-                new BlueLink.Event.Socket.SocketCommandEventArgs(MySID, 
-                    Event.Socket.CommandThreadTab.ThreadStopped, null);
-
-            EvokeSocketCommand(this, eas);
+            EvokeSocketCommand(this, new Event.Socket.SocketCommandEventArgs(MySID, 
+                Event.Socket.CommandThreadTab.ThreadStopped, null));
         }
 
         /// <summary>

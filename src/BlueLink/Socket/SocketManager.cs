@@ -20,13 +20,8 @@ namespace BlueLink.Socket {
             // first does not leak.
             bool YesNoGood= false;
             try {
-                sbyte*  iMyRecvBuffer = (sbyte*)Module1.@new((uint)MyBufferLength);
-
-                MyRecvBuffer = iMyRecvBuffer;
-                {               
-                    sbyte*  iMySendBuffer = (sbyte*)Module1.@new((uint)MyBufferLength);
-                    MySendBuffer = iMySendBuffer;
-                }
+                MyRecvBuffer = (sbyte*)Module1.@new((uint)MyBufferLength);
+                MySendBuffer = (sbyte*)Module1.@new((uint)MyBufferLength);
                 
                 MyWriteLock = new object();
                 
@@ -86,10 +81,8 @@ namespace BlueLink.Socket {
                 // Exceptions thrown by subscribers are swallowed so a faulty handler cannot stop
                 // the receive loop.
                 try {
-                    Event.Socket.SocketDataEventArgs eas =
-                        new BlueLink.Event.Socket.SocketDataEventArgs(MySID, 
-                            Event.Socket.SocketDataType.DataReceived, iRecvData, iRecvData.Length);
-                    EvokeSocketData (this, eas);
+                    EvokeSocketData (this, new Event.Socket.SocketDataEventArgs(MySID, 
+                        Event.Socket.SocketDataType.DataReceived, iRecvData, iRecvData.Length));
                 }
                 catch{
                 }
@@ -102,22 +95,16 @@ namespace BlueLink.Socket {
         /// After Thread is started.
         /// </summary>
         protected override void ThreadStarted() {
-            Event.Socket.SocketCommandEventArgs eas = 
-                new BlueLink.Event.Socket.SocketCommandEventArgs(MySID, 
-                    Event.Socket.CommandThreadTab.ThreadStarted, null);
-
-            EvokeSocketCommand(this, eas);
+            EvokeSocketCommand(this, new Event.Socket.SocketCommandEventArgs(MySID, 
+                Event.Socket.CommandThreadTab.ThreadStarted, null));
         }
         
         /// <summary>
         /// After Thread is stoped.
         /// </summary>
         protected override void ThreadStopped() {
-            Event.Socket.SocketCommandEventArgs eas = 
-                new BlueLink.Event.Socket.SocketCommandEventArgs(MySID, 
-                    Event.Socket.CommandThreadTab.ThreadStopped, null);
-
-            EvokeSocketCommand(this, eas);
+            EvokeSocketCommand(this, new Event.Socket.SocketCommandEventArgs(MySID, 
+                Event.Socket.CommandThreadTab.ThreadStopped, null));
         }
 
         /// <summary>
@@ -206,9 +193,7 @@ namespace BlueLink.Socket {
             // Start and stop requests are serialised so a close cannot interleave with a start on
             // the same manager.
             lock(this) {
-            Event.Socket.SocketControlType t = ea.ControlType;
-
-            switch (t) 
+            switch (ea.ControlType) 
             {
             case Event.Socket.SocketControlType.ControlToNewConnect:
                 uint useMySID = MySID;

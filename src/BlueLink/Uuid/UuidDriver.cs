@@ -130,9 +130,7 @@ namespace BlueLink.Uuid {
             Socket.SocketCreator l;
             // One handler serves both the listener and every client thread; the sender object is
             // what tells them apart.
-            Event.Socket.SocketCommandType st = ea.CommandType;
-
-            switch (st)
+            switch (ea.CommandType)
             {
             case Event.Socket.SocketCommandType.CommandFroNewConnect:
                 // Each accepted connection gets its own SocketManager keyed by the new socket id;
@@ -159,8 +157,7 @@ namespace BlueLink.Uuid {
                             try {
                                 // A sender of another type throws here, and the exception is
                                 // swallowed so the start is still logged.
-                                Socket.SocketManager nn = (Socket.SocketManager)o;
-                                MySocketManagerThreadList.Add (nn);
+                                MySocketManagerThreadList.Add ((Socket.SocketManager)o);
                             }
                             catch {
                             }
