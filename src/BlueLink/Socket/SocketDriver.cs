@@ -34,12 +34,12 @@ namespace BlueLink.Socket {
         /// <summary>
         /// Raise public virtual event SocketData
         /// </summary>
-        protected virtual void raise_SocketDataEvent(object value0, Event.Socket.SocketDataEventArgs value1) {
+        protected virtual void raise_SocketDataEvent(object o, Event.Socket.SocketDataEventArgs ea) {
             // Copied to a local so a concurrent unsubscribe cannot null the delegate between the
             // test and the call.
             Event.Socket.SocketDataEventDlg handler = this.SocketDataEvent;
             if (handler != null)
-                handler(value0, value1);
+                handler(o, ea);
         }
         /// <summary>
         /// Evoke event SocketData

@@ -41,15 +41,15 @@ namespace BlueLink.Socket {
         unsafe void CleanUp_private() {
             // Each pointer is set to null after freeing, so a second Dispose does not free it
             // twice.
-            sbyte* p0p = MyRecvBuffer;
-            if (p0p != null) {
-                Module1.delete(p0p);
+            sbyte* recvBuffer = MyRecvBuffer;
+            if (recvBuffer != null) {
+                Module1.delete(recvBuffer);
                 MyRecvBuffer = null;
             }
 
-            sbyte* p1p = MySendBuffer;
-            if (p1p != null) {
-                Module1.delete(p1p);
+            sbyte* sendBuffer = MySendBuffer;
+            if (sendBuffer != null) {
+                Module1.delete(sendBuffer);
                 MySendBuffer = null;
             }
         }

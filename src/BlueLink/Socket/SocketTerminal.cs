@@ -37,12 +37,12 @@ namespace BlueLink.Socket {
         /// <summary>
         /// Raise public virtual event SocketError
         /// </summary>
-        protected virtual void raise_SocketErrorEvent(object value0, Event.Socket.SocketErrorEventArgs value1) {
+        protected virtual void raise_SocketErrorEvent(object o, Event.Socket.SocketErrorEventArgs ea) {
             // Copying the delegate to a local first means a handler removed on another thread
             // between the null test and the call cannot cause a null dereference.
             Event.Socket.SocketErrorEventDlg handler = this.SocketErrorEvent;
             if (handler != null)
-                handler(value0, value1);
+                handler(o, ea);
         }
         /// <summary>
         /// Debug and log messages for the host, raised the same way as errors.
@@ -51,10 +51,10 @@ namespace BlueLink.Socket {
         /// <summary>
         /// Raise public virtual event SocketDebug
         /// </summary>
-        protected virtual void raise_SocketDebugEvent(object value0, Event.Socket.SocketDebugEventArgs value1) {
+        protected virtual void raise_SocketDebugEvent(object o, Event.Socket.SocketDebugEventArgs ea) {
             Event.Socket.SocketDebugEventDlg handler = this.SocketDebugEvent;
             if (handler != null)
-                handler(value0, value1);
+                handler(o, ea);
         }
         /// <summary>
         /// Evoke event SocketError
@@ -78,12 +78,12 @@ namespace BlueLink.Socket {
         /// <summary>
         /// Raise public virtual event SocketCommand
         /// </summary>
-        protected virtual void raise_SocketCommandEvent(object value0, Event.Socket.SocketCommandEventArgs value1) {
+        protected virtual void raise_SocketCommandEvent(object o, Event.Socket.SocketCommandEventArgs ea) {
             // The same local-copy pattern as the error event guards against a concurrent
             // unsubscribe.
             Event.Socket.SocketCommandEventDlg handler = this.SocketCommandEvent;
             if (handler != null)
-                handler(value0, value1);
+                handler(o, ea);
         }
         /// <summary>
         /// Control requests sent towards terminals, such as starting or closing a connection.
@@ -92,10 +92,10 @@ namespace BlueLink.Socket {
         /// <summary>
         /// Raise public virtual event SocketControl
         /// </summary>
-        protected virtual void raise_SocketControlEvent(object value0, Event.Socket.SocketControlEventArgs value1) {
+        protected virtual void raise_SocketControlEvent(object o, Event.Socket.SocketControlEventArgs ea) {
             Event.Socket.SocketControlEventDlg handler = this.SocketControlEvent;
             if (handler != null)
-                handler(value0, value1);
+                handler(o, ea);
         }
         /// <summary>
         /// Evoke event SocketCommand

@@ -66,13 +66,13 @@ namespace BlueLink.Uuid
         public virtual void RemoveSocketTerminal(ISocketTerminal n) { DetachSocketCommander(n); DetachSocketError(n); }
 
         protected virtual event SocketCommandEventDlg MySocketCommandEvent = null;
-        protected virtual void raise_MySocketCommandEvent(object value0, SocketCommandEventArgs value1)
+        protected virtual void raise_MySocketCommandEvent(object o, SocketCommandEventArgs ea)
         {
             // Copies the delegate first, so an unsubscribe on another thread between the null test
             // and the call cannot cause a null call.
-            SocketCommandEventDlg change_ = MySocketCommandEvent;
-            if (change_ != null)
-                change_(value0, value1);
+            SocketCommandEventDlg handler = MySocketCommandEvent;
+            if (handler != null)
+                handler(o, ea);
         }
         protected virtual void EvokeMySocketCommand(object o, SocketCommandEventArgs ea)
         {
@@ -80,11 +80,11 @@ namespace BlueLink.Uuid
         }
 
         protected virtual event SocketControlEventDlg MySocketControlEvent = null;
-        protected virtual void raise_MySocketControlEvent(object value0, SocketControlEventArgs value1)
+        protected virtual void raise_MySocketControlEvent(object o, SocketControlEventArgs ea)
         {
-            SocketControlEventDlg change_ = MySocketControlEvent;
-            if (change_ != null)
-                change_(value0, value1);
+            SocketControlEventDlg handler = MySocketControlEvent;
+            if (handler != null)
+                handler(o, ea);
         }
         protected virtual void EvokeMySocketControl(object o, SocketControlEventArgs ea)
         {
@@ -92,11 +92,11 @@ namespace BlueLink.Uuid
         }
 
         protected virtual event SocketDataEventDlg MySocketDataEvent = null;
-        protected virtual void raise_MySocketDataEvent(object value0, SocketDataEventArgs value1)
+        protected virtual void raise_MySocketDataEvent(object o, SocketDataEventArgs ea)
         {
-            SocketDataEventDlg change_ = MySocketDataEvent;
-            if (change_ != null)
-                change_(value0, value1);
+            SocketDataEventDlg handler = MySocketDataEvent;
+            if (handler != null)
+                handler(o, ea);
         }
         protected virtual void EvokeMySocketData(object o, SocketDataEventArgs ea)
         {

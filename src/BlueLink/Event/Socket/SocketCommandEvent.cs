@@ -14,5 +14,5 @@ namespace BlueLink.Event.Socket {
     /// <summary>
     /// Event Delegate of Command.
     /// </summary>
-    public delegate void SocketCommandEventDlg(object p0, SocketCommandEventArgs p1);
+    public delegate void SocketCommandEventDlg(object o, SocketCommandEventArgs ea);
 }

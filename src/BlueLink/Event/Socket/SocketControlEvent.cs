@@ -10,5 +10,5 @@ namespace BlueLink.Event.Socket {
     /// <summary>
     /// Event Delegate of Socket Control.
     /// </summary>
-    public delegate void SocketControlEventDlg(object p0, SocketControlEventArgs p1);
+    public delegate void SocketControlEventDlg(object o, SocketControlEventArgs ea);
 }

@@ -10,5 +10,5 @@ namespace BlueLink.Event.Socket {
     /// <summary>
     /// Event Delegate of "SocketData"
     /// </summary>
-    public delegate void SocketDataEventDlg(object p0, SocketDataEventArgs p1);
+    public delegate void SocketDataEventDlg(object o, SocketDataEventArgs ea);
 }

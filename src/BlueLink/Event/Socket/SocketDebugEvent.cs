@@ -10,5 +10,5 @@ namespace BlueLink.Event.Socket {
     /// <summary>
     /// Event Delegate of Socket Debug
     /// </summary>
-    public delegate void SocketDebugEventDlg(object p0, SocketDebugEventArgs p1);
+    public delegate void SocketDebugEventDlg(object o, SocketDebugEventArgs ea);
 }

@@ -10,5 +10,5 @@ namespace BlueLink.Event.Socket {
     /// <summary>
     /// Event Delegate of Socket Error
     /// </summary>
-    public delegate void SocketErrorEventDlg(object p0, SocketErrorEventArgs p1);
+    public delegate void SocketErrorEventDlg(object o, SocketErrorEventArgs ea);
 }

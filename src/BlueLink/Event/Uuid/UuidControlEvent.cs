@@ -20,5 +20,5 @@ namespace BlueLink.Event.Uuid {
     /// <summary>
     /// Event Delegate of "UUIDControl"
     /// </summary>
-    public delegate void UuidControlEventDlg(object p0, UuidControlEventArgs p1);
+    public delegate void UuidControlEventDlg(object o, UuidControlEventArgs ea);
 }

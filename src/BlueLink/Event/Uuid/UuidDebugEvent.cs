@@ -14,5 +14,5 @@ namespace BlueLink.Event.Uuid {
     /// <summary>
     /// Event Delegate of "UUIDDebug"
     /// </summary>
-    public delegate void UuidDebugEventDlg(object p0, UuidDebugEventArgs p1);
+    public delegate void UuidDebugEventDlg(object o, UuidDebugEventArgs ea);
 }

@@ -14,5 +14,5 @@ namespace BlueLink.Event.Uuid {
     /// <summary>
     /// Event Delegate of "UUIDError"
     /// </summary>
-    public delegate void UuidErrorEventDlg(object p0, UuidErrorEventArgs p1);
+    public delegate void UuidErrorEventDlg(object o, UuidErrorEventArgs ea);
 }

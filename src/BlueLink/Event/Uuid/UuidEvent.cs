@@ -7,5 +7,5 @@ namespace BlueLink.Event.Uuid {
     /// <summary>
     /// Event Delegate of UUID event.
     /// </summary>
-    public delegate void UuidEventDelegate(object p0, UuidEventArgs p1);
+    public delegate void UuidEventDelegate(object o, UuidEventArgs ea);
 }

@@ -10,5 +10,5 @@ namespace BlueLink.Event.Uuid {
     /// <summary>
     /// Event Delegate of "UUIDTransport"
     /// </summary>
-    public delegate void UuidTransportEventDlg(object p0, UuidTransportEventArgs p1);
+    public delegate void UuidTransportEventDlg(object o, UuidTransportEventArgs ea);
 }
