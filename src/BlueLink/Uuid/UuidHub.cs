@@ -1,5 +1,4 @@
 using BlueLink.Interface;
-using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using BlueLink.Event.Socket;
 
@@ -116,7 +115,7 @@ namespace BlueLink.Uuid
 
         protected abstract void MySocketDebugHandler(object o, SocketDebugEventArgs ea);
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {

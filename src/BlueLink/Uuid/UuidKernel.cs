@@ -2,7 +2,6 @@ using System;
 using BlueLink.Interface;
 using BlueLink.Event.Socket;
 using BlueLink.Event.Uuid;
-using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
 namespace BlueLink.Uuid
@@ -113,7 +112,7 @@ namespace BlueLink.Uuid
             EvokeUuidTransport(o, new UuidTransportEventArgs(MyUUID, ea, null));
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {

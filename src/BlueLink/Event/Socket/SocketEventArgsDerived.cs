@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace BlueLink.Event.Socket
 {
@@ -34,7 +33,7 @@ namespace BlueLink.Event.Socket
 
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {
@@ -69,7 +68,7 @@ namespace BlueLink.Event.Socket
         {
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {
@@ -113,7 +112,7 @@ namespace BlueLink.Event.Socket
         {
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {
@@ -155,7 +154,7 @@ namespace BlueLink.Event.Socket
 
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {
@@ -198,7 +197,7 @@ namespace BlueLink.Event.Socket
 
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {

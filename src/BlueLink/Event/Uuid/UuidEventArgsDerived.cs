@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using BlueLink.Event.Socket;
 
 namespace BlueLink.Event.Uuid
@@ -43,7 +42,7 @@ namespace BlueLink.Event.Uuid
         /// The flag is true for an explicit dispose and false for a finalizer path; in both cases
         /// the base Dispose runs.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {
@@ -95,7 +94,7 @@ namespace BlueLink.Event.Uuid
         {
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {
@@ -151,7 +150,7 @@ namespace BlueLink.Event.Uuid
 
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {
@@ -208,7 +207,7 @@ namespace BlueLink.Event.Uuid
         {
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool c)
         {
             if (c)
             {
