@@ -6,6 +6,7 @@ using BlueLink.Event.Socket;
 using DalteLix.Comm.Admin;
 using DalteLix.Event.Port;
 using DalteLix.Message;
+using DalteLix.Port;
 using DalteLix.Event.Plugin;
 
 namespace DalteLix.Plugin
@@ -29,7 +30,7 @@ namespace DalteLix.Plugin
 		{
 			// Only packet type 530 is handled, and it is filtered before the Invoke so ignored
 			// packets are never marshalled.
-			if( ea.UserPacketType != 530 )
+			if( ea.UserPacketType != PACKET_TYPE.PLUGIN.D_ADMIN )
 				return;
 
 			// Re-enters this handler on the service's owning thread, so the evaluator always runs
@@ -48,7 +49,7 @@ namespace DalteLix.Plugin
 
 			switch( ea.UserPacketType )
 			{
-				case 530:
+				case PACKET_TYPE.PLUGIN.D_ADMIN:
 					bool respond = false;
 					byte[] res = null;
 					if( MessageCodex.Execute( ea.Data, ref res, MyMessageHandler, ref respond ) )
@@ -56,7 +57,7 @@ namespace DalteLix.Plugin
 						// A reply goes back to the same addresses with packet type 400, and only
 						// when the evaluator asked for one.
 						if( respond )
-							EvokePortData( this, new PortDataEventArgs( ea.UUID, ea.CID, ea.SID, ea.RID, ea.LID, 400, res, 0, null ) );
+							EvokePortData( this, new PortDataEventArgs( ea.UUID, ea.CID, ea.SID, ea.RID, ea.LID, PACKET_TYPE.PLUGIN.D_MOBILE, res, 0, null ) );
 					}
 					break;
 			}

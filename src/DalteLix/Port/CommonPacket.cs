@@ -141,7 +141,7 @@ namespace DalteLix.Port
           } // else
           break;
         case PACKET_STATE.ST_PAYLOAD:
-          if (BytesLeft >= 4)
+          if (BytesLeft >= FIELD_SIZE)
           {
             for (int i = TAIL_FIELD.T_RANDOM
               ; i < TAIL_FIELD.TAIL_FIELDS_COUNT; i++)

@@ -190,7 +190,7 @@ namespace DalteLix.Port
                     MyServerSequenceSend++;
 
                     tempPacket = new CommonPacket();
-                    tempPacket.SetData(MyRemoteID, MyLocalID, 3 /* FIN */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
+                    tempPacket.SetData(MyRemoteID, MyLocalID, PACKET_TYPE.COMM.P_FIN, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                     MyCurrentState = SERVER_STATE.ST_LDIS_FIN_SENT;
                 }
@@ -320,7 +320,7 @@ namespace DalteLix.Port
                         LoopFlag = false;
                         // Packet types used here: 0 SYN, 1 SYNACK, 2 handshake ACK, 3 FIN, 4 ACK,
                         // 200 and above data.
-                        if (0 == InputPacket.GetPacketType())              // SYN
+                        if (PACKET_TYPE.COMM.P_SYN == InputPacket.GetPacketType())              // SYN
                         {
                             LoopFlag = true;
 
@@ -346,7 +346,7 @@ namespace DalteLix.Port
                         MyClientAcknowledgeSend = MyClientSequenceReceived + 1;
 
                         CommonPacket synack_packet = new CommonPacket();
-                        synack_packet.SetData(MyRemoteID, MyLocalID, 1 /* SYNACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
+                        synack_packet.SetData(MyRemoteID, MyLocalID, PACKET_TYPE.COMM.P_SYNACK, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(synack_packet);
                         MyCurrentState = SERVER_STATE.ST_CON_SYNACK_SENT;
@@ -358,7 +358,7 @@ namespace DalteLix.Port
                         int server_expect = MyServerSequenceSend + 1;
                         // The handshake ACK must carry exactly the next client sequence and
                         // acknowledge the SYNACK's sequence; anything else invalidates the port.
-                        if ((InputPacket.GetSequence() == client_expect) && (InputPacket.GetAcknowledge() == server_expect) && (2 == InputPacket.GetPacketType()))   // forward ACK
+                        if ((InputPacket.GetSequence() == client_expect) && (InputPacket.GetAcknowledge() == server_expect) && (PACKET_TYPE.COMM.P_FWDACK == InputPacket.GetPacketType()))   // forward ACK
                         {
                             LoopFlag = true;
                             ReadUpdate(InputPacket);
@@ -387,10 +387,10 @@ namespace DalteLix.Port
                         {
                             // Only data or FIN is accepted here; a plain ACK (4) makes the port
                             // INVALID.
-                            if ((InputPacket.GetPacketType() >= 200) || (InputPacket.GetPacketType() == 3))     // FIN
+                            if ((InputPacket.GetPacketType() >= PACKET_TYPE.P_DATA) || (InputPacket.GetPacketType() == PACKET_TYPE.COMM.P_FIN))     // FIN
                             {
                                 ReadUpdate(InputPacket);
-                                if (InputPacket.GetPacketType() == 3)                                            // FIN
+                                if (InputPacket.GetPacketType() == PACKET_TYPE.COMM.P_FIN)                                            // FIN
                                 {
                                     LoopFlag = true;
                                     MyCurrentState = SERVER_STATE.ST_RDIS_FIN_RCVD;
@@ -416,7 +416,7 @@ namespace DalteLix.Port
                         MyClientAcknowledgeSend = MyClientSequenceReceived + 1;
 
                         CommonPacket ack_packet = new CommonPacket();
-                        ack_packet.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
+                        ack_packet.SetData(MyRemoteID, MyLocalID, PACKET_TYPE.COMM.P_ACK, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(ack_packet);
                         MyCurrentState = SERVER_STATE.ST_RDIS_ACK_SENT;
@@ -428,7 +428,7 @@ namespace DalteLix.Port
                         MyServerSequenceSend++;
 
                         CommonPacket finack_packet = new CommonPacket();
-                        finack_packet.SetData(MyRemoteID, MyLocalID, 3 /* FIN */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
+                        finack_packet.SetData(MyRemoteID, MyLocalID, PACKET_TYPE.COMM.P_FIN, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(finack_packet);
                         MyCurrentState = SERVER_STATE.ST_RDIS_FIN_SENT;
@@ -440,7 +440,7 @@ namespace DalteLix.Port
 
                         // The final ACK of a remote close must also carry the next client
                         // sequence.
-                        if ((client_expect3 == InputPacket.GetSequence()) && (InputPacket.GetPacketType() == 4))    // ACK
+                        if ((client_expect3 == InputPacket.GetSequence()) && (InputPacket.GetPacketType() == PACKET_TYPE.COMM.P_ACK))    // ACK
                         {
                             LoopFlag = true;
                             ReadUpdate(InputPacket);
@@ -466,10 +466,10 @@ namespace DalteLix.Port
                             // ACK leads to the LDIS01 path, which waits for the client's FIN. FIN
                             // and data both lead to LDIS02, so data arriving after a local FIN is
                             // handled as the client's FIN.
-                            if ((InputPacket.GetPacketType() == 4) || (InputPacket.GetPacketType() == 3) || (InputPacket.GetPacketType() >= 200))   // ACK, FIN
+                            if ((InputPacket.GetPacketType() == PACKET_TYPE.COMM.P_ACK) || (InputPacket.GetPacketType() == PACKET_TYPE.COMM.P_FIN) || (InputPacket.GetPacketType() >= PACKET_TYPE.P_DATA))   // ACK, FIN
                             {
                                 ReadUpdate(InputPacket);
-                                if (InputPacket.GetPacketType() == 4)                                                                              // ACK
+                                if (InputPacket.GetPacketType() == PACKET_TYPE.COMM.P_ACK)                                                                              // ACK
                                     MyCurrentState = SERVER_STATE.ST_LDIS01_ACK_RCVD;
                                 else
                                 {
@@ -494,7 +494,7 @@ namespace DalteLix.Port
                     case SERVER_STATE.ST_LDIS01_ACK_RCVD:
                         LoopFlag = false;
                         int client_expect5 = MyClientSequenceReceived + 1;
-                        if ((client_expect5 == InputPacket.GetSequence()) && (InputPacket.GetPacketType() == 3))    // FIN
+                        if ((client_expect5 == InputPacket.GetSequence()) && (InputPacket.GetPacketType() == PACKET_TYPE.COMM.P_FIN))    // FIN
                         {
                             LoopFlag = true;
                             ReadUpdate(InputPacket);
@@ -516,7 +516,7 @@ namespace DalteLix.Port
                         MyServerSequenceSend++;
 
                         CommonPacket finack_ME = new CommonPacket();
-                        finack_ME.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
+                        finack_ME.SetData(MyRemoteID, MyLocalID, PACKET_TYPE.COMM.P_ACK, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(finack_ME);
                         MyCurrentState = SERVER_STATE.ST_LDIS01_ACK_SENT;
@@ -537,7 +537,7 @@ namespace DalteLix.Port
                         MyServerSequenceSend++;
 
                         CommonPacket finack_ME2 = new CommonPacket();
-                        finack_ME2.SetData(MyRemoteID, MyLocalID, 4 /* ACK */, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
+                        finack_ME2.SetData(MyRemoteID, MyLocalID, PACKET_TYPE.COMM.P_ACK, MyServerSequenceSend, MyClientAcknowledgeSend, MyServerWindow, 0, (byte[])null);
 
                         SendPacket(finack_ME2);
                         MyCurrentState = SERVER_STATE.ST_LDIS02_ACK_SENT;
@@ -548,7 +548,7 @@ namespace DalteLix.Port
                         LoopFlag = false;
                         int client_expect6 = MyClientSequenceReceived + 1;
 
-                        if ((client_expect6 == InputPacket.GetSequence()) && (InputPacket.GetPacketType() == 4))    // ACK
+                        if ((client_expect6 == InputPacket.GetSequence()) && (InputPacket.GetPacketType() == PACKET_TYPE.COMM.P_ACK))    // ACK
                         {
                             LoopFlag = true;
                             ReadUpdate(InputPacket);
