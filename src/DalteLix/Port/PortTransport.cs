@@ -341,8 +341,7 @@ namespace DalteLix.Port
                         LoopFlag = false;
 
                         // server ISN
-                        int new_sequence = NextSequence(255, 32767);
-                        MyServerSequenceSend = new_sequence;
+                        MyServerSequenceSend = NextSequence(255, 32767);
                         MyClientAcknowledgeSend = MyClientSequenceReceived + 1;
 
                         CommonPacket synack_packet = new CommonPacket();

@@ -43,9 +43,8 @@ namespace DalteLix.Socket
                         {
                             if (status)
                             {
-                                CommonPacket cp = MyCommonPacket;
                                 // evoke valid packet
-                                this.EvokeMyPortPacket(obj, new Event.Port.PortPacketEventArgs(MyUUID, MyCID, MySID, Event.Port.PortPacketType.PacketReceived, cp));
+                                this.EvokeMyPortPacket(obj, new Event.Port.PortPacketEventArgs(MyUUID, MyCID, MySID, Event.Port.PortPacketType.PacketReceived, MyCommonPacket));
                                 // Listeners hold a reference to the finished packet, so a new
                                 // object is needed before any more bytes are parsed.
                                 MyCommonPacket = new CommonPacket();

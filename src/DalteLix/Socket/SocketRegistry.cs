@@ -110,8 +110,7 @@ namespace DalteLix.Socket
 
             Clear();
 
-            SocketControlEventArgs ea_1 = new SocketControlEventArgs( MySID, SocketControlType.ControlToSocketClose, null );
-            EvokeSocketControl( this, ea_1 );
+            EvokeSocketControl( this, new SocketControlEventArgs( MySID, SocketControlType.ControlToSocketClose, null ) );
         }
 
         public virtual void	ClosePort( int p )

@@ -67,10 +67,9 @@ namespace DalteLix.Uuid
 						// Stays null when no registry has this SID; the closed command is still
 						// raised with a null cid.
 						byte[] cid = null;
-						UuidSystem uuidSystem = this;
 						// Same lock as the add in the created branch and the synchronized event
 						// accessors, since all lock this instance.
-						lock (uuidSystem)
+						lock (this)
 						{
 							ISocketRegistry socketRegistry = null;
 							bool flag = true;
@@ -122,8 +121,7 @@ namespace DalteLix.Uuid
 						{
 							socketRegistry2 = this.MyCustomRegistry.Create((Guid)this.MyUUID, null, ea.SID);
 						}
-						UuidSystem uuidSystem = this;
-						lock (uuidSystem)
+						lock (this)
 						{
 							this.MySocketRegistryList.Add(socketRegistry2);
 							this.AddSocketDriver(socketRegistry2);
