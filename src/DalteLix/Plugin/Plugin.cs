@@ -32,8 +32,8 @@ namespace DalteLix.Plugin
 
 		protected virtual event PluginCommandEventDlg MyPluginCommandEvent
 		{
-			add { ah = (PluginCommandEventDlg)System.Delegate.Combine(ah, value); }
-			remove { ah = (PluginCommandEventDlg)System.Delegate.Remove(ah, value); }
+			add { ah += value; }
+			remove { ah -= value; }
 		}
 
 		protected virtual void EvokePluginCommand(object o, PluginCommandEventArgs ea)

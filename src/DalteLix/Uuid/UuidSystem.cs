@@ -3,7 +3,6 @@ using BlueLink.Event.Uuid;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using System.Threading;
 using DalteLix.Event.Port;
 using DalteLix.Interface;
 
@@ -77,7 +76,7 @@ namespace DalteLix.Uuid
 							{
 								// Only the first registry with a matching SID is removed; the flag
 								// stops the loop on the next pass.
-								if (flag == false)
+								if (!flag)
 								{
 									break;
 								}
@@ -148,12 +147,12 @@ namespace DalteLix.Uuid
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.uuidCommandEventHandlers = (UuidCommandEventDlg)Delegate.Combine(this.uuidCommandEventHandlers, value);
+				this.uuidCommandEventHandlers += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.uuidCommandEventHandlers = (UuidCommandEventDlg)Delegate.Remove(this.uuidCommandEventHandlers, value);
+				this.uuidCommandEventHandlers -= value;
 			}
 		}
 
@@ -198,18 +197,13 @@ namespace DalteLix.Uuid
 					while (this.MySocketRegistryList.Count > 0)
 					{
 						ISocketRegistry socketRegistry = null;
-						Monitor.Enter(this);
-						try
+						lock (this)
 						{
 							if (this.MySocketRegistryList.Count > 0)
 							{
 								socketRegistry = this.MySocketRegistryList[0];
 								this.MySocketRegistryList.RemoveAt(0);
 							}
-						}
-						finally
-						{
-							Monitor.Exit(this);
 						}
 						if (socketRegistry != null)
 						{
