@@ -10,7 +10,7 @@ namespace DalteLix.Plugin
 	/// </summary>
 	public class Plugin : DalteLix.Interface.IPlugin
 	{
-		private PluginCommandEventDlg ah;
+		private PluginCommandEventDlg mPluginCommandEventDlg;
 
 		public virtual event PortDataEventDlg PortDataEvent;
 
@@ -32,14 +32,14 @@ namespace DalteLix.Plugin
 
 		protected virtual event PluginCommandEventDlg MyPluginCommandEvent
 		{
-			add { ah += value; }
-			remove { ah -= value; }
+			add { mPluginCommandEventDlg += value; }
+			remove { mPluginCommandEventDlg -= value; }
 		}
 
 		protected virtual void EvokePluginCommand(object o, PluginCommandEventArgs ea)
 		{
-			if (ah != null)
-				ah(o, ea);
+			if (mPluginCommandEventDlg != null)
+				mPluginCommandEventDlg(o, ea);
 		}
 	}
 }

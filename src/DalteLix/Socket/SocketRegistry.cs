@@ -115,23 +115,23 @@ namespace DalteLix.Socket
 
         public virtual void	ClosePort( int p )
         {
-            int		port = -1;
+            int		index = -1;
 
             // If several established services share this LID, the last one found is closed.
             for( int i=0; i<PortServiceList.Count; i++ )
             {
                 if( ((PortService)PortServiceList[i]).LID == p && ((PortService)PortServiceList[i]).IsEstablished() )
                 {
-                    port = i;
+                    index = i;
                 }
             }
-            if( port != -1 )
+            if( index != -1 )
             {
-                ((PortService)PortServiceList[port]).StartClose();
+                ((PortService)PortServiceList[index]).StartClose();
                 // Waits up to 10 s for shutdown, then removes the port regardless.
                 for( int r=0; r<C_RETRY; r++ )
                 {
-                    if( ((PortService)PortServiceList[port]).IsShutDown() )
+                    if( ((PortService)PortServiceList[index]).IsShutDown() )
                     {
                         RemovePort( p );
                         return;

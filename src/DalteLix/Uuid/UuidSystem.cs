@@ -71,19 +71,19 @@ namespace DalteLix.Uuid
 						lock (this)
 						{
 							ISocketRegistry socketRegistry = null;
-							bool flag = true;
+							bool searching = true;
 							for (int i = 0; i < this.MySocketRegistryList.Count; i++)
 							{
 								// Only the first registry with a matching SID is removed; the flag
 								// stops the loop on the next pass.
-								if (!flag)
+								if (!searching)
 								{
 									break;
 								}
 								socketRegistry = this.MySocketRegistryList[i];
 								if (socketRegistry.GetSID() == ea.SID)
 								{
-									flag = false;
+									searching = false;
 									cid = socketRegistry.GetCID();
 									this.MySocketRegistryList.Remove(socketRegistry);
 									this.RemoveSocketDriver(socketRegistry);
@@ -99,7 +99,7 @@ namespace DalteLix.Uuid
 					}
 					else
 					{
-						bool flag2 = true;
+						bool tagIsBytes = true;
 						byte[] buffer = null;
 						try
 						{
@@ -109,21 +109,21 @@ namespace DalteLix.Uuid
 						}
 						catch (Exception)
 						{
-							flag2 = false;
+							tagIsBytes = false;
 						}
-						ISocketRegistry socketRegistry2 = null;
-						if (flag2)
+						ISocketRegistry newRegistry = null;
+						if (tagIsBytes)
 						{
-							socketRegistry2 = this.MyCustomRegistry.Create((Guid)this.MyUUID, buffer, ea.SID);
+							newRegistry = this.MyCustomRegistry.Create((Guid)this.MyUUID, buffer, ea.SID);
 						}
 						else
 						{
-							socketRegistry2 = this.MyCustomRegistry.Create((Guid)this.MyUUID, null, ea.SID);
+							newRegistry = this.MyCustomRegistry.Create((Guid)this.MyUUID, null, ea.SID);
 						}
 						lock (this)
 						{
-							this.MySocketRegistryList.Add(socketRegistry2);
-							this.AddSocketDriver(socketRegistry2);
+							this.MySocketRegistryList.Add(newRegistry);
+							this.AddSocketDriver(newRegistry);
 						}
 						// Subscribers get the created command before the registry starts.
 						if (ea.UUID.Equals(this.MyUUID))
@@ -132,7 +132,7 @@ namespace DalteLix.Uuid
 						}
 						// Started outside the lock, after it is listed, so a close arriving next
 						// can find it.
-						socketRegistry2.Start();
+						newRegistry.Start();
 						return;
 					}
 				}
