@@ -56,8 +56,7 @@ namespace DalteLix.Socket
 
         public virtual void	Start()
         {
-            SocketControlEventArgs	ea = new SocketControlEventArgs( MySID, SocketControlType.ControlToNewConnect, null );
-            EvokeSocketControl( this, ea );
+            EvokeSocketControl( this, new SocketControlEventArgs( MySID, SocketControlType.ControlToNewConnect, null ) );
         }
 
         public virtual void	Clear()
@@ -99,8 +98,7 @@ namespace DalteLix.Socket
                 {
                     Clear();
 
-                    SocketControlEventArgs	ea = new SocketControlEventArgs( MySID, SocketControlType.ControlToSocketClose, null );
-                    EvokeSocketControl( this, ea );
+                    EvokeSocketControl( this, new SocketControlEventArgs( MySID, SocketControlType.ControlToSocketClose, null ) );
                     return;
                 }
 

@@ -183,13 +183,11 @@ namespace DalteLix.Uuid
 				return;
 			case UuidCommandType.CommandAdminTab:
 			{
-				CommandAdminTab adminTab = ea.AdminTab;
-				if (adminTab != CommandAdminTab.AdminToClose)
+				if (ea.AdminTab != CommandAdminTab.AdminToClose)
 				{
 					return;
 				}
-				PortAddressType addressType = ea.AddressType;
-				if (addressType == PortAddressType.AddressAll)
+				if (ea.AddressType == PortAddressType.AddressAll)
 				{
 					// Removes one registry per lock and rechecks the count inside it, since
 					// another thread may empty the list; the lock is this instance's, the one the
