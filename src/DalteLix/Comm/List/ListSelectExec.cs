@@ -209,21 +209,21 @@ namespace DalteLix.Comm.List
       async_respond = false;
 
       int offset = 0;
-      int jump = PageSize;
+      int page_size = PageSize;
       int[] options = null;
-      int device = 0;
+      int jump = 0;
 
       // If the request does not decode, this returns false with all outputs untouched.
-      if (!ListSelect.Decode(ints_in, strs_in, bytes_in, ref offset, ref device, ref options))
+      if (!ListSelect.Decode(ints_in, strs_in, bytes_in, ref offset, ref jump, ref options))
       {
         return false;
       }
 
-      // The decoded device goes into SelectExecute's jump parameter, and PageSize goes into
+      // The decoded jump goes into SelectExecute's jump parameter, and PageSize goes into
       // page_size. Inside SelectExecute, jump is never used for paging: it is only echoed back
       // through ListOption.Encode and passed on through recursive calls.
       return SelectExecute(ref cmd_out, ref ints_out, ref strs_out, ref bytes_out, ref async_respond,
-        offset, device, options, jump);
+        offset, jump, options, page_size);
     }
 
     /// <summary>
