@@ -9,7 +9,7 @@ namespace DalteLix.Comm
     /// </summary>
     public class Evaluator: DalteLix.Interface.IEvaluator, DalteLix.Interface.IPluginCommander
     {
-        private PluginCommandEventDlg ah;
+        private PluginCommandEventDlg MyPluginCommandHandlers;
 
         public virtual bool Sort(long tid, int cmd_in, int[][] ints_in, string[][] strs_in, byte[][][] bytes_in, ref int cmd_out, ref int [][]ints_out, ref string [][]strs_out, ref byte [][][] bytes_out, ref bool async_respond)
         {
@@ -27,10 +27,10 @@ namespace DalteLix.Comm
         /// </summary>
         protected virtual event PluginCommandEventDlg MyPluginCommandEvent
         {
-            // The handlers are kept as one combined delegate in ah, and they run in the order they
-            // were added.
-            add { ah = (PluginCommandEventDlg)System.Delegate.Combine(ah, value); }
-            remove { ah = (PluginCommandEventDlg)System.Delegate.Remove(ah, value); }
+            // The handlers are kept as one combined delegate in MyPluginCommandHandlers, and they
+            // run in the order they were added.
+            add { MyPluginCommandHandlers = (PluginCommandEventDlg)System.Delegate.Combine(MyPluginCommandHandlers, value); }
+            remove { MyPluginCommandHandlers = (PluginCommandEventDlg)System.Delegate.Remove(MyPluginCommandHandlers, value); }
         }
 
         /// <summary>
@@ -39,8 +39,8 @@ namespace DalteLix.Comm
         protected virtual void EvokePluginCommand(object o, PluginCommandEventArgs ea)
         {
             // With no handler attached, the plugin command is silently ignored.
-            if (ah != null)
-            { ah(o, ea); }
+            if (MyPluginCommandHandlers != null)
+            { MyPluginCommandHandlers(o, ea); }
         }
         #endregion
     }
