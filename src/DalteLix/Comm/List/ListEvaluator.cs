@@ -18,8 +18,7 @@ namespace DalteLix.Comm.List
 		public override bool Sort(long tid, int cmd_in, int[][] ints_in, string[][] strs_in, byte[][][] bytes_in,
 			ref int cmd_out, ref int[][] ints_out, ref string[][] strs_out, ref byte[][][] bytes_out, ref bool async_respond)
 		{
-			int cmd = cmd_in;
-			switch (cmd)
+			switch (cmd_in)
 			{
 				case 2000:
 					// Only code 2000 is handled; a false result from Call falls through to false.
