@@ -33,7 +33,7 @@ namespace DalteLix.Comm.List
 
     string NA = "NA";
 
-    public static int[] ACTIONOPTS = { 4 };
+    public static int[] ACTIONOPTS = { MENU.ACTION };
 
     /// <summary>
     /// Each option class lists the row indices of one action menu. They must match the order of the
@@ -271,7 +271,7 @@ namespace DalteLix.Comm.List
       if (options.Length == 1 && options[0] == MENU.DISCONNECT)
       {
         // DISCONNECT
-        return AdminBreak.Encode(ref cmd_out, ref ints_out, ref strs_out, ref bytes_out, 1);
+        return AdminBreak.Encode(ref cmd_out, ref ints_out, ref strs_out, ref bytes_out, ADMINBREAK.CAUSE.USER);
       }
 
       if (options.Length == 1 && options[0] == MENU.OPTIONS)
@@ -386,7 +386,7 @@ namespace DalteLix.Comm.List
 
         return MouseState.Encode(ref cmd_out, ref ints_out, ref strs_out, ref bytes_out,
           key_active, key_click, key_auto_click,
-          key_sample_length, key_name, ACTIONOPTS, 1);
+          key_sample_length, key_name, ACTIONOPTS, MOUSESTATE.MODE.POPUP);
       }
 
       if (options.Length == 1 && options[0] == MENU.LIBRARY)

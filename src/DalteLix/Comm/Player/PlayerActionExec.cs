@@ -99,7 +99,7 @@ namespace DalteLix.Comm.Player
                 MyMediaController.GetCurrentMediaInfo(ref media_info);
                 async_respond = true; // respond ok
                 // Encode's result decides whether the connection stays open.
-                return DalteLix.Message.Mobile.PlayerState.Encode(ref cmd_out, ref ints_out, ref strs_out, ref bytes_out, 0, null, play_state, media_info);
+                return DalteLix.Message.Mobile.PlayerState.Encode(ref cmd_out, ref ints_out, ref strs_out, ref bytes_out, DalteLix.Message.Mobile.PLAYERSTATE.MODE.UPDATE, null, play_state, media_info);
             }
             return true; // cn streamexec doesn't respond ok
         }
