@@ -287,7 +287,7 @@ namespace DalteLix.Comm.List
           opts = new int[strings.Length];
           for (int i = 0; i < strings.Length; i++)
           {
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -349,7 +349,7 @@ namespace DalteLix.Comm.List
           {
             // Empty action names are shown as "NA" so that every row has a label.
             if (String.IsNullOrEmpty(actions[i])) actions[i] = NA;
-            opts[i] = 4;
+            opts[i] = LISTOPTION.ITEMTYPE.ACTION;
           }
         }
 
@@ -483,7 +483,7 @@ namespace DalteLix.Comm.List
             // null. Empty labels are then shown as "NA".
             if (artists[i] == null) artists[i] = String.Empty;
             if (artists[i].Length == 0) artists[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -574,7 +574,7 @@ namespace DalteLix.Comm.List
           {
             if (albums[i] == null) albums[i] = String.Empty;
             if (albums[i].Length == 0) albums[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -641,7 +641,7 @@ namespace DalteLix.Comm.List
           {
             if (albums[i] == null) albums[i] = String.Empty;
             if (albums[i].Length == 0) albums[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -688,7 +688,7 @@ namespace DalteLix.Comm.List
           {
             if (genres[i] == null) genres[i] = String.Empty;
             if (genres[i].Length == 0) genres[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -772,7 +772,7 @@ namespace DalteLix.Comm.List
           {
             if (albums[i] == null) albums[i] = String.Empty;
             if (albums[i].Length == 0) albums[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -1003,7 +1003,7 @@ namespace DalteLix.Comm.List
           {
             if (keywords[i] == null) keywords[i] = String.Empty;
             if (keywords[i].Length == 0) keywords[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -1089,7 +1089,7 @@ namespace DalteLix.Comm.List
           {
             if (actors[i] == null) actors[i] = String.Empty;
             if (actors[i].Length == 0) actors[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -1135,7 +1135,7 @@ namespace DalteLix.Comm.List
           {
             if (genres[i] == null) genres[i] = String.Empty;
             if (genres[i].Length == 0) genres[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -1310,7 +1310,7 @@ namespace DalteLix.Comm.List
           {
             if (playlist_names[i] == null) playlist_names[i] = String.Empty;
             if (playlist_names[i].Length == 0) playlist_names[i] = NA;
-            opts[i] = 0;
+            opts[i] = LISTOPTION.ITEMTYPE.GROUP;
           }
         }
 
@@ -1426,7 +1426,7 @@ namespace DalteLix.Comm.List
                 if (items[i] == null) items[i] = String.Empty;
                 if (items[i].Length == 0) items[i] = NA;
                 // Directory listings use the same row code as playlist items.
-                opts[i] = 3;
+                opts[i] = LISTOPTION.ITEMTYPE.MEDIA;
               }
             }
 
@@ -1453,7 +1453,7 @@ namespace DalteLix.Comm.List
             {
               if (items[i] == null) items[i] = String.Empty;
               if (items[i].Length == 0) items[i] = NA;
-              opts[i] = 3;
+              opts[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
 
@@ -1507,7 +1507,7 @@ namespace DalteLix.Comm.List
             {
               if (playlist[i] == null) playlist[i] = String.Empty;
               if (playlist[i].Length == 0) playlist[i] = NA;
-              playlist_options[i] = 3;
+              playlist_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -1536,7 +1536,7 @@ namespace DalteLix.Comm.List
             {
               if (playlist[i] == null) playlist[i] = String.Empty;
               if (playlist[i].Length == 0) playlist[i] = NA;
-              playlist_options[i] = 3;
+              playlist_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -1661,7 +1661,7 @@ namespace DalteLix.Comm.List
                 opts = new int[strings.Length];
                 for (int i = 0; i < opts.Length; i++)
                 {
-                  opts[i] = 2;
+                  opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                 }
               }
 
@@ -1706,7 +1706,7 @@ namespace DalteLix.Comm.List
                 opts = new int[strings.Length];
                 for (int i = 0; i < opts.Length; i++)
                 {
-                  opts[i] = 2;
+                  opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                 }
               }
 
@@ -1747,12 +1747,12 @@ namespace DalteLix.Comm.List
                 if (i == current_rating)
                 {
                   // CURRENT RATING SELECTED
-                  star_options[i] = 9;
+                  star_options[i] = LISTOPTION.ITEMTYPE.RATING;
                 }
                 else
                 {
                   // NOT CURRENT RATING
-                  star_options[i] = 10;
+                  star_options[i] = LISTOPTION.ITEMTYPE.STARS;
                 }
               }
 
@@ -1923,7 +1923,7 @@ namespace DalteLix.Comm.List
             {
               if (cdrom[i] == null) cdrom[i] = String.Empty;
               if (cdrom[i].Length == 0) cdrom[i] = NA;
-              cdrom_options[i] = 3;
+              cdrom_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -1951,7 +1951,7 @@ namespace DalteLix.Comm.List
             {
               if (cdrom[i] == null) cdrom[i] = String.Empty;
               if (cdrom[i].Length == 0) cdrom[i] = NA;
-              cdrom_options[i] = 3;
+              cdrom_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -2042,7 +2042,7 @@ namespace DalteLix.Comm.List
                 {
                   if (items[i] == null) items[i] = String.Empty;
                   if (items[i].Length == 0) items[i] = NA;
-                  opts[i] = 3;
+                  opts[i] = LISTOPTION.ITEMTYPE.MEDIA;
                 }
               }
 
@@ -2105,7 +2105,7 @@ namespace DalteLix.Comm.List
                     {
                       if (items[i] == null) items[i] = String.Empty;
                       if (items[i].Length == 0) items[i] = NA;
-                      opts[i] = 3;
+                      opts[i] = LISTOPTION.ITEMTYPE.MEDIA;
                     }
                   }
 
@@ -2153,7 +2153,7 @@ namespace DalteLix.Comm.List
         int[] menu_opts = new int[menu_strings.Length];
         for (int i = 0; i < menu_opts.Length; i++)
         {
-          menu_opts[i] = 2;
+          menu_opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
         }
 
         if (MediaController.CreateStringsPage(menu_strings, menu_opts, ref offset, page_size,
@@ -2184,7 +2184,7 @@ namespace DalteLix.Comm.List
         int[] menu_opts = new int[menu_strings.Length];
         for (int i = 0; i < menu_opts.Length; i++)
         {
-          menu_opts[i] = 2;
+          menu_opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
         }
 
         if (MediaController.CreateStringsPage(menu_strings, menu_opts, ref offset, page_size,
@@ -2279,7 +2279,7 @@ namespace DalteLix.Comm.List
                   opts = new int[strings.Length];
                   for (int i = 0; i < opts.Length; i++)
                   {
-                    opts[i] = 2;
+                    opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                   }
                 }
 
@@ -2326,7 +2326,7 @@ namespace DalteLix.Comm.List
                   opts = new int[strings.Length];
                   for (int i = 0; i < opts.Length; i++)
                   {
-                    opts[i] = 2;
+                    opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                   }
                 }
 
@@ -2454,7 +2454,7 @@ namespace DalteLix.Comm.List
         int[] menu_opts = new int[menu_strings.Length];
         for (int i = 0; i < menu_opts.Length; i++)
         {
-          menu_opts[i] = 2;
+          menu_opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
         }
 
         if (MediaController.CreateStringsPage(menu_strings, menu_opts, ref offset, page_size,
@@ -2486,7 +2486,7 @@ namespace DalteLix.Comm.List
 
         for (int i = 0; i < menu_opts.Length; i++)
         {
-          menu_opts[i] = 2;
+          menu_opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
         }
 
         if (MediaController.CreateStringsPage(menu_strings, menu_opts, ref offset, page_size,
@@ -2573,7 +2573,7 @@ namespace DalteLix.Comm.List
                   opts = new int[strings.Length];
                   for (int i = 0; i < opts.Length; i++)
                   {
-                    opts[i] = 2;
+                    opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                   }
                 }
 
@@ -2618,7 +2618,7 @@ namespace DalteLix.Comm.List
                   opts = new int[strings.Length];
                   for (int i = 0; i < opts.Length; i++)
                   {
-                    opts[i] = 2;
+                    opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                   }
                 }
 
@@ -2726,7 +2726,7 @@ namespace DalteLix.Comm.List
         int[] menu_opts = new int[menu_strings.Length];
         for (int i = 0; i < menu_opts.Length; i++)
         {
-          menu_opts[i] = 2;
+          menu_opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
         }
 
         if (MediaController.CreateStringsPage(menu_strings, menu_opts, ref offset, page_size,
@@ -2753,7 +2753,7 @@ namespace DalteLix.Comm.List
 
         for (int i = 0; i < menu_opts.Length; i++)
         {
-          menu_opts[i] = 2;
+          menu_opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
 
         }
 
@@ -2808,7 +2808,7 @@ namespace DalteLix.Comm.List
             {
               if (playlist[i] == null) playlist[i] = String.Empty;
               if (playlist[i].Length == 0) playlist[i] = NA;
-              playlist_options[i] = 3;
+              playlist_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -2837,7 +2837,7 @@ namespace DalteLix.Comm.List
             {
               if (playlist[i] == null) playlist[i] = String.Empty;
               if (playlist[i].Length == 0) playlist[i] = NA;
-              playlist_options[i] = 3;
+              playlist_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -2951,7 +2951,7 @@ namespace DalteLix.Comm.List
                 opts = new int[strings.Length];
                 for (int i = 0; i < opts.Length; i++)
                 {
-                  opts[i] = 2;
+                  opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                 }
               }
 
@@ -2996,7 +2996,7 @@ namespace DalteLix.Comm.List
                 opts = new int[strings.Length];
                 for (int i = 0; i < opts.Length; i++)
                 {
-                  opts[i] = 2;
+                  opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                 }
               }
 
@@ -3034,12 +3034,12 @@ namespace DalteLix.Comm.List
                 if (i == current_rating)
                 {
                   // CURRENT RATING SELECTED
-                  star_options[i] = 9;
+                  star_options[i] = LISTOPTION.ITEMTYPE.RATING;
                 }
                 else
                 {
                   // NOT CURRENT RATING
-                  star_options[i] = 10;
+                  star_options[i] = LISTOPTION.ITEMTYPE.STARS;
                 }
               }
 
@@ -3176,7 +3176,7 @@ namespace DalteLix.Comm.List
             {
               if (playlist[i] == null) playlist[i] = String.Empty;
               if (playlist[i].Length == 0) playlist[i] = NA;
-              playlist_options[i] = 3;
+              playlist_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -3204,7 +3204,7 @@ namespace DalteLix.Comm.List
             {
               if (playlist[i] == null) playlist[i] = String.Empty;
               if (playlist[i].Length == 0) playlist[i] = NA;
-              playlist_options[i] = 3;
+              playlist_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -3320,7 +3320,7 @@ namespace DalteLix.Comm.List
                 opts = new int[strings.Length];
                 for (int i = 0; i < opts.Length; i++)
                 {
-                  opts[i] = 2;
+                  opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                 }
               }
 
@@ -3365,7 +3365,7 @@ namespace DalteLix.Comm.List
                 opts = new int[strings.Length];
                 for (int i = 0; i < opts.Length; i++)
                 {
-                  opts[i] = 2;
+                  opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                 }
               }
 
@@ -3400,7 +3400,7 @@ namespace DalteLix.Comm.List
                   {
                     if (strings[i] == null) strings[i] = String.Empty;
                     if (strings[i].Length == 0) strings[i] = NA;
-                    opts[i] = 2;
+                    opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                   }
                 }
               }
@@ -3434,12 +3434,12 @@ namespace DalteLix.Comm.List
                 if (i == current_rating)
                 {
                   // CURRENT RATING SELECTED
-                  star_options[i] = 9;
+                  star_options[i] = LISTOPTION.ITEMTYPE.RATING;
                 }
                 else
                 {
                   // NOT CURRENT RATING
-                  star_options[i] = 10;
+                  star_options[i] = LISTOPTION.ITEMTYPE.STARS;
                 }
               }
 
@@ -3625,7 +3625,7 @@ namespace DalteLix.Comm.List
             {
               if (playlist[i] == null) playlist[i] = String.Empty;
               if (playlist[i].Length == 0) playlist[i] = NA;
-              playlist_options[i] = 3;
+              playlist_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -3653,7 +3653,7 @@ namespace DalteLix.Comm.List
             {
               if (playlist[i] == null) playlist[i] = String.Empty;
               if (playlist[i].Length == 0) playlist[i] = NA;
-              playlist_options[i] = 3;
+              playlist_options[i] = LISTOPTION.ITEMTYPE.MEDIA;
             }
           }
         }
@@ -3739,7 +3739,7 @@ namespace DalteLix.Comm.List
                 opts = new int[strings.Length];
                 for (int i = 0; i < opts.Length; i++)
                 {
-                  opts[i] = 2;
+                  opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                 }
               }
 
@@ -3769,7 +3769,7 @@ namespace DalteLix.Comm.List
                 opts = new int[strings.Length];
                 for (int i = 0; i < opts.Length; i++)
                 {
-                  opts[i] = 2;
+                  opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                 }
               }
 
@@ -3804,7 +3804,7 @@ namespace DalteLix.Comm.List
                   {
                     if (strings[i] == null) strings[i] = String.Empty;
                     if (strings[i].Length == 0) strings[i] = NA;
-                    opts[i] = 2;
+                    opts[i] = LISTOPTION.ITEMTYPE.FUNCTION;
                   }
                 }
               }
@@ -3838,12 +3838,12 @@ namespace DalteLix.Comm.List
                 if (i == current_rating)
                 {
                   // CURRENT RATING SELECTED
-                  star_options[i] = 9;
+                  star_options[i] = LISTOPTION.ITEMTYPE.RATING;
                 }
                 else
                 {
                   // NOT CURRENT RATING
-                  star_options[i] = 10;
+                  star_options[i] = LISTOPTION.ITEMTYPE.STARS;
                 }
               }
 
