@@ -553,8 +553,7 @@ namespace DalteLix.Comm.List
           }
           else
           {
-            String[] _albums = { "All Albums" };
-            albums = _albums;
+            albums = new String[] { "All Albums" };
           }
         }
         else
@@ -753,8 +752,7 @@ namespace DalteLix.Comm.List
           }
           else
           {
-            String[] _albums = { "All Albums" };
-            albums = _albums;
+            albums = new String[] { "All Albums" };
           }
         }
         else
@@ -1640,8 +1638,7 @@ namespace DalteLix.Comm.List
 
               if (lists == null)
               {
-                String[] combined_str = { play_string };
-                strings = combined_str;
+                strings = new String[] { play_string };
               }
               else
               {
@@ -1688,8 +1685,7 @@ namespace DalteLix.Comm.List
 
               if (lists == null)
               {
-                String[] combined_str = { play_string };
-                strings = combined_str;
+                strings = new String[] { play_string };
               }
               else
               {
@@ -2258,8 +2254,7 @@ namespace DalteLix.Comm.List
 
                 if (lists == null)
                 {
-                  String[] combined_str = { play_string, all_string };
-                  strings = combined_str;
+                  strings = new String[] { play_string, all_string };
                 }
                 else
                 {
@@ -2307,8 +2302,7 @@ namespace DalteLix.Comm.List
 
                 if (lists == null)
                 {
-                  String[] combined_str = { play_string, all_string };
-                  strings = combined_str;
+                  strings = new String[] { play_string, all_string };
                 }
                 else
                 {
@@ -2555,8 +2549,7 @@ namespace DalteLix.Comm.List
 
                 if (lists == null)
                 {
-                  String[] combined_str = { play_string };
-                  strings = combined_str;
+                  strings = new String[] { play_string };
                 }
                 else
                 {
@@ -2600,8 +2593,7 @@ namespace DalteLix.Comm.List
 
                 if (lists == null)
                 {
-                  String[] combined_str = { play_string };
-                  strings = combined_str;
+                  strings = new String[] { play_string };
                 }
                 else
                 {
@@ -2933,8 +2925,7 @@ namespace DalteLix.Comm.List
 
               if (lists == null)
               {
-                String[] combined_str = { play_string };
-                strings = combined_str;
+                strings = new String[] { play_string };
               }
               else
               {
@@ -2978,8 +2969,7 @@ namespace DalteLix.Comm.List
 
               if (lists == null)
               {
-                String[] combined_str = { play_string };
-                strings = combined_str;
+                strings = new String[] { play_string };
               }
               else
               {
@@ -3302,8 +3292,7 @@ namespace DalteLix.Comm.List
 
               if (lists == null)
               {
-                String[] combined_str = { play_string };
-                strings = combined_str;
+                strings = new String[] { play_string };
               }
               else
               {
@@ -3347,8 +3336,7 @@ namespace DalteLix.Comm.List
 
               if (lists == null)
               {
-                String[] combined_str = { play_string };
-                strings = combined_str;
+                strings = new String[] { play_string };
               }
               else
               {
