@@ -36,7 +36,7 @@ namespace DalteLix.Utils
 
     public static byte[] ULongToBytes(ulong addr)
     {
-      byte[] result = new byte[6];
+      byte[] result = new byte[BTHADDRBYTELENGTH];
       for (int i = 0; i < result.Length; i++)
         result[i] = (byte)(addr >> (8 * i));
 
@@ -48,7 +48,7 @@ namespace DalteLix.Utils
       if (addr == null)
         return false;
 
-      if (addr.Length != 6)
+      if (addr.Length != BTHADDRBYTELENGTH)
         return false;
 
       ulong toReturn = 0xFFUL & addr[addr.Length - 1];

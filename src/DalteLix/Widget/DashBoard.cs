@@ -211,7 +211,7 @@ namespace DalteLix.Widget
 					MyAddress = value;
 					byte[] addr = BluetoothAddress.ULongToBytes(value);
 					// If the bytes are not six long, the previous address string is kept.
-					if (addr != null && addr.Length == 6)
+					if (addr != null && addr.Length == BluetoothAddress.BTHADDRBYTELENGTH)
 					{
 						MyAddressString = BluetoothAddress.BytesToHexString(addr);
 					}

@@ -19,24 +19,24 @@ namespace DalteLix.Message.Mobile
       if (icons != null && items != null && icons.Length != items.Length)
         return false;
 
-      int[] std_ints = new int[5];
-      std_ints [0] = offset;
-      std_ints [1] = page_size;
-      std_ints [2] = data_size;
-      std_ints [3] = list_size;
-      std_ints [4] = jump;
+      int[] std_ints = new int[LISTOPTION.INTS.PARMS.LENGTH];
+      std_ints [LISTOPTION.INTS.PARMS.OFFSET] = offset;
+      std_ints [LISTOPTION.INTS.PARMS.PAGESIZE] = page_size;
+      std_ints [LISTOPTION.INTS.PARMS.DATASIZE] = data_size;
+      std_ints [LISTOPTION.INTS.PARMS.LISTSIZE] = list_size;
+      std_ints [LISTOPTION.INTS.PARMS.JUMP] = jump;
 
-      ints = new int[3][];
-      ints [0] = std_ints;
-      ints [1] = options;
-      ints [2] = icons;
+      ints = new int[LISTOPTION.INTS.LENGTH][];
+      ints [LISTOPTION.INTS.PARM] = std_ints;
+      ints [LISTOPTION.INTS.OPTION] = options;
+      ints [LISTOPTION.INTS.ICON] = icons;
 
-      string[] std_strs = new string[1];
-      std_strs[0] = title;
+      string[] std_strs = new string[LISTOPTION.STRS.METAS.LENGTH];
+      std_strs[LISTOPTION.STRS.METAS.TITLE] = title;
 
-      strs = new string[2][];
-      strs[0] = std_strs;
-      strs[1] = items;
+      strs = new string[LISTOPTION.STRS.LENGTH][];
+      strs[LISTOPTION.STRS.META] = std_strs;
+      strs[LISTOPTION.STRS.ITEM] = items;
 
       bytes = null;
 

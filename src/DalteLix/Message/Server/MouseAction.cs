@@ -13,17 +13,17 @@ namespace DalteLix.Message.Server
 		{
 			if( ints == null )
 				return false;
-			if( ints.Length != 1 )
+			if( ints.Length != MOUSEACTION.INTS.LENGTH )
 				return false;
-			int[] parms = ints[0];
+			int[] parms = ints[MOUSEACTION.INTS.PARM];
 			if( parms == null )
 				return false;
-			if( parms.Length != 3 )
+			if( parms.Length != MOUSEACTION.INTS.PARMS.LENGTH )
 				return false;
 			
-			mode = parms[ 0 ];
-			key = parms[ 1 ];
-			event_type = parms[ 2 ];
+			mode = parms[ MOUSEACTION.INTS.PARMS.MODE ];
+			key = parms[ MOUSEACTION.INTS.PARMS.KEY ];
+			event_type = parms[ MOUSEACTION.INTS.PARMS.EVENT ];
 
 			return true;
 		}

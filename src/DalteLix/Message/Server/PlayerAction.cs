@@ -9,9 +9,9 @@ namespace DalteLix.Message.Server
         public static bool Decode(int[][] ints, string[][] strs, byte[][][] bytes, ref int function, ref int value, ref bool state)
         {
             if (ints == null) return false;
-            if (ints.Length != 1) return false;
+            if (ints.Length != PLAYERACTION.INTS.LENGTH) return false;
 
-            int[] ints0 = ints[0];
+            int[] ints0 = ints[PLAYERACTION.INTS.PARM];
 
             // verify
             if (ints0 == null) return false;
