@@ -256,7 +256,7 @@ namespace DalteLix.Disk
             if( (prefix_len < 0) || ( prefix_len >= options.Length ) )
                 return false;
 
-            int     len = options[prefix_len];
+            int     drive = options[prefix_len];
 
             try
             {
@@ -264,18 +264,18 @@ namespace DalteLix.Disk
                 if( pc_list == null )
                     return false;
 
-                if( (len < 0) || (len >= pc_list.Length) )
+                if( (drive < 0) || (drive >= pc_list.Length) )
                     return false;
 
                 // With only a drive index, the drive root is returned as a folder.
                 if( options.Length == (prefix_len + 1) )
                 {
-                    path = pc_list[len];
+                    path = pc_list[drive];
                     is_file = false;
                     return true;
                 }
 
-                bool found = BuildPath( pc_list[len], options, prefix_len + 1, ref is_file, ref file_path_len, ref path );
+                bool found = BuildPath( pc_list[drive], options, prefix_len + 1, ref is_file, ref file_path_len, ref path );
                 // The inner count covers only the indexes after the drive, so one is added for the
                 // drive index itself.
                 if( found && is_file )

@@ -391,10 +391,10 @@ namespace DalteLix.Utils
             if (offset < 0) { return null; }
             if (data.Length < offset + 4) { return null; }
             MemoryStream ms1 = new MemoryStream(data);
-            BinaryReader bw1 = new BinaryReader(ms1);
-            bw1.BaseStream.Position = offset;
-            string[][] a = GetStringArray2NetBytes(bw1, ref success);
-            bw1.Close();
+            BinaryReader br = new BinaryReader(ms1);
+            br.BaseStream.Position = offset;
+            string[][] a = GetStringArray2NetBytes(br, ref success);
+            br.Close();
             ms1.Close();
             return a;
         }
@@ -440,10 +440,10 @@ namespace DalteLix.Utils
             if (offset < 0) { return null; }
             if (data.Length < offset + 4) { return null; }
             MemoryStream ms1 = new MemoryStream(data);
-            BinaryReader bw1 = new BinaryReader(ms1);
-            bw1.BaseStream.Position = offset;
-            string[] a = GetStringArrayNetBytes(bw1, ref success);
-            bw1.Close();
+            BinaryReader br = new BinaryReader(ms1);
+            br.BaseStream.Position = offset;
+            string[] a = GetStringArrayNetBytes(br, ref success);
+            br.Close();
             ms1.Close();
             return a;
         }
@@ -489,10 +489,10 @@ namespace DalteLix.Utils
             if (offset < 0) { return null; }
             if (data.Length < offset + 4) { return null; }
             MemoryStream ms1 = new MemoryStream(data);
-            BinaryReader bw1 = new BinaryReader(ms1);
-            bw1.BaseStream.Position = offset;
-            string a = GetStringNetBytes(bw1, ref success);
-            bw1.Close();
+            BinaryReader br = new BinaryReader(ms1);
+            br.BaseStream.Position = offset;
+            string a = GetStringNetBytes(br, ref success);
+            br.Close();
             ms1.Close();
             return a;
         }
@@ -579,10 +579,10 @@ namespace DalteLix.Utils
             if (offset < 0) { return null; }
             if (data.Length < offset + 4) { return null; }
             MemoryStream ms1 = new MemoryStream(data);
-            BinaryReader bw1 = new BinaryReader(ms1);
-            bw1.BaseStream.Position = offset;
-			int[][] a = GetIntArray2NetBytes(bw1, ref success);
-            bw1.Close();
+            BinaryReader br = new BinaryReader(ms1);
+            br.BaseStream.Position = offset;
+			int[][] a = GetIntArray2NetBytes(br, ref success);
+            br.Close();
             ms1.Close();
             return a;
 		}
@@ -628,10 +628,10 @@ namespace DalteLix.Utils
             if (offset < 0) { return null; }
             if (data.Length < offset + 4) { return null; }
             MemoryStream ms1 = new MemoryStream(data);
-            BinaryReader bw1 = new BinaryReader(ms1);
-            bw1.BaseStream.Position = offset;
-            int[] a = GetIntArrayNetBytes(bw1, ref success);
-            bw1.Close();
+            BinaryReader br = new BinaryReader(ms1);
+            br.BaseStream.Position = offset;
+            int[] a = GetIntArrayNetBytes(br, ref success);
+            br.Close();
             ms1.Close();
             return a;
         }

@@ -8,11 +8,11 @@ namespace DalteLix.Message.Mobile
         /// </summary>
         public static bool Encode(ref int cmd_out, ref int[][] ints, ref string[][] strs, ref byte[][][] bytes, int cause)
         {
-            int[] ints0 = new int[ADMINBREAK.INTS.PARMS.LENGTH];
-            ints0[ADMINBREAK.INTS.PARMS.CAUSE] = cause;
+            int[] parms = new int[ADMINBREAK.INTS.PARMS.LENGTH];
+            parms[ADMINBREAK.INTS.PARMS.CAUSE] = cause;
 
             ints = new int[ADMINBREAK.INTS.LENGTH][];
-            ints[ADMINBREAK.INTS.PARM] = ints0;
+            ints[ADMINBREAK.INTS.PARM] = parms;
             strs = null;
             bytes = null;
 

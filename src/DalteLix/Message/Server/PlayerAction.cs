@@ -11,16 +11,16 @@ namespace DalteLix.Message.Server
             if (ints == null) return false;
             if (ints.Length != PLAYERACTION.INTS.LENGTH) return false;
 
-            int[] ints0 = ints[PLAYERACTION.INTS.PARM];
+            int[] parms = ints[PLAYERACTION.INTS.PARM];
 
             // verify
-            if (ints0 == null) return false;
-            if (ints0.Length != PLAYERACTION.INTS.PARMS.LENGTH) return false;
+            if (parms == null) return false;
+            if (parms.Length != PLAYERACTION.INTS.PARMS.LENGTH) return false;
 
-            function = ints0[PLAYERACTION.INTS.PARMS.FUNCTION];
-            value = ints0[PLAYERACTION.INTS.PARMS.VALUE];
+            function = parms[PLAYERACTION.INTS.PARMS.FUNCTION];
+            value = parms[PLAYERACTION.INTS.PARMS.VALUE];
             // Only exactly 1 gives true; every other value gives false.
-            state = (ints0[PLAYERACTION.INTS.PARMS.STATE] == 1);
+            state = (parms[PLAYERACTION.INTS.PARMS.STATE] == 1);
 
             return true;
         }
