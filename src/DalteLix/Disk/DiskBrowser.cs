@@ -298,7 +298,7 @@ namespace DalteLix.Disk
             try
             {
                 string pwd = path_start;
-                if( (Directory.Exists(pwd) == false) && (File.Exists(pwd) == false) )
+                if( !Directory.Exists(pwd) && !File.Exists(pwd) )
                     return false;
 
                 if( options == null )
@@ -349,7 +349,7 @@ namespace DalteLix.Disk
                     {
                         is_file = false;
                         pwd = dir_list[offset];
-                        if( Directory.Exists(pwd) == false )
+                        if( !Directory.Exists(pwd) )
                             return false;
 
                         // An intermediate directory is descended into and the walk continues.
@@ -366,7 +366,7 @@ namespace DalteLix.Disk
                         // the indexes used, so a file picked at i = 3 with prefix_len 1 gives 3.
                         is_file = true;
                         pwd = file_list[offset-dir_num];
-                        if( File.Exists(pwd) == false )
+                        if( !File.Exists(pwd) )
                             return false;
 
                         is_file = true;

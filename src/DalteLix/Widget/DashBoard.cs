@@ -275,14 +275,14 @@ namespace DalteLix.Widget
 					}
 				}
 			}
-			if (update == false)
+			if (!update)
 			{
 				MyDeviceName = "Phone";
 			}
 
 			// This runs on the worker thread, so the redraw is posted to the control's thread when
 			// needed.
-			if (this.InvokeRequired == true)
+			if (this.InvokeRequired)
 			{
 				ThreadStart starter = new ThreadStart(this.Invalidate);
 				this.BeginInvoke(starter, null);
@@ -326,7 +326,7 @@ namespace DalteLix.Widget
 				Color c = Color.FromArgb(MyNetworkAlpha, MyNetworkColor);
 				int numSeg = 8;
 				int numSegX = 10;
-				if (connected == true)
+				if (connected)
 				{
 					//
 					// Add Network Information Strings.
