@@ -391,16 +391,14 @@ namespace DalteLix.Widget
 
 		public static string GetElaspedTimeString(DateTime now, DateTime connected)
 		{
-			DateTime     currTime = now;
-			TimeSpan     span     = currTime.Subtract(connected);
+			TimeSpan     span     = now.Subtract(connected);
 			int          elasped  = (int)span.TotalSeconds;
 			int          seconds  = elasped % 60;
 			int          minutes  = (elasped / 60) % 60;
 			// Hours do not wrap at 24; 3725 seconds gives "01:02:05", and 100 hours or more gives
 			// three or more digits.
 			int          hours    = (elasped / 3600);
-			string result = hours.ToString("00") + ":"+minutes.ToString("00") + ":"+seconds.ToString("00");
-			return result;
+			return hours.ToString("00") + ":"+minutes.ToString("00") + ":"+seconds.ToString("00");
 		}
 
 		#region Component Designer generated code

@@ -141,11 +141,9 @@ namespace DalteLix.Widget
                 // this path. Color.FromArgb(0, 255, 255, 255) is filled instead.
                 if (MyColor == Color.Transparent)
                 {
-                    Point Pt = new Point(0, 0);
-                    Point Pt2 = PointToScreen(Pt);
                     // Fakes transparency by copying the pixels currently on screen under the
                     // control into this frame.
-                    G.CopyFromScreen(Pt2, new Point(0, 0), this.Size);
+                    G.CopyFromScreen(PointToScreen(new Point(0, 0)), new Point(0, 0), this.Size);
                 }
                 else
                 {

@@ -318,7 +318,7 @@ namespace DalteLix.Widget
           // This uses integer arithmetic. With the defaults 75 and 175 over 10 orbs, orb 5 gets
           // 125 and the top orb 165, so AlphaLimit itself is never reached. A limit below the base
           // gives a falling ramp.
-          int alpha = Math.Min ((int) (MyAlphaLimit - MyAlphaBase) * currentOrb / MyOrbCount + MyAlphaBase, 255);
+          int alpha = Math.Min ((MyAlphaLimit - MyAlphaBase) * currentOrb / MyOrbCount + MyAlphaBase, 255);
           // The clamp keeps Color.FromArgb from throwing on values outside 0 to 255.
           if (alpha < 0) alpha = 0;
           else if (alpha > 255) alpha = 255;

@@ -129,8 +129,7 @@ namespace DalteLix.Widget
             //Convert from points to pixels
             float asInches = (fn.SizeInPoints * dpi) / 72f;
             // Convert to character height
-            float asHeight = (asInches * (2 * fn.FontFamily.GetLineSpacing(fn.Style) - fn.FontFamily.GetEmHeight(fn.Style)) / fn.FontFamily.GetEmHeight(fn.Style));
-            return asHeight;
+            return asInches * (2 * fn.FontFamily.GetLineSpacing(fn.Style) - fn.FontFamily.GetEmHeight(fn.Style)) / fn.FontFamily.GetEmHeight(fn.Style);
         }
         #region Generic
         /// <summary>
