@@ -11,6 +11,7 @@ using DalteLix.Media;
 using DalteLix.Utils;
 
 using WellaZo.Device;
+using WMPLib;
 
 namespace DalteLix.Display
 {
@@ -28,7 +29,7 @@ namespace DalteLix.Display
         /// <summary>
         /// Full opacity for the form, and the upper bound the fade scales down from.
         /// </summary>
-        private byte FormConstantAlpha = (byte)255;
+        private byte FormConstantAlpha = OPAQUE;
 
         private System.Windows.Forms.Timer ScreenUpdateTimer = new System.Windows.Forms.Timer();
         private DateTime LastUpdate = DateTime.MinValue;
@@ -72,7 +73,7 @@ namespace DalteLix.Display
 
             // Shown once at zero alpha and hidden again, so the form gets its window handle
             // without appearing on screen. The tick uses that handle later.
-            MyOnScreenDisplay.FormConstantAlpha = 0;
+            MyOnScreenDisplay.FormConstantAlpha = TRANSPARENT;
             MyOnScreenDisplay.DrawTextDisplay("", "");
             MyOnScreenDisplay.DrawTextDisplay("", "");
 
@@ -332,14 +333,14 @@ namespace DalteLix.Display
         {
             switch (e.iD)
             {
-                case 100:
+                case (int)PlayerChange.PlayState:
                     {
                         // Only this event switches the overlay back to PlayState and restarts its
                         // clock.
-                        if (MyUrWmpService.OsdEnable() && e.value != 1) SetOSDState(OSDState.PlayState);
+                        if (MyUrWmpService.OsdEnable() && e.value != (int)WMPPlayState.wmppsStopped) SetOSDState(OSDState.PlayState);
                         break;
                     }
-                case 200:
+                case (int)PlayerChange.WinState:
                     {
                         break;
                     }
