@@ -283,7 +283,7 @@ namespace DalteLix.Display
 
         public bool DrawRating(int value)
         {
-            UpperString = ("RATING");
+            UpperString = "RATING";
             RatingValue = value;
             return (Draw(DrawUpperString, DrawRating));
         }

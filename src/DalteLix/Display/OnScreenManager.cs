@@ -131,7 +131,7 @@ namespace DalteLix.Display
             // Cycles 0 to DisplayRender-1; only 0 redraws.
             DisplayRenderCount = (DisplayRenderCount + 1) % DisplayRender;
 
-            bool dodraw = (DisplayRenderCount == 0) ? true : false;
+            bool dodraw = (DisplayRenderCount == 0);
 
             visible = DoRenderOSD(
                 CurrentOSDState,
@@ -156,7 +156,6 @@ namespace DalteLix.Display
 
                 if (MyOnScreenDisplay.Visible) MyOnScreenDisplay.Hide();
             }
-            return;
         }
 
         public void Stop()
@@ -318,7 +317,7 @@ namespace DalteLix.Display
             // changes nothing and returns false.
             if (mode >= 0 && mode < 3)
             {
-                if (null != ScreenUpdateTimer) ScreenUpdateTimer.Enabled = (mode != 0) ? true : false;
+                if (null != ScreenUpdateTimer) ScreenUpdateTimer.Enabled = (mode != 0);
                 // The tick that would hide the overlay no longer runs.
                 if (mode == 0) MyOnScreenDisplay.Visible = false;
                 OSDMode = mode;

@@ -176,7 +176,7 @@ namespace DalteLix.Mouse
 		{
 			// Form members must be used on the thread that created the handle. Invoke runs this
 			// call there and blocks until it returns.
-			if(this.InvokeRequired==true)
+			if(this.InvokeRequired)
 			{
 				System.Threading.ThreadStart mythreadstart=new System.Threading.ThreadStart(this.ToggleTrack);
 				this.Invoke(mythreadstart);
@@ -188,7 +188,7 @@ namespace DalteLix.Mouse
 
 		public void StopTrack()
 		{
-			if(this.InvokeRequired==true)
+			if(this.InvokeRequired)
 			{
 				System.Threading.ThreadStart mythreadstart=new System.Threading.ThreadStart(this.StopTrack);
 				this.Invoke(mythreadstart);
@@ -199,7 +199,7 @@ namespace DalteLix.Mouse
 
 		public void StartTrack()
 		{
-			if(this.InvokeRequired==true)
+			if(this.InvokeRequired)
 			{
 				System.Threading.ThreadStart mythreadstart=new System.Threading.ThreadStart(this.StartTrack);
 				this.Invoke(mythreadstart);
@@ -210,14 +210,14 @@ namespace DalteLix.Mouse
 
 		public void UpdateTrack()
 		{
-			if(this.InvokeRequired==true)
+			if(this.InvokeRequired)
 			{
 				System.Threading.ThreadStart mythreadstart=new System.Threading.ThreadStart(this.UpdateTrack);
 				this.Invoke(mythreadstart);
 				return;
 			}
 			// This only moves an overlay that is already shown; it never starts tracking.
-			if(this.Visible==false)
+			if(!this.Visible)
 				return;
 			Point mousepos=new Point();
 			if(WellaZo.Device.ScreenController.GetCursorPosition(ref mousepos))

@@ -307,7 +307,7 @@ namespace DalteLix.Video
             // Any nonzero value enables; a missing value reads as 0, so the result is disabled
             // with success false.
             int enable = GetIntRegValue(Settings, EnableFactor, 0, ref success);
-            return !(enable == 0);
+            return enable != 0;
         }
 
 	}
