@@ -16,8 +16,7 @@ namespace DalteLix.Display
         {
             get
             {
-                CreateParams cp;
-                cp = base.CreateParams;
+                CreateParams cp = base.CreateParams;
                 // A layered window that is also transparent lets mouse input fall through to the
                 // windows underneath. The layered style is what allows the per-pixel alpha bitmap
                 // pushed in Draw to be shown.

@@ -126,14 +126,12 @@ namespace DalteLix.Display
         }
         private void ScreenUpdateTimer_Tick(object sender, EventArgs e)
         {
-            bool visible = MyOnScreenDisplay.Visible;
-
             // Cycles 0 to DisplayRender-1; only 0 redraws.
             DisplayRenderCount = (DisplayRenderCount + 1) % DisplayRender;
 
             bool dodraw = (DisplayRenderCount == 0);
 
-            visible = DoRenderOSD(
+            bool visible = DoRenderOSD(
                 CurrentOSDState,
                 OSDMode,
                 LastUpdate,
@@ -185,9 +183,7 @@ namespace DalteLix.Display
             double time_fades,
             bool do_draw)
         {
-            OSDState set_state;
-
-            set_state = state;
+            OSDState set_state = state;
 
             if (osd_mode == 0 || !MyUrWmpService.OsdEnable()) return false;
 

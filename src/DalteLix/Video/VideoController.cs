@@ -209,8 +209,7 @@ namespace DalteLix.Video
 		{
             DateTime unow = System.DateTime.UtcNow;
             DateTime unixbase = new System.DateTime(1970, 1, 1, 0, 0, 0);
-            long diff = (unow.Ticks - unixbase.Ticks) / TimeSpan.TicksPerSecond;
-			return diff;
+            return (unow.Ticks - unixbase.Ticks) / TimeSpan.TicksPerSecond;
 		}
 
 		/// <summary>
