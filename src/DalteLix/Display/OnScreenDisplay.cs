@@ -1013,9 +1013,7 @@ namespace DalteLix.Display
             int mm = (period_seconds / 60) % 60;
             int hh = period_seconds / 3600;
 
-            string period = hh.ToString("00") + ":" + mm.ToString("00") + ":" + ss.ToString("00");
-
-            return (period);
+            return hh.ToString("00") + ":" + mm.ToString("00") + ":" + ss.ToString("00");
         }
         private static string TimeToString(int time_position, int time_duration)
         {
@@ -1035,9 +1033,7 @@ namespace DalteLix.Display
 
             // Text height taken as the em size scaled by (2*line spacing - em height)/em height,
             // the same measure SetFont solves for.
-            float h = unit * (2 * line - hight) / hight;
-
-            return (h);
+            return unit * (2 * line - hight) / hight;
         }
         protected override void Dispose(bool disposing)
         {

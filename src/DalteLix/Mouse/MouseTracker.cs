@@ -178,8 +178,7 @@ namespace DalteLix.Mouse
 			// call there and blocks until it returns.
 			if(this.InvokeRequired)
 			{
-				System.Threading.ThreadStart mythreadstart=new System.Threading.ThreadStart(this.ToggleTrack);
-				this.Invoke(mythreadstart);
+				this.Invoke(new System.Threading.ThreadStart(this.ToggleTrack));
 				return;
 			}
 
@@ -190,8 +189,7 @@ namespace DalteLix.Mouse
 		{
 			if(this.InvokeRequired)
 			{
-				System.Threading.ThreadStart mythreadstart=new System.Threading.ThreadStart(this.StopTrack);
-				this.Invoke(mythreadstart);
+				this.Invoke(new System.Threading.ThreadStart(this.StopTrack));
 				return;
 			}
 			Track(false);
@@ -201,8 +199,7 @@ namespace DalteLix.Mouse
 		{
 			if(this.InvokeRequired)
 			{
-				System.Threading.ThreadStart mythreadstart=new System.Threading.ThreadStart(this.StartTrack);
-				this.Invoke(mythreadstart);
+				this.Invoke(new System.Threading.ThreadStart(this.StartTrack));
 				return;
 			}
 			Track(true);
@@ -212,8 +209,7 @@ namespace DalteLix.Mouse
 		{
 			if(this.InvokeRequired)
 			{
-				System.Threading.ThreadStart mythreadstart=new System.Threading.ThreadStart(this.UpdateTrack);
-				this.Invoke(mythreadstart);
+				this.Invoke(new System.Threading.ThreadStart(this.UpdateTrack));
 				return;
 			}
 			// This only moves an overlay that is already shown; it never starts tracking.

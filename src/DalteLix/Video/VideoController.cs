@@ -289,8 +289,7 @@ namespace DalteLix.Video
 			long now = GetTimeStampNow();
 			if (now >= timestamp)
 			{
-				long diff = now - timestamp;
-                return (diff <= TimeOut);
+                return (now - timestamp <= TimeOut);
 			}
 			return true;
 		}
