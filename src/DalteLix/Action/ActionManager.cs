@@ -330,7 +330,7 @@ namespace DalteLix.Action
         {
             if ((idx >= 0) && (idx < MyActionList.Count))
             {
-                return (ActionExecute)MyActionList[idx];
+                return MyActionList[idx];
             }
             return null;
         }
@@ -421,7 +421,7 @@ namespace DalteLix.Action
                     strs[i] = null;
                     // A null action leaves a null label in the page.
                     if (MyActionList[offset + i] != null)
-                        strs[i] = ((ActionExecute)MyActionList[offset + i]).GetLabel();
+                        strs[i] = MyActionList[offset + i].GetLabel();
                 }
                 return strs;
             }
@@ -435,7 +435,7 @@ namespace DalteLix.Action
                 // returns true.
                 if ((act >= 0) && (act < MyActionList.Count))
                 {
-                    ((ActionExecute)MyActionList[act]).Execute();
+                    MyActionList[act].Execute();
                 }
             }
             return true;
