@@ -338,7 +338,7 @@ namespace DalteLix
 			}
 			MyNexusCommander.Stop();
 			MyMediaController.Close();
-			MyActionManager.DeposeWizard();
+			MyActionManager.DisposeWizard();
 			MyNotifyIcon.Visible = false;
 		}
 

@@ -37,7 +37,7 @@ namespace DalteLix.Action
             MyVersion = ver;
         }
         //--------------------------------------------------------------------------
-        public void DeposeWizard()
+        public void DisposeWizard()
         {
             MyActionWizard.Dispose();
         }
