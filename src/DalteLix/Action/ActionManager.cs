@@ -309,10 +309,10 @@ namespace DalteLix.Action
             if (MyListView.SelectedIndices.Count > 0)
             {
                 int idx = MyListView.SelectedIndices[0];
-                int idx2 = idx - 1;
-                if ((idx2 >= 0) && (idx2 < MyActionList.Count))
+                int actionIdx = idx - 1;
+                if ((actionIdx >= 0) && (actionIdx < MyActionList.Count))
                 {
-                    MyActionList.RemoveAt(idx2);
+                    MyActionList.RemoveAt(actionIdx);
                     WriteConfiguration(MyPathString);
                 }
                 // Selecting the previous row lets UpdateListView reselect it. When row 1 is
@@ -350,14 +350,14 @@ namespace DalteLix.Action
             if (MyListView.SelectedIndices.Count > 0)
             {
                 int idx = MyListView.SelectedIndices[0];
-                int idx2 = idx - 1;
-                // idx2 > 0 excludes the first action, since nothing lies above it. The selection
+                int actionIdx = idx - 1;
+                // actionIdx > 0 excludes the first action, since nothing lies above it. The selection
                 // then moves so it follows the moved action.
-                if ((idx2 > 0) && (idx2 < MyActionList.Count))
+                if ((actionIdx > 0) && (actionIdx < MyActionList.Count))
                 {
-                    ActionExecute aeTmp = MyActionList[idx2];
-                    MyActionList[idx2] = MyActionList[idx2 - 1];
-                    MyActionList[idx2 - 1] = aeTmp;
+                    ActionExecute aeTmp = MyActionList[actionIdx];
+                    MyActionList[actionIdx] = MyActionList[actionIdx - 1];
+                    MyActionList[actionIdx - 1] = aeTmp;
                     WriteConfiguration(MyPathString);
                     MyListView.Items[idx].Selected = false;
                     MyListView.Items[idx - 1].Selected = true;
@@ -371,13 +371,13 @@ namespace DalteLix.Action
             if (MyListView.SelectedIndices.Count > 0)
             {
                 int idx = MyListView.SelectedIndices[0];
-                int idx2 = idx - 1;
-                // idx2 < Count - 1 excludes the last action.
-                if ((idx2 >= 0) && (idx2 < (MyActionList.Count - 1)))
+                int actionIdx = idx - 1;
+                // actionIdx < Count - 1 excludes the last action.
+                if ((actionIdx >= 0) && (actionIdx < (MyActionList.Count - 1)))
                 {
-                    ActionExecute aeTmp = MyActionList[idx2];
-                    MyActionList[idx2] = MyActionList[idx2 + 1];
-                    MyActionList[idx2 + 1] = aeTmp;
+                    ActionExecute aeTmp = MyActionList[actionIdx];
+                    MyActionList[actionIdx] = MyActionList[actionIdx + 1];
+                    MyActionList[actionIdx + 1] = aeTmp;
                     WriteConfiguration(MyPathString);
                     MyListView.Items[idx].Selected = false;
                     MyListView.Items[idx + 1].Selected = true;
