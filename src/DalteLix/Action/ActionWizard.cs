@@ -134,15 +134,15 @@ namespace DalteLix.Action
                     int actionFunctionId = MyComboBoxActionFunctionId.SelectedIndex;
                     if ((actionFunctionId >= 0) && (actionFunctionId < ActionExecuteFunction.FUNCTIONLABEL.Length))
                     {
-                        ActionExecuteFunction et1 = new ActionExecuteFunction(ActionExecuteFunction.FUNCTIONLABEL[actionFunctionId]);
-                        et1.SetFunctionID(actionFunctionId);
+                        ActionExecuteFunction aef = new ActionExecuteFunction(ActionExecuteFunction.FUNCTIONLABEL[actionFunctionId]);
+                        aef.SetFunctionID(actionFunctionId);
                         if (MyEditMode)
                         {
-                            MyActionManager.SetAction(MyEditIndex, et1);
+                            MyActionManager.SetAction(MyEditIndex, aef);
                         }
                         else
                         {
-                            MyActionManager.AddAction(et1);
+                            MyActionManager.AddAction(aef);
                         }
                     }
                     break;
@@ -153,15 +153,15 @@ namespace DalteLix.Action
                     if ((MyTextBoxActionOpenLabel.Text.Length > 0) &&
                         (MyTextBoxActionOpenLocation.Text.Length > 0))
                     {
-                        ActionExecuteOpen et2 = new ActionExecuteOpen(MyTextBoxActionOpenLabel.Text, MyMediaController);
-                        et2.SetLocation(MyTextBoxActionOpenLocation.Text);
+                        ActionExecuteOpen aeo = new ActionExecuteOpen(MyTextBoxActionOpenLabel.Text, MyMediaController);
+                        aeo.SetLocation(MyTextBoxActionOpenLocation.Text);
                         if (MyEditMode)
                         {
-                            MyActionManager.SetAction(MyEditIndex, et2);
+                            MyActionManager.SetAction(MyEditIndex, aeo);
                         }
                         else
                         {
-                            MyActionManager.AddAction(et2);
+                            MyActionManager.AddAction(aeo);
                         }
                     }
                     break;
@@ -171,18 +171,18 @@ namespace DalteLix.Action
                     if ((MyTextBoxActionInputLabel.Text.Length > 0) &&
                         (MyTextBoxActionInputCombo.Text.Length > 0))
                     {
-                        ActionExecuteInput et3 = new ActionExecuteInput(MyTextBoxActionInputLabel.Text);
-                        et3.SetKeys(MyTextBoxActionInputCombo.Text);
+                        ActionExecuteInput aei = new ActionExecuteInput(MyTextBoxActionInputLabel.Text);
+                        aei.SetKeys(MyTextBoxActionInputCombo.Text);
                         // The send string is kept apart from the displayed keys, and Edit restores
                         // it from the stored action so the two stay in step.
-                        et3.SetSendTokens(MyStringBuilderInputSend.ToString());
+                        aei.SetSendTokens(MyStringBuilderInputSend.ToString());
                         if (MyEditMode)
                         {
-                            MyActionManager.SetAction(MyEditIndex, et3);
+                            MyActionManager.SetAction(MyEditIndex, aei);
                         }
                         else
                         {
-                            MyActionManager.AddAction(et3);
+                            MyActionManager.AddAction(aei);
                         }
                     }
                     break;
