@@ -27,9 +27,9 @@ namespace DalteLix.Action
         /// </summary>
         private string MyPathString = string.Empty;
 
-        public ActionManager(UrWmpService bsvr, MediaController mc, string path, ListView lv, int ver)
+        public ActionManager(UrWmpService service, MediaController mc, string path, ListView lv, int ver)
         {
-            MyUrWmpService = bsvr;
+            MyUrWmpService = service;
             MyMediaController = mc; 
             MyPathString = path;
             MyActionWizard = new ActionWizard(this, MyMediaController, MyPathString);
@@ -228,17 +228,17 @@ namespace DalteLix.Action
             {
                 ActionExecuteInput aei = new ActionExecuteInput(label);
                 // For input actions, the send element must come before the keys element.
-                string s_st = reader.ReadElementContentAsString(ActionFormat.ActionInputSendTag, ActionFormat.NameSpace);
-                string s_key = reader.ReadElementContentAsString(ActionFormat.ActionInputKeysTag, ActionFormat.NameSpace);
-                aei.SetSendTokens(s_st);
-                aei.SetKeys(s_key);
+                string sendTokens = reader.ReadElementContentAsString(ActionFormat.ActionInputSendTag, ActionFormat.NameSpace);
+                string keys = reader.ReadElementContentAsString(ActionFormat.ActionInputKeysTag, ActionFormat.NameSpace);
+                aei.SetSendTokens(sendTokens);
+                aei.SetKeys(keys);
                 AddAction(aei);
             }
             else if (action == ActionFormat.ActionClassOpen)
             {
                 ActionExecuteOpen aeo = new ActionExecuteOpen(label, this.MyMediaController);
-                string s_loc = reader.ReadElementContentAsString(ActionFormat.ActionOpenLocationTag, ActionFormat.NameSpace);
-                aeo.SetLocation(s_loc);
+                string location = reader.ReadElementContentAsString(ActionFormat.ActionOpenLocationTag, ActionFormat.NameSpace);
+                aeo.SetLocation(location);
                 AddAction(aeo);
             }
             else if (action == ActionFormat.ActionClassFunction)

@@ -17,11 +17,11 @@ namespace DalteLix.Config
 		ConfigState MyConfigState;
 		int MyQuickKeyCount;
 
-		public ConfigManager(UrWmpService bsvr, int ver, int qkc)
+		public ConfigManager(UrWmpService service, int ver, int quickKeyCount)
 		{
-			MyUrWmpService = bsvr;
+			MyUrWmpService = service;
 			MyVersion = ver;
-			MyQuickKeyCount = qkc;
+			MyQuickKeyCount = quickKeyCount;
 			MyConfigState = new ConfigState(MyQuickKeyCount);
 			return;
 		}

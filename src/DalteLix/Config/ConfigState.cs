@@ -215,13 +215,13 @@ namespace DalteLix.Config
         public bool MediaListEnable = false;
 
         /// <summary>
-        /// A zero or negative qc gives an empty quick key array, so GetKeyStateInfo and
+        /// A zero or negative quickKeyCount gives an empty quick key array, so GetKeyStateInfo and
         /// ResetKeyState then return false. Slot i starts out holding key index i.
         /// </summary>
-        public ConfigState(int qc)
+        public ConfigState(int quickKeyCount)
         {
             MyQuickKeyCount = 0;
-            if(qc > 0){ MyQuickKeyCount = qc; }
+            if(quickKeyCount > 0){ MyQuickKeyCount = quickKeyCount; }
             MyQuickKeys = new int[MyQuickKeyCount];
             for (int i = 0; i < MyQuickKeys.Length; i++)
             {
