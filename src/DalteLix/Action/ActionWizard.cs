@@ -125,9 +125,7 @@ namespace DalteLix.Action
         private void MyButtonActionFinish_Click(object sender, EventArgs e)
         {
             // Check page index
-            int i = MyTabControlActionWizard.SelectedIndex;
-
-            switch (i)
+            switch (MyTabControlActionWizard.SelectedIndex)
             {
                 // Generate Function action
                 case ID_TAB_FUNCTION:
@@ -242,7 +240,7 @@ namespace DalteLix.Action
                             byte byteKeyCode = (byte)e.KeyCode;
                             char resultCode = '\0';
                             bool isDead = false;
-                            if (KeyBoardController.ConvertVirtualKeyToUnicode(byteKeyCode, out resultCode, out isDead) && (isDead == false))
+                            if (KeyBoardController.ConvertVirtualKeyToUnicode(byteKeyCode, out resultCode, out isDead) && !isDead)
                             {
                                 // Generate the send sequence with the resultCode char, requires conversion
                                 send = KeyMap.ConvertCharToToken(resultCode);

@@ -23,12 +23,10 @@ namespace DalteLix.Config
 			MyVersion = ver;
 			MyQuickKeyCount = quickKeyCount;
 			MyConfigState = new ConfigState(MyQuickKeyCount);
-			return;
 		}
 		public void SetState(ConfigState cs)
 		{
 			MyConfigState = cs;
-			return;
 		}
 		public ConfigState GetState()
 		{
