@@ -51,10 +51,10 @@ namespace DalteLix.Activation
       // Clipping the tab control to the page bounds hides the tab headers, so pages change only
       // through SelectedIndex.
       Rectangle region = new Rectangle(
-        MyTabControlActivationWizard.TabPages[0].Left,
-        MyTabControlActivationWizard.TabPages[0].Top,
-        MyTabControlActivationWizard.TabPages[0].Width,
-        MyTabControlActivationWizard.TabPages[0].Height);
+        MyTabControlActivationWizard.TabPages[ID_TAB_USER].Left,
+        MyTabControlActivationWizard.TabPages[ID_TAB_USER].Top,
+        MyTabControlActivationWizard.TabPages[ID_TAB_USER].Width,
+        MyTabControlActivationWizard.TabPages[ID_TAB_USER].Height);
       MyTabControlActivationWizard.Region = new Region(region);
     }
 
