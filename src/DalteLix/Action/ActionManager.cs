@@ -83,9 +83,6 @@ namespace DalteLix.Action
             FileStream fs = null;
             try
             {
-                XmlWriterSettings xs = new XmlWriterSettings();//[101217.0]change mode  xml file
-                xs.Indent = true;
-                xs.IndentChars = "\t";
                 // FileMode.Create truncates an existing file before anything is written to it.
                 fs = new FileStream(path, FileMode.Create, FileAccess.Write);
                 if (!WriteXml(fs)) return false;
@@ -148,9 +145,6 @@ namespace DalteLix.Action
             FileStream fs = null;
             try
             {
-                XmlReaderSettings xs = new XmlReaderSettings();//[101217.0]change mode  xml file
-                xs.IgnoreWhitespace = true;
-
                 fs = new FileStream(path, FileMode.Open, FileAccess.Read);
 
                 // Loaded actions are appended to whatever the list already holds. If any element
