@@ -129,7 +129,6 @@ namespace DalteLix.Config
 		public bool WriteConfiguration(string path)
 		{
 			FileStream fs = null;
-			CryptoStream cs = null;
 			try
 			{
 				fs = new FileStream(path, FileMode.Create, FileAccess.Write);
@@ -144,10 +143,6 @@ namespace DalteLix.Config
 			}
 			finally
 			{
-				if (cs != null)
-				{
-					cs.Close();
-				}
 				if (fs != null)
 				{
 					fs.Close();
@@ -330,7 +325,6 @@ namespace DalteLix.Config
 		public bool ReadConfiguration(string path)
 		{
 			FileStream fs = null;
-			CryptoStream cs = null;
 			try
 			{
 				fs = new FileStream(path, FileMode.Open, FileAccess.Read);
@@ -345,10 +339,6 @@ namespace DalteLix.Config
 			}
 			finally
 			{
-				if (cs != null)
-				{
-					cs.Close();
-				}
 				if (fs != null)
 				{
 					fs.Close();
