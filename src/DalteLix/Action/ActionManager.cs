@@ -27,9 +27,9 @@ namespace DalteLix.Action
         /// </summary>
         private string MyPathString = string.Empty;
 
-        public ActionManager(UrWmpService service, MediaController mc, string path, ListView lv, int ver)
+        public ActionManager(UrWmpService bsvr, MediaController mc, string path, ListView lv, int ver)
         {
-            MyUrWmpService = service;
+            MyUrWmpService = bsvr;
             MyMediaController = mc; 
             MyPathString = path;
             MyActionWizard = new ActionWizard(this, MyMediaController, MyPathString);

@@ -38,10 +38,10 @@ namespace DalteLix.Activation
     string ERROR_MAXCOUNT = "ERROR_MAXCOUNT";
     string SUCCESS = "SUCCESS";
 
-    public ActivationWizard(UrWmpService service, string path, int ver)
+    public ActivationWizard(UrWmpService bsrv, string path, int ver)
     {
       InitializeComponent();
-      MyUrWmpService = service;
+      MyUrWmpService = bsrv;
       MyFilePath = path;
       MyVersion = ver;
     }

@@ -17,9 +17,9 @@ namespace DalteLix.Config
 		ConfigState MyConfigState;
 		int MyQuickKeyCount;
 
-		public ConfigManager(UrWmpService service, int ver, int quickKeyCount)
+		public ConfigManager(UrWmpService bsvr, int ver, int quickKeyCount)
 		{
-			MyUrWmpService = service;
+			MyUrWmpService = bsvr;
 			MyVersion = ver;
 			MyQuickKeyCount = quickKeyCount;
 			MyConfigState = new ConfigState(MyQuickKeyCount);
