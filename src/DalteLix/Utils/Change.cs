@@ -116,9 +116,9 @@ namespace DalteLix.Utils
 				byte[][][] ret_data = new byte[na][][];
 				for(int i=0;i<ret_data.Length;i++)
 				{
-					bool s_2 = false;
-					ret_data[i] = GetByteArray2NetBytes(br, ref s_2);
-					if(!s_2)
+					bool ok = false;
+					ret_data[i] = GetByteArray2NetBytes(br, ref ok);
+					if(!ok)
 					{
 						return null;
 					}
@@ -152,9 +152,9 @@ namespace DalteLix.Utils
 				byte[][] ret_data = new byte[na][];
 				for(int i=0;i<ret_data.Length;i++)
 				{
-					bool s_1 = false;
-					ret_data[i] = GetByteArrayNetBytes(br, ref s_1);
-					if(!s_1)
+					bool ok = false;
+					ret_data[i] = GetByteArrayNetBytes(br, ref ok);
+					if(!ok)
 					{
 						return null;
 					}
@@ -204,10 +204,10 @@ namespace DalteLix.Utils
             MemoryStream ms1 = new MemoryStream();
             BinaryWriter bw1 = new BinaryWriter(ms1);
             SetStringArray2NetBytes(bw1, data);
-            byte[] data_2 = ms1.ToArray();
+            byte[] bytes = ms1.ToArray();
             bw1.Close();
             ms1.Close();
-            return data_2;
+            return bytes;
         }
 
 		public static bool SetStringArray2NetBytes(BinaryWriter bw, string[][] data)
@@ -234,10 +234,10 @@ namespace DalteLix.Utils
             MemoryStream ms1 = new MemoryStream();
             BinaryWriter bw1 = new BinaryWriter(ms1);
             SetStringArrayNetBytes(bw1, data);
-            byte[] data_2 = ms1.ToArray();
+            byte[] bytes = ms1.ToArray();
             bw1.Close();
             ms1.Close();
-            return data_2;
+            return bytes;
         }
 		public static bool SetStringArrayNetBytes(BinaryWriter bw, string[] data)
 		{
@@ -263,10 +263,10 @@ namespace DalteLix.Utils
             MemoryStream ms1 = new MemoryStream();
             BinaryWriter bw1 = new BinaryWriter(ms1);
             SetStringNetBytes(bw1, str);
-            byte[] data_2 = ms1.ToArray();
+            byte[] bytes = ms1.ToArray();
             bw1.Close();
             ms1.Close();
-            return data_2;
+            return bytes;
         }
 		/// <summary>
 		/// The count is in UTF-16 code units, not bytes. Example: "Hi" becomes 00 00 00 02 00 48 00
@@ -290,18 +290,18 @@ namespace DalteLix.Utils
 				// Big-endian UTF-16 with no byte order mark, which is the same setting
 				// GetStringNetBytes uses to decode.
 				UnicodeEncoding u_encoding = new UnicodeEncoding(true, false, false);
-				byte[] bs_1 = u_encoding.GetBytes(str);
-				if(bs_1 != null)
+				byte[] bytes = u_encoding.GetBytes(str);
+				if(bytes != null)
 				{
-					if(bs_1.Length % 2 == 1)
+					if(bytes.Length % 2 == 1)
 					{
 						bw.Write(IPAddress.HostToNetworkOrder(0));
 						return true;
 					}
 					else
 					{
-						bw.Write(IPAddress.HostToNetworkOrder(bs_1.Length/2));
-						bw.Write(bs_1);
+						bw.Write(IPAddress.HostToNetworkOrder(bytes.Length/2));
+						bw.Write(bytes);
 						return true;
 					}
 				}
@@ -320,10 +320,10 @@ namespace DalteLix.Utils
             MemoryStream ms1 = new MemoryStream();
             BinaryWriter bw1 = new BinaryWriter(ms1);
             SetIntArray2NetBytes(bw1, data);
-            byte[] data_2 = ms1.ToArray();
+            byte[] bytes = ms1.ToArray();
             bw1.Close();
             ms1.Close();
-            return data_2;
+            return bytes;
         }
 
 		/// <summary>
@@ -353,10 +353,10 @@ namespace DalteLix.Utils
             MemoryStream ms1 = new MemoryStream();
             BinaryWriter bw1 = new BinaryWriter(ms1);
             SetIntArrayNetBytes(bw1, data);
-            byte[] data_2 = ms1.ToArray();
+            byte[] bytes = ms1.ToArray();
             bw1.Close();
             ms1.Close();
-            return data_2;
+            return bytes;
         }
 		public static bool SetIntArrayNetBytes(BinaryWriter bw, int[] data)
 		{
@@ -417,9 +417,9 @@ namespace DalteLix.Utils
 				string[][] ret_data = new string[na][];
 				for(int i=0;i<ret_data.Length;i++)
 				{
-					bool s_1 = false;
-					ret_data[i] = GetStringArrayNetBytes(br, ref s_1);
-					if(!s_1)
+					bool ok = false;
+					ret_data[i] = GetStringArrayNetBytes(br, ref ok);
+					if(!ok)
 					{
 						return null;
 					}
@@ -466,9 +466,9 @@ namespace DalteLix.Utils
 				string[] ret_data = new string[na];
 				for(int i=0;i<ret_data.Length;i++)
 				{
-					bool s_1 = false;
-					ret_data[i] = GetStringNetBytes(br, ref s_1);
-					if(!s_1)
+					bool ok = false;
+					ret_data[i] = GetStringNetBytes(br, ref ok);
+					if(!ok)
 					{
 						return null;
 					}
@@ -518,18 +518,18 @@ namespace DalteLix.Utils
 				int nlen = 2*na;
                 // Each code unit is 2 bytes, and 2L keeps the size check in long arithmetic.
                 if (br.BaseStream.Length - br.BaseStream.Position < 2L * na) { return string.Empty; }
-				byte[] bs_1 = br.ReadBytes(nlen);
+				byte[] bytes = br.ReadBytes(nlen);
 				UnicodeEncoding u_encoding = new UnicodeEncoding(true, false, false);
-				string msg_1 = string.Empty;
+				string msg = string.Empty;
 				try
 				{
-					msg_1 = u_encoding.GetString(bs_1);
+					msg = u_encoding.GetString(bytes);
 					success = true;
 				}
 				catch(System.Exception)
 				{
 				}
-				return msg_1;
+				return msg;
 			}
 			else
 			{
@@ -605,9 +605,9 @@ namespace DalteLix.Utils
 				int[][] ret_data = new int[na][];
 				for(int i=0;i<ret_data.Length;i++)
 				{
-					bool s_1 = false;
-					ret_data[i] = GetIntArrayNetBytes(br, ref s_1);
-					if(!s_1)
+					bool ok = false;
+					ret_data[i] = GetIntArrayNetBytes(br, ref ok);
+					if(!ok)
 					{
 						return null;
 					}
