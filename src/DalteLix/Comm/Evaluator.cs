@@ -29,8 +29,8 @@ namespace DalteLix.Comm
         {
             // The handlers are kept as one combined delegate in MyPluginCommandHandlers, and they
             // run in the order they were added.
-            add { MyPluginCommandHandlers = (PluginCommandEventDlg)System.Delegate.Combine(MyPluginCommandHandlers, value); }
-            remove { MyPluginCommandHandlers = (PluginCommandEventDlg)System.Delegate.Remove(MyPluginCommandHandlers, value); }
+            add { MyPluginCommandHandlers += value; }
+            remove { MyPluginCommandHandlers -= value; }
         }
 
         /// <summary>

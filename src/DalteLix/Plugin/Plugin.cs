@@ -10,7 +10,7 @@ namespace DalteLix.Plugin
 	/// </summary>
 	public class Plugin : DalteLix.Interface.IPlugin
 	{
-		private PluginCommandEventDlg mPluginCommandEventDlg;
+		private PluginCommandEventDlg MyPluginCommandHandlers;
 
 		public virtual event PortDataEventDlg PortDataEvent;
 
@@ -32,14 +32,14 @@ namespace DalteLix.Plugin
 
 		protected virtual event PluginCommandEventDlg MyPluginCommandEvent
 		{
-			add { mPluginCommandEventDlg += value; }
-			remove { mPluginCommandEventDlg -= value; }
+			add { MyPluginCommandHandlers += value; }
+			remove { MyPluginCommandHandlers -= value; }
 		}
 
 		protected virtual void EvokePluginCommand(object o, PluginCommandEventArgs ea)
 		{
-			if (mPluginCommandEventDlg != null)
-				mPluginCommandEventDlg(o, ea);
+			if (MyPluginCommandHandlers != null)
+				MyPluginCommandHandlers(o, ea);
 		}
 	}
 }
